@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Hole tiles add no behaviour beyond BlockParent.
+/// </summary>
+public class Block_hole : BlockParent {
+	
+}

@@ -1,0 +1,89 @@
+using System;
+using Assets.ES2.Scripts;
+using I2.Loc;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// Boss relic whose found flag is restored from the current save when it is constructed.
+/// </summary>
+public class BossScarab : RawGameItem
+{
+	public bool isFound;
+	public BossScarab()
+	{
+		itemName = "BossScarab";
+		spriteID = "item_BossScarab";
+		allItems.Add("BossScarab", this);
+		colors = new Color[]
+		{
+			new Color(0.61960787f, 0.8627451f, 1f, 1f),
+			new Color(1f, 0.11764706f, 0.7921569f, 1f)
+		};
+		// Must run after itemName is set, because the save tag is built from it.
+		LoadItem();
+	}
+	public override void GetItem(Transform _itemTransform, Action _event)
+	{
+		_itemTransform.localEulerAnglesTo(0.5f, new Vector3(0f, 0f, 360f), false);
+		// Subtracting a negative z puts the item 10 units past the first block, e.g. z 0 becomes
+		// 10.
+		_itemTransform.positionTo(0.49f, MapEvents.Instance.AllBlocks[0].transform.position - new Vector3(0f, 0f, -10f), false);
+		GameStatics.Save();
+	}
+	public override string[] ReturnDescription(HEXCOLORBASE hexColor)
+	{
+		// The localized text needs a '#'. "Name#Effect" gives ["Name", coloured "Effect"], and
+		// without one array[1] is out of range.
+		string[] array = ScriptLocalization.Get("items/" + itemName, false).Split(new char[]
+		{
+			'#'
+		});
+		array[1] = array[1].ReturnStringColored(hexColor);
+		return array;
+	}
+	private void LoadItem()
+	{
+		if (DataController.CurrentData == null)
+		{
+			return;
+		}
+		ES2Data es2DATA = DataController.CurrentData.GetES2DATA();
+		// Data already loaded for this save is checked before the file. If neither has the tag,
+		// isFound stays false.
+		if (es2DATA != null && es2DATA.TagExists("itemsUnique_" + itemName))
+		{
+			HeroItem heroItem = JsonConvert.DeserializeObject<HeroItem>(es2DATA.Load<string>("itemsUnique_" + itemName));
+			isFound = heroItem.isFound;
+			return;
+		}
+		if (!ES2.Exists(string.Concat(new object[]
+		{
+			"saveFile_",
+			DataController.CurrentData.id,
+			".rw?tag=itemsUnique_",
+			itemName
+		})))
+		{
+			return;
+		}
+		HeroItem heroItem2 = JsonConvert.DeserializeObject<HeroItem>(ES2.Load<string>(string.Concat(new object[]
+		{
+			"saveFile_",
+			DataController.CurrentData.id,
+			".rw?tag=itemsUnique_",
+			itemName
+		})));
+		isFound = heroItem2.isFound;
+	}
+
+	public void Weaken()
+	{
+		// Unsubscribes first so each subscription cuts the boss's AT only once. Expects a boss in
+		// AllMonsterList.
+		GameController.Instance.GameEventInformerCallBack -= Weaken;
+		ObjectMonster objectMonster = ObjectMonster.AllMonsterList.Find((ObjectMonster _m) => _m.monsterType == MONSTERTYPE.boss);
+		objectMonster.ReturnObjectData().VitalParameteres.Params["AT"].AddModifier(new VitalModifier(-0.3f));
+		PathologicalGames.PoolManager.Pools["pool_fx"].Spawn("Curse", objectMonster.transform.position + new Vector3(0f, 30f, 0f), Quaternion.Euler(0f, 0f, 0f));
+	}
+}

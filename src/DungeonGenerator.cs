@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Holds no members, so adding it to an object has no effect.
+/// </summary>
+public class DungeonGenerator : MonoBehaviour
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Adds nothing to DungeonData.
+/// </summary>
+public class GreedyDoorData : DungeonData {}

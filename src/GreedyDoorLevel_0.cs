@@ -1,0 +1,9 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+
+/// <summary>
+/// Adds nothing to DungeonLevel.
+/// </summary>
+public class GreedyDoorLevel_0 : DungeonLevel {
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using U = Funfair.Utils;
+
+
+public class HeroDescriptionItemSlot : MonoBehaviour
+{
+	/// <summary>
+	/// Not used by anything shown here.
+	/// </summary>
+	enum MOVETO
+	{
+		left,
+		center,
+		right
+	}
+}

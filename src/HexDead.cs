@@ -1,0 +1,1 @@
+using UnityEngine;using System.Collections;using I2.Loc;public class HexDead :ParentObject{[SerializeField]private GameObject objSparks;public override void InitialAction(string id=""){}public override void OpenAction(){objSparks.SetActive(false);}public override void ClickAction(){AdvanceSingleton<GlobalController>.Instance.AddMenu("tip_artifact");}}

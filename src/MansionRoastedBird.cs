@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class MansionRoastedBird : MansionItem
+{
+
+    public MansionRoastedBird()
+    {
+        itemName = ReturnType();
+        RawGameItem.allItems.Add(ReturnType(), this);
+        MansionItemsDict.Add(itemName, this);
+
+        // Default status; any saved state loaded next takes precedence.
+        MansionItemStatus = MANSIONITEMSTATUS.canBuy;
+
+        LoadItem();
+    }
+
+    public MansionRoastedBird AddPrice(int val)
+    {
+        MansionItemPrice = val;
+
+        return this;
+    }
+
+
+    /// <summary>
+    /// Same tower-unlock sequence as the other key relics: tween, open after 0.49s, set key, save.
+    /// </summary>
+    public override void GetItem(Transform _itemTransform, System.Action _event)
+    {
+        _itemTransform.localEulerAnglesTo(0.5f, new Vector3(0, 0, 360));
+        _itemTransform.positionTo(0.49f, MapEvents.Instance.AllBlocks[0].transform.position - new Vector3(0, 0, -10));
+        MapBlockTower bossTower = (MapBlockTower)MapEvents.Instance.AllBlocks[0];
+
+        Go.Wait(this, 0.49f, (obj) =>
+        {
+            bossTower.ChangeToOpen();
+        });
+
+        DataController.CurrentData.gameStatistics.data.bossKeys[DataController.CurrentData.currentWorldType] = true;
+
+        GameStatics.Save();
+
+    }
+
+    public override string[] ReturnDescription(HEXCOLORBASE hexColor)
+    {
+        string[] arr = I2.Loc.ScriptLocalization.Get("items/" + itemName).Split('#');
+        arr[1] = arr[1].ReturnStringColored(hexColor);
+        return arr;
+    }
+
+    /// <summary>
+    /// Without calling base, this gives 1 meat at game start only when start rewards are enabled.
+    /// </summary>
+    public override void GameStartEvent()
+    {
+        if (!GlobalController.Instance.LevelSaveController.data.giveStartRewards) return;
+
+        ObjectHero.Instance.Meat_VALUE++;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using ProtoBuf;
+
+/// <summary>
+/// Level-up screen; all its behavior comes from Menu_base.
+/// </summary>
+public class Menu_LevelUp : Menu_base
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using SampleClassLibrary;
+
+
+/// <summary>
+/// Has no members or behaviour.
+/// </summary>
+public class SerializationTest : MonoBehaviour
+{
+}

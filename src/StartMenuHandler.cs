@@ -1,0 +1,15 @@
+using System.Collections;
+using UnityEngine;
+using I2.Loc;
+using Assets.SimpleAndroidNotifications;
+using Prime31.ZestKit;
+
+/// <summary>
+/// CoEnable is empty here; subclasses override it.
+/// </summary>
+public class StartMenuHandler : MonoBehaviour
+{
+	public virtual void CoEnable(Hashtable hash)
+	{
+	}
+}
