@@ -19,7 +19,7 @@ public class AttackData : EventArgs
     /// <summary>
     /// The modifier list is stored as given, so the caller and this object share it.
     /// </summary>
-    public AttackData (float rawDamage, ELEMENT element, float critChance, List<MODIFIERTYPE> mods, ObjectCore Attacker) {
+    public AttackData (float rawDamage, ELEMENT element, float critChance, List<MODIFIERTYPE> mods, ObjectCore Attacker = null) {
         this.rawDamage = rawDamage;
         this.element = element;
         this.critChance = critChance;

@@ -144,7 +144,7 @@ public class AttackEvent
 
         float chanceOfDouble = 0;
 
-        if (ObjectHero.Instance.HeroMorale > Morale.AVERAGE) {
+        if (ObjectHero.Instance.HeroMorale > MORALE.normal) {
             chanceOfDouble = DataController.CurrentData.current_hero.MoraleValues[ObjectHero.Instance.HeroMorale];
         }
 

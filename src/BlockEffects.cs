@@ -1,10 +1,7 @@
-using Holoville.HOTween;
-using PixelCrushers.DialogueSystem;
 using PathologicalGames;
 using UnityEngine;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// A visual effect that may play when a tile appears, using the chance given here.

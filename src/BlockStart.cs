@@ -46,7 +46,7 @@ public class BlockStart : ParentObject {
         spr_blink.color = new Color(1, 1, 1, 0);
         // On the Fourth floor the door stays shut and a click shows the key tip. On other floors
         // it becomes enterable after 0.5 seconds.
-        if (GameController.Instance.dungeonLevel.floor.floorType == DungeonLevel.FloorType.Fourth) {
+        if (GameController.Instance.dungeonLevel.floor.floorType == DUNGEONFLOORTYPE.boss) {
             Go.Wait(this, 2f, (AbstractGoTween obj) => {
                 spr_door.SetSprite(DungeonLevel.sprCollectionData, anim_door.Sprite.GetSpriteIdByName("door_0"));
                 BlinkDoor();
@@ -140,7 +140,7 @@ public class BlockStart : ParentObject {
 
     void FindKeyInfo() {
         // The key tip is only shown in Default game mode.
-        if (GameController.Instance.gameMode != GameController.GameMode.Default) return;
+        if (GameController.Instance.gameMode != GAMEMODE.dungeon) return;
         if (alreadyMoved) return;
         AdvanceSingleton<GlobalController>.Instance.AddMenu("tipKeyInfo", null, false, "Menus");
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Pool;
 using UnityEngine;
 public class BossCowGameObject : BaseBossGameObject
 {

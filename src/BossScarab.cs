@@ -1,5 +1,4 @@
 using System;
-using Assets.ES2.Scripts;
 using I2.Loc;
 using Newtonsoft.Json;
 using UnityEngine;

@@ -32,7 +32,7 @@ public class Button_dungeon : MonoBehaviour {
 		if (d.dungeonStatus == DungeonSpec.STATUS.canBeOpened) {
 			obj_stats.gameObject.SetActive (false);
 			sprite_logo.color = new Color (0.5f, 0.5f, 0.5f, 1.0f);
-		} else if (d.dungeonStatus == DungeonSpec.STATUS.canBeStarted) {
+		} else if (d.dungeonStatus == DungeonSpec.STATUS.opened) {
 			sprite_logo.color = new Color (1.0f, 1.0f, 1.0f, 1.0f);
 			obj_stats.gameObject.SetActive (true);
 		}

@@ -10,7 +10,7 @@ public class Button_listener : MonoBehaviour {
 		OnRelease
 	}
 	
-	public delegate void CallBack();
+	public delegate void Callback();
 	
 	public string SelfID;
 	[SerializeField]private bool button_animated;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.ootii.Messages;
 
 /// <summary>
 /// A chest placed on a parent cell. It drops in, opens on the first click after landing, and then

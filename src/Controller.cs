@@ -5,12 +5,8 @@ using System;
 
 using PathologicalGames;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.ObscuredTypes.EditorDebug;
 
-using PixelTools;
 
-using Kino;
 
 	public class Controller : MonoBehaviour{
 		

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Prime31;
-using DarkTonic.MasterAudio;
 using PathologicalGames;
 using I2.Loc;
 
@@ -735,7 +733,7 @@ public static ControllerItemsMenu Instance
 		// maxChars is set to the text length after each text change, or longer strings would be
 		// cut off.
 		list_menuTextMeshes[0].maxChars = list_menuTextMeshes[0].text.Length;
-		list_menuTextMeshes[1].text = ScriptLocalization.Get("items/items_tip").ReturnStringColored( HEXCOLORBASE.ligh);
+		list_menuTextMeshes[1].text = ScriptLocalization.Get("items/items_tip").ReturnStringColored( HEXCOLORBASE.light);
 		list_menuTextMeshes[1].maxChars = list_menuTextMeshes[1].text.Length;
 		
 
@@ -810,7 +808,7 @@ public static ControllerItemsMenu Instance
 
 			list_menuTextMeshes[0].text = ScriptLocalization.Get("items/items_leib");
 			list_menuTextMeshes[0].maxChars = list_menuTextMeshes[0].text.Length;
-			list_menuTextMeshes[1].text = ScriptLocalization.Get("items/items_tip").ReturnStringColored( HEXCOLORBASE.ligh);
+			list_menuTextMeshes[1].text = ScriptLocalization.Get("items/items_tip").ReturnStringColored( HEXCOLORBASE.light);
 			list_menuTextMeshes[1].maxChars = list_menuTextMeshes[1].text.Length;
 
 
@@ -827,7 +825,7 @@ public static ControllerItemsMenu Instance
 			
 
 		} else {
-			string[] _output = item.ReturnDescription(HEXCOLORBASE.ligh);
+			string[] _output = item.ReturnDescription(HEXCOLORBASE.light);
 			string addTitle = string.Empty;
 
 			if (item.dungeonItemUseType == DUNGEONITEMUSETYPE.equipArtifact) 

@@ -1,4 +1,3 @@
-using antilunchbox;
 using DG.Tweening;
 using UnityEngine;
 

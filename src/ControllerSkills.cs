@@ -52,7 +52,7 @@ public class ControllerSkills : MonoBehaviour {
 	public void ChangeAmount (int val)
 	{
 		currentAmount = currentAmount + val;
-		tMesh_valsAmount.text = currentAmount + " / " + ObjectHero.Instance.ReturnObjectData ().VitalParameteres.Params [VitalParameterType.Wisdom].CurrentValue;
+		tMesh_valsAmount.text = currentAmount + " / " + ObjectHero.Instance.ReturnObjectData ().VitalParameteres.Params [VITALTYPE.Wisdom.ToString()].CurrentValue;
 	}
 
 	void OnEnable ()
@@ -101,7 +101,7 @@ public class ControllerSkills : MonoBehaviour {
 			tMesh_valsAmount = tMesh_valsAmountIOS;
 		}
 
-		tMesh_valsAmount.text = 0 + " / " + ObjectHero.Instance.ReturnObjectData().VitalParameteres.Params [VitalParameterType.Wisdom].CurrentValue;
+		tMesh_valsAmount.text = 0 + " / " + ObjectHero.Instance.ReturnObjectData().VitalParameteres.Params [VITALTYPE.Wisdom.ToString()].CurrentValue;
 		list_menuTextMeshes [0].color = new Color (50f / 255f, 25f / 255f, 0f / 255f, 1f);
 		list_menuTextMeshes[1].color = new Color(255f/255f, 255f/255f, 255f/255, 1f);
 
@@ -135,7 +135,7 @@ public class ControllerSkills : MonoBehaviour {
 
 		// A charge is spent only when the skill reports it can be used. The animation and the
 		// SkillUseEvents still fire either way.
-		if (selectedSkill.skill.CheckItemCanBeUsed())
+		if (selectedSkill.skill.CheckItemCanBeUsed(ObjectHero.Instance))
 			selectedSkill.AddValue (-1);
 
 		GameController.Instance.SkillUseEvents.Invoke (selectedSkill.skill);
@@ -171,7 +171,7 @@ public class ControllerSkills : MonoBehaviour {
 
 		var selectedSkill = ButtonGameSkill.selectedSkill;
 
-		if (selectedSkill.skill.CheckItemCanBeUsed())
+		if (selectedSkill.skill.CheckItemCanBeUsed(ObjectHero.Instance))
 			selectedSkill.AddValue (-1);
 
 		GameController.Instance.SkillUseEvents.Invoke (selectedSkill.skill);
@@ -316,7 +316,7 @@ public class ControllerSkills : MonoBehaviour {
 	{
 		// Wisdom is converted to an int before the comparison. For example, Wisdom 3 with
 		// currentAmount 3 returns false. The id argument is not used.
-		if (currentAmount >= Convert.ToInt32(ObjectHero.Instance.ReturnObjectData ().VitalParameteres.Params [VitalParameterType.Wisdom].CurrentValue)) {
+		if (currentAmount >= Convert.ToInt32(ObjectHero.Instance.ReturnObjectData ().VitalParameteres.Params [VITALTYPE.Wisdom.ToString()].CurrentValue)) {
 			return false;
 		} else {
 			return true;
@@ -330,7 +330,7 @@ public class ControllerSkills : MonoBehaviour {
 		if (!list_btnSkills [id].skillData.isLocked) {
 			// Locked skills and a full Wisdom budget block adding. Adding num can still take the
 			// total past Wisdom when num is more than 1.
-			if (currentAmount < ObjectHero.Instance.ReturnObjectData ().VitalParameteres.Params [VitalParameterType.Wisdom].CurrentValue) {
+			if (currentAmount < ObjectHero.Instance.ReturnObjectData ().VitalParameteres.Params [VITALTYPE.Wisdom.ToString()].CurrentValue) {
 				list_btnSkills [id].AddValue (num);
 			}
 		}
@@ -371,7 +371,7 @@ public class ControllerSkills : MonoBehaviour {
 		Go.to(list_shadowSprites [1], 0.1f, new GoTweenConfig().colorProp("color", new Color(1f, 1f, 1f, 0.45f), false).setEaseType(GoEaseType.SineIn));
 		obj_menu.SetActive (true);
 		list_menuTextMeshes [0].text = I2.Loc.ScriptLocalization.Get ("Skill/skill_leib", false);
-		list_menuTextMeshes [1].text = I2.Loc.ScriptLocalization.Get ("Skill/skill_tip", false).ReturnStringColoredPro (HEXCOLORBASE.ligh);
+		list_menuTextMeshes [1].text = I2.Loc.ScriptLocalization.Get ("Skill/skill_tip", false).ReturnStringColoredPro (HEXCOLORBASE.light);
 		obj_type.gameObject.SetActive (false);
 
 		for (int i = 0; i < list_btnSkills.Count; i++) {
@@ -433,22 +433,22 @@ public class ControllerSkills : MonoBehaviour {
 		sk = ObjectHero.Instance.gameObject.GetComponent (skillData.skillID) as Skill;
 
 		if (skillData.isLocked) {
-			list_menuTextMeshes [0].text = I2.Loc.ScriptLocalization.Get ("Skill/skill_unknown", false).ReturnStringColoredPro (HEXCOLORBASE.ligh);
+			list_menuTextMeshes [0].text = I2.Loc.ScriptLocalization.Get ("Skill/skill_unknown", false).ReturnStringColoredPro (HEXCOLORBASE.light);
 
 			var sub_descr = string.Empty;
 			// Only unlock levels 2 to 4 have a hint. Any other level leaves the description empty.
 			if (skillData.unlockLevel == 2)
-				sub_descr = I2.Loc.ScriptLocalization.descr.descr_spellUnknown2.ReturnStringColoredPro (HEXCOLORBASE.ligh);
+				sub_descr = I2.Loc.ScriptLocalization.descr.descr_spellUnknown2.ReturnStringColoredPro (HEXCOLORBASE.light);
 			else if (skillData.unlockLevel == 3)
-				sub_descr = I2.Loc.ScriptLocalization.descr.descr_spellUnknown3.ReturnStringColoredPro (HEXCOLORBASE.ligh);
+				sub_descr = I2.Loc.ScriptLocalization.descr.descr_spellUnknown3.ReturnStringColoredPro (HEXCOLORBASE.light);
 			else if (skillData.unlockLevel == 4)
-				sub_descr = I2.Loc.ScriptLocalization.descr.descr_spellUnknown4.ReturnStringColoredPro (HEXCOLORBASE.ligh);
+				sub_descr = I2.Loc.ScriptLocalization.descr.descr_spellUnknown4.ReturnStringColoredPro (HEXCOLORBASE.light);
 		
 			list_menuTextMeshes [1].text = sub_descr;
 			obj_type.gameObject.SetActive (false);
 			return;
 		} else {
-			string[] descr = sk.ReturnDescriptionPro (HEXCOLORBASE.ligh);
+			string[] descr = sk.ReturnDescriptionPro (HEXCOLORBASE.light);
 			list_menuTextMeshes [0].text = descr [0];
 			list_menuTextMeshes [1].text = descr [1];
 

@@ -5,8 +5,6 @@ using UnityEngine;
 
 using PathologicalGames;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.ObscuredTypes.EditorDebug;
 
 /// <summary>
 /// Holds no members.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ArabicSupport;
 using System.Xml.Serialization;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ArabicSupport;
 using System.Xml.Serialization;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -1,10 +1,7 @@
-using Holoville.HOTween;
-using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Desert stage of 41 floors with a boss on floor 40; the hero class chosen at load picks the
@@ -29,7 +26,7 @@ public class Desert_5 : DungeonLevel
         // Row 'o' rolls 1 to 4 objects per floor at weight 0.5; row 'r' rolls 0 to 2 and is tied
         // to 'm'.
         rawSymbolDataList.Add(new ObjectSymbolRawData('o',  new Vector2(1, 4), new List<int[,]>() { ObjectGenerator.bitMask }, new char[] { 'x', 'o' }, 0.5f));
-        rawSymbolDataList.Add(new ObjectSymbolRawData('r', new Vector2(0, 2),  new List<int[,]>() { ObjectGenerator.bitMask2 }, new char[] { 'm' }));
+        rawSymbolDataList.Add(new ObjectSymbolRawData('r', new Vector2(0, 2),  new List<int[,]>() { ObjectGenerator.bitMask2 }, new char[] { 'm' }, 0.5f));
 
         // Set before the handlers below are hooked up, so anything they reach through
         // DungeonLevel.Instance sees this stage.

@@ -1,11 +1,8 @@
-using Holoville.HOTween;
-using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Boss stage of 51 floors: the pharaoh boss fight opens on floor 50, and a scarab relic prompt can
@@ -30,7 +27,7 @@ public class Desert_6 : DungeonLevel
         EachFloorActions += GameController.StartDungeon;
         _defaultMeatValue = 1;
         rawSymbolDataList.Add(new ObjectSymbolRawData('o', new Vector2(1, 4), new List<int[,]>() { ObjectGenerator.bitMask }, new char[] { 'x', 'o' }, 0.5f));
-        rawSymbolDataList.Add(new ObjectSymbolRawData('r', new Vector2(0, 2), new List<int[,]>() { ObjectGenerator.bitMask2 }, new char[] { 'm' }));
+        rawSymbolDataList.Add(new ObjectSymbolRawData('r', new Vector2(0, 2), new List<int[,]>() { ObjectGenerator.bitMask2 }, new char[] { 'm' }, 0.5f));
 
         DungeonLevel.Instance = this;
         EachFloorActions += StartTavernEvent;

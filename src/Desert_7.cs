@@ -1,10 +1,7 @@
-using Holoville.HOTween;
-using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Stage set up as endless mode; the act's events, custom floors and quests are reused here.
@@ -30,7 +27,7 @@ public class Desert_7 : DungeonLevel
         EachFloorActions += GameController.StartDungeon;
         _defaultMeatValue = 1;
         rawSymbolDataList.Add(new ObjectSymbolRawData('o', new Vector2(1, 4), new List<int[,]>() { ObjectGenerator.bitMask }, new char[] { 'x', 'o' }, 0.5f));
-        rawSymbolDataList.Add(new ObjectSymbolRawData('r', new Vector2(0, 2), new List<int[,]>() { ObjectGenerator.bitMask2 }, new char[] { 'm' }));
+        rawSymbolDataList.Add(new ObjectSymbolRawData('r', new Vector2(0, 2), new List<int[,]>() { ObjectGenerator.bitMask2 }, new char[] { 'm' }, 0.5f));
 
         DungeonLevel.Instance = this;
         EachFloorActions += StartTavernEvent;

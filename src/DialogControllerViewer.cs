@@ -1,4 +1,3 @@
-using Spine;
 using System;
 using System.Collections;
 using System.Collections.Generic;

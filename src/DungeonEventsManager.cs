@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using SimpleJSON;
-using Universal_modding_API;
 using PathologicalGames;
 
 
@@ -89,7 +87,7 @@ public class DungeonEventsManager : MonoBehaviour
     {
         // Events only start on dungeon floors; an unknown id throws at the dictionary lookup
         // below.
-        if (GameController.Instance.dungeonLevel.floor.floorType != ROOMTYPE.dungeon) return;
+        if (GameController.Instance.dungeonLevel.floor.floorType != DUNGEONFLOORTYPE.normal) return;
         if (id == null) return;
         SoundManager.PlaySFX("new_event_icon");
         GameController.Instance.GameEventInformerCallBack += this.EventsDicitionary[id];
@@ -114,7 +112,7 @@ public class DungeonEventsManager : MonoBehaviour
         {
             return;
         }
-        if (GameController.Instance.dungeonLevel.floor.floorType != ROOMTYPE.dungeon)
+        if (GameController.Instance.dungeonLevel.floor.floorType != DUNGEONFLOORTYPE.normal)
         {
             return;
         }

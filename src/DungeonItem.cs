@@ -1,5 +1,4 @@
 using UnityEngine;
-using Universal_modding_API;
 using PathologicalGames;
 
 /// <summary>

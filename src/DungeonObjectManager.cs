@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using PathologicalGames;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.ObscuredTypes.EditorDebug;
 
 
 

@@ -27,7 +27,7 @@ public class ShowTextArgs : EventArguments
 	/// <summary>
 	/// Text defaults to the "gui" order with number -1 unless AddOrder changes it.
 	/// </summary>
-	public ShowTextArgs(string val, Vector3 pos, TEXTCOLORTYPE colorType, string objectID, object c, float scale = 1f)
+	public ShowTextArgs(string val, Vector3 pos, TEXTCOLORTYPE colorType, string objectID, object c = null, float scale = 1f)
 	{
 		this.scale = scale;
         this.val = val;

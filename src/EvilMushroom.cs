@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ME;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Declares no members of its own.

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using PathologicalGames;
+using DungelotDataClassLibrary;
 
 
 public class GameController : MonoBehaviour

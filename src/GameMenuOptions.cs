@@ -225,7 +225,7 @@ public class GameMenuOptions : StartMenuHandler {
 
 		// A finished treasure dungeon costs gold by world: 50 in the sewer and by default, 75 in
 		// the forest, 100 in the desert.
-		if (GameController.Instance.GameModeType == GameMode.Dungeon && GameController.Instance.dungeonLevel.reward == "DungeonTreasureItem")
+		if (GameController.Instance.GameModeType == GameController.GAMEMODETYPE.normal && GameController.Instance.dungeonLevel.reward == "DungeonTreasureItem")
 		{
 			if (GameController.Instance.isGameFinished)
 			{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Newtonsoft.Json;
+using ItemDataAction = ItemDataDescriptionCondition;
 
 [Serializable]
 public class GameStatisticsSaveData
@@ -300,7 +301,7 @@ public class GameStatisticsSaveData
       DataController currentData = DataController.CurrentData;
       // With no current save there is nothing to load from. The list keeps its code-defined
       // defaults and nothing is thrown.
-      if ((UnityEngine.Object) currentData == (UnityEngine.Object) null)
+      if ((object) currentData == null)
         return;
       string str = string.Empty;
       // A save that has never stored achievements simply keeps the defaults.
@@ -324,7 +325,7 @@ public class GameStatisticsSaveData
     public void LoadItemDatas()
     {
       DataController currentData = DataController.CurrentData;
-      if ((UnityEngine.Object) currentData == (UnityEngine.Object) null)
+      if ((object) currentData == null)
         return;
       string toDeserialize = string.Empty;
       ES2Data es2DaTa = currentData.GetES2DATA();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using U = Funfair.Utils;
 
 
 public class HeroDescriptionItemSlot : MonoBehaviour

@@ -6,11 +6,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-using DarkTonic.MasterAudio;
 
 using I2.Loc;
 
-using Pathfinding;
 
 using PathologicalGames;
 

@@ -16,7 +16,7 @@ public class HeroItem : RawGameItem, IDescribable {
 	public bool isFound;
 
 	public HEROCLASS heroClass;
-	public ITEMTYPE type;
+	public ItemShopSlot.ITEMTYPE type;
 	public int level;
 	public VITALTYPE vitalTypeFlag;
 	public bool ReturnIfHaveVital(VITALTYPE vitalTypeFlagTo)

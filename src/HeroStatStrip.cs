@@ -1,5 +1,4 @@
 using UnityEngine;
-using U = Funfair.Utils;
 
 
 /// <summary>

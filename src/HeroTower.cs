@@ -112,12 +112,12 @@ public class HeroTower : MonoBehaviour
             // Locked heroes show their localized requirement text and the not-allowed panel grows
             // in while choosing is disabled.
             Controller_menuChooseHero.Instance.tmesh_notAvailable.text = I2.Loc.ScriptLocalization.Get("descr/" + hero.heroID + "_req").ReturnStringColored(HEXCOLORBASE.grey);
-            Controller_menuChooseHero.Instance.chooseButtonDeactivateMethod();
+            Controller_menuChooseHero.Instance.chooseButtonDeactivateMethod(null);
             Go.to(Controller_menuChooseHero.Instance.ObjNotAllowed, 0.3f, new GoTweenConfig()
             .scale(new Vector3(1f, 1, 1f), false).setEaseType(GoEaseType.BackOut));
         }
         else {
-            Controller_menuChooseHero.Instance.ProceedButtonActivateMethod();
+            Controller_menuChooseHero.Instance.ProceedButtonActivateMethod(null);
             // Collapsing Y scale to 0 hides the panel.
             Go.to(Controller_menuChooseHero.Instance.ObjNotAllowed, 0.3f, new GoTweenConfig()
                    .scale(new Vector3(1, 0f, 1), false).setEaseType(GoEaseType.BackIn));

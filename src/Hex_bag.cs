@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Vexe.Runtime.Extensions;
 using I2.Loc;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vexe.Runtime.Extensions;
 
 /// <summary>
 /// Button tile that switches on only once; later clicks still run the base click action.

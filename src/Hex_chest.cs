@@ -1,9 +1,6 @@
 using UnityEngine;
-using SpriteUtils;
 using System;
 using PathologicalGames;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 /// <summary>
 /// Chest that drops in with a fall animation, becomes clickable after landing, and on open hands

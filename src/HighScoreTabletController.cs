@@ -48,7 +48,7 @@ public class HighScoreTabletController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Messenger.Broadcast<System.Action>("CameraBlackUnFade");
+        Messenger.Broadcast<System.Action>("CameraBlackUnFade", null);
         StartCoroutine(coLoadTexts());
     }
 

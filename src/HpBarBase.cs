@@ -1,4 +1,3 @@
-using Holoville.HOTween.Core;
 
 /// <summary>
 /// Layer hooks are empty by default, so subclasses override only the ones they need.

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 public class HpBarHandlerElite : HpBarBase 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Melnetor_game.Items;
 
 /// <summary>
 /// Holy shield that absorbs exactly one hit, then fades and removes itself.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween.Core;
-using Holoville.HOTween;
 using PathologicalGames;
 
 public class Key : ParentObject 

@@ -1,9 +1,6 @@
 using Newtonsoft.Json;
 using UnityEngine;
 using System;
-using UniRx;
-using GoKitMinimal;
-using UMP.CodeBind;
 
 /// <summary>
 /// Unique global item whose found state is stored per save slot under the tag "itemsUnique_" plus

@@ -1,8 +1,5 @@
-using Assets.Scripts.UI._2D;
 using System;
-using UMP.CodeBind;
 using UnityEngine;
-using GoKitMinimal;
 
 /// <summary>
 /// Trophy whose only lasting effect is applied when it is saved.

@@ -1,8 +1,5 @@
-using Assets.Scripts.UI._2D;
 using System;
-using UMP.CodeBind;
 using UnityEngine;
-using GoKitMinimal;
 
 /// <summary>
 /// Trophy that opens the boss tower on pickup and adds a gold bonus on save.

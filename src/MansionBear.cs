@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-using Assets.Scripts.UI._2D;
-using UMP.CodeBind;
-using GoKitMinimal;
 
 /// <summary>
 /// Dodge trophy with DURABILITY and MAGICRESIST values of 5; pickup opens the boss tower.

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-using Assets.Scripts.UI._2D;
-using UMP.CodeBind;
-using GoKitMinimal;
 
 /// <summary>
 /// HP trophy worth 10 that also opens the boss tower on pickup.

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-using Assets.Scripts.UI._2D;
-using GoKitMinimal;
-using UMP.CodeBind;
 
 /// <summary>
 /// HP trophy worth 5, half of the bread's value; its pickup also opens the boss tower.

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
-using UniRx;
-using GoKitMinimal;
 
-using Assets.Scripts.UI._2D;
-using UMP.CodeBind;
 
 /// <summary>
 /// Trophy that opens the boss tower and adds a gold bonus when saved.

@@ -1,8 +1,5 @@
-using Assets.Scripts.UI._2D;
 using System;
-using UMP.CodeBind;
 using UnityEngine;
-using GoKitMinimal;
 
 /// <summary>
 /// Trophy that opens the boss tower; it gives no start-of-run effect.

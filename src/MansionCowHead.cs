@@ -1,8 +1,5 @@
-using Assets.Scripts.UI._2D;
 using System;
-using UMP.CodeBind;
 using UnityEngine;
-using GoKitMinimal;
 
 /// <summary>
 /// Trophy flown to global button 3, raising LootLuck by 5 at run start.

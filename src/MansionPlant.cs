@@ -38,7 +38,7 @@ public class MansionPlant : MansionItem
 		if (UnityEngine.Random.value > 0.15f)
 			return;
 		
-		if (GameController.Instance.dungeonLevel.floor.floorType != FLOORTYPE.COMMON)
+		if (GameController.Instance.dungeonLevel.floor.floorType != DUNGEONFLOORTYPE.normal)
 			return;
 
 		List<ObjectMonster> PlantTargets = ObjectMonster.AllMonsterList.FindAll (delegate (ObjectMonster _m) {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PathologicalGames;
+using DungelotDataClassLibrary;
 
 public class MapBgHandler : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using I2.Loc;
-using Prime31;
 
 using PathologicalGames;
 using System.Collections;

@@ -6,7 +6,6 @@ using I2.Loc;
 
 using DG.Tweening;
 
-using CMTalk;
 using Random = UnityEngine.Random;
 /// <summary>
 /// Read-only summary of a finished dungeon: its name, description, floor count, kills, deaths and

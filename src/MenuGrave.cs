@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
-using CMTalk;
 using Random = UnityEngine.Random;
 using I2.Loc;
 /// <summary>

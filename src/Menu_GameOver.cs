@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
-using ProtoBuf;
 using System.Collections;
 using System;
 using PathologicalGames;

@@ -34,7 +34,7 @@ public class MiniGameGraveFloor : MiniGameBase
         DataController.CurrentData.currentDungeonData.FloorDieProgress[
            (HEROCLASS)System.Enum.Parse(typeof(HEROCLASS), DataController.CurrentData.current_hero.heroID)].Remove(lvl);
         //openMENU
-        if (GameController.Instance.GameModeType == GAMEMODE.dungeon || AdvanceSingleton<GlobalController>.Instance.isPax)
+        if (GameController.Instance.GameModeType == GameController.GAMEMODETYPE.normal || AdvanceSingleton<GlobalController>.Instance.isPax)
         {
             Go.Wait(this, 1f,
                 delegate(AbstractGoTween _obj)

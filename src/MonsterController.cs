@@ -1,6 +1,4 @@
 using UnityEngine;
-using ES2Internal;
-using MonsterLoveWorld;
 
 public  partial class MonsterController : ObjectController {
 

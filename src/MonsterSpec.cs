@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Newtonsoft.Json.Bson;
-using TransientDataClasses;
 using DungelotDataClassLibrary;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DarkTonic.MasterAudio;
-using ProtoBuf;
 using System;
 using I2.Loc;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using ProtoBuf;
 
 /// <summary>
 /// Monster tip whose screen fades in from a fader sprite.

@@ -1,4 +1,3 @@
-using Melnetor_game.Items;
 
 /// <summary>
 /// Pamphlet effect that lasts 5 turns. When it ends, it removes the PamphletEff attack buffs from

@@ -1,4 +1,3 @@
-using Melnetor_game.Items;
 
 /// <summary>
 /// Parry halves incoming damage with a chance given as a percentage.

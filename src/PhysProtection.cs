@@ -1,4 +1,3 @@
-using Melnetor_game.Items;
 /// <summary>
 /// Permanent physical resist (timeRemaining -1) that merges with existing instances.
 /// </summary>

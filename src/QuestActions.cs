@@ -2,11 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using I2.Loc;
-using DarkTonic.MasterAudio;
-using Holoville.HOTween;
-using Holoville.HOTween.Plugins;
-using Valdavio;
-using BrinevelTools;
 
 /// <summary>
 /// Shared effect helpers that quest buttons and plot nodes call through the handler; each quest

@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 
 using I2.Loc;
-using DarkTonic.MasterAudio;
 
-using Valdavio;
 
 /// <summary>
 /// The dungeon is a random chain of one to three rooms plus a closing hall, walked one room per

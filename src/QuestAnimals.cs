@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using I2.Loc;
-using DarkTonic.MasterAudio;
-using Valdavio;
 
 /// <summary>
 /// One choice ends the encounter; feeding needs meat and chanting needs a Witch.

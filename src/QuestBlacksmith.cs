@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using I2.Loc;
-using DarkTonic.MasterAudio;
 
-using Valdavio;
 
 /// <summary>
 /// Handing over an iron ingot gives one item rolled from ItemRefs.

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using I2.Loc;
-using DarkTonic.MasterAudio;
 
-using Valdavio;
 
 /// <summary>
 /// Exploring gives a weighted random result; a lantern leads straight to the good result and uses

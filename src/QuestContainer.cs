@@ -9,7 +9,7 @@ public class QuestContainer : Icountable
     public string id;
     private float _item_chance;
     public QuestConditionDelegate ConditionEvent;
-    public QuestContainer(string id, float chance, QuestConditionDelegate ConditionEvent)
+    public QuestContainer(string id, float chance, QuestConditionDelegate ConditionEvent = null)
     {
         this.id = id;
         this._item_chance = chance;

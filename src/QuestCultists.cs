@@ -2,10 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using I2.Loc;
-using DarkTonic.MasterAudio;
 
-using Valdavio;
-using BrinevelTools;
 
 /// <summary>
 /// Joining costs 10 HP and raises morale by 3; leaving lowers morale by 3.

@@ -19,8 +19,12 @@ public abstract class RawGameItem : IDescribable {
 
     public static Dictionary<string, RawGameItem> allItems = new Dictionary<string, RawGameItem>();
 
-    public abstract void GetItem(Transform objRaw, System.Action Complete);
+    public abstract void GetItem(Transform objRaw, System.Action Complete = null);
     public abstract string[] ReturnDescription(HEXCOLORBASE hexColor);
+
+    public string ReturnType() {
+        return GetType().Name;
+    }
 
     static public RawGameItem ReturnItem(string id) {
         // Throws KeyNotFoundException for an unknown id rather than returning null.

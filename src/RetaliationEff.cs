@@ -1,4 +1,3 @@
-using Melnetor_game.Items;
 
 /// <summary>
 /// Attack buff that lasts one battle turn. Each extension adds another stack of +1 AT.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Melnetor_game.Items;
 
 /// <summary>
 /// Raises the hero's attack by a third of base AT for two battle turns.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Melnetor_game.Items;
 
 /// <summary>
 /// Shock lowers ACCURACY by 50 for three turns and merges on reapply.

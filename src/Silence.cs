@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using Melnetor_game.Items;
 
 /// <summary>
 /// Silence lasts three turns on the hero and locks the spell book. On monsters it ends with their

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31.ZestKit;
 
 /// <summary>
 /// One tray slot showing a hero skill found by ID; locked until the hero reaches the skill's unlock

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31.ZestKit;
 
 
 /// <summary>

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Melnetor_game.Items;
-using GameField;
-using Heroes;
 
 /// <summary>
 /// Sleep applies only to monsters of type 0. It ends when its timer runs out, when the monster

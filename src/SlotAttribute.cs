@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31.ZestKit;
 using System;
 using I2.Loc;
 

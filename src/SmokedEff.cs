@@ -1,5 +1,4 @@
 using System;
-using Melnetor_game.Items;
 /// <summary>
 /// Adds +30 Dodge to a monster until its next hit or miss. The timer and KillEffect do nothing.
 /// </summary>

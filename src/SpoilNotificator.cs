@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.SimpleAndroidNotifications;
-using Prime31.ZestKit;
 using I2.Loc;
 
 public class SpoilNotificator : MonoBehaviour 

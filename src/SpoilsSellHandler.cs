@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Prime31.ZestKit;
 
 /// <summary>
 /// Tavern panel that shows each sell item popping in, counts the gold, waits for a tap, then pays

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Prime31.ZestKit;
 
 /// <summary>
 /// Ambient animal that waits a random 8 to 25s, plays "Look", then crosses between 0 and

@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using I2.Loc;
-using Assets.SimpleAndroidNotifications;
-using Prime31.ZestKit;
 
 /// <summary>
 /// CoEnable is empty here; subclasses override it.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Prime31.ZestKit;
 
 public class StartScene : MonoBehaviour
 {

@@ -20,7 +20,7 @@ public class TestController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.A))
         {
             GameObject g = GameObject.Instantiate(Resources.Load("quest_scarecrow"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-            g.transform.GetComponent<Menu_base>().CoEnable();
+            g.transform.GetComponent<Menu_base>().CoEnable(null);
         }
     }
 }

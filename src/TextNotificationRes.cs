@@ -2,11 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-using DarkTonic.MasterAudio;
 
-using ES2;
 using I2.Loc;
-using DG.DOTweenAnimation_Extensions;
 
 /// <summary>
 /// Popup text settings, defaulting to layer gui, order 3 and a 0.2 second delay.

@@ -16,7 +16,7 @@ public class TipPlant : Menu_base
     protected override void INI(Hashtable h)
     {
         // The list is built before base.INI runs, which may send a message.
-        List<ObjectMonster> monstersList = ObjectMonster.AllMonsterList.FindAll((_m) => { return (_m.monsterType == CREATURETYPE.Monster && _m.GetComponent<Archer>() == null); });
+        List<ObjectMonster> monstersList = ObjectMonster.AllMonsterList.FindAll((_m) => { return (_m.monsterType == MONSTERTYPE.enemy && _m.GetComponent<Archer>() == null); });
 
         base.INI(h);
         ObjectMonster creatureObj = monstersList.GetRandomFromList2();

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
+using DungelotDataClassLibrary;
 
 /// <summary>
 /// Scene controller for the treasury: places the current hero, answers taps on it with a speech

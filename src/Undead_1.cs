@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Regular undead level with 7 floors, a tavern and a boss floor; a win records the win state and

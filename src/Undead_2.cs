@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using tsv;
-using UD;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ModelShark;
 using System;
 #pragma warning disable 414
 #pragma warning disable 109
@@ -38,7 +37,7 @@ public class Undead_5 : DungeonLevel {
     nameID = "undead_5";
     GameController.Instance.GameEndLostEvent += LoadLost;
     GameController.Instance.GameEndWinEvent += LoadWin;
-    blockAppearEffects.Add(new BlockEffects("bat_fly"));
+    blockAppearEffects.Add(new BlockEffects("bat_fly", 0.15f));
 
     dungeonEventIdList = new List<string> { "dEvent_dark", "dEvent_stones", "dEvent_dragonGas", "dEvent_ancientCoins",
       "dEvent_antiMage", "dEvent_healPool", "dEvent_BlackOverlord" };

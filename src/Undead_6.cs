@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ModelShark;
 using System;
 #pragma warning disable 414
 #pragma warning disable 109
@@ -52,7 +51,7 @@ public class Undead_6 : DungeonLevel {
     }
     
     GameController.Instance.GameEndLostEvent += LoadLost;
-    blockAppearEffects.Add(new BlockEffects("bat_fly"));
+    blockAppearEffects.Add(new BlockEffects("bat_fly", 0.15f));
 
     // The boss GUI and creature are created hidden up front, so SpawnBoss only has to switch them
     // on.

@@ -135,8 +135,8 @@ public class Undead_7 : DungeonLevel
         {
             DungeonFloor fl = floorList.GetRandomFromList();
             fl.AddData(new ObjectSymbolRawData('E', new Vector2(1f, 2f),
-                new List<int[,]> {ObjectGenerator.bitMask2}, new[] { 'x', 'p', 'm' }, 100, guaranteedToSpawn: true,
-                maxSpawnAmount: 5));
+                new List<int[,]> {ObjectGenerator.bitMask2}, new[] { 'x', 'p', 'm' }, 100, isGlobal: true,
+                globalVals: 5));
         }
 
         // One 'p' entry per normal floor on average, but picks are random with replacement, so
@@ -145,8 +145,8 @@ public class Undead_7 : DungeonLevel
         {
             DungeonFloor fl = floorList.GetRandomFromList();
             fl.AddData(new ObjectSymbolRawData('p', new Vector2(1f, 3f),
-                new List<int[,]> { ObjectGenerator.bitMask2 }, new[] { 'x', 'p' }, 1f, guaranteedToSpawn: true,
-                maxSpawnAmount: 5));
+                new List<int[,]> { ObjectGenerator.bitMask2 }, new[] { 'x', 'p' }, 1f, isGlobal: true,
+                globalVals: 5));
         }
 
         // About a 25% chance per generation to add one 'c' object; here the pool is all floors,
@@ -158,8 +158,8 @@ public class Undead_7 : DungeonLevel
             {
                 DungeonFloor fl = floorList.GetRandomFromList();
                 fl.AddData(new ObjectSymbolRawData('c', new Vector2(1f, 1f),
-                    new List<int[,]> { ObjectGenerator.bitMask2 }, new[] { 'x', 'p' }, 1f, guaranteedToSpawn: true,
-                    maxSpawnAmount: 5));
+                    new List<int[,]> { ObjectGenerator.bitMask2 }, new[] { 'x', 'p' }, 1f, isGlobal: true,
+                    globalVals: 5));
             }
         }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PathologicalGames;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 public class block_spell : ParentObject {
     [SerializeField]
@@ -44,7 +43,7 @@ public class block_spell : ParentObject {
         anim.StopAnims();
         objShadow.SetActive(false);
         // Moves the scroll to the GUI layer so it is drawn over the interface during the flight.
-        anim.ChangeLayerID("gui");
+        anim.ChangeLayerID("gui", -1);
         if (!GlobalController.Instance.isAlternativeGui){
             // In the standard GUI the skill is counted at once, and the scroll flies to the hero
             // book.

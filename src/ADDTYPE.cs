@@ -1,0 +1,6 @@
+public enum ADDTYPE
+{
+	add,
+	substract,
+	divide
+}

@@ -1,0 +1,7 @@
+public enum BLOBPOINTER
+{
+	up,
+	down,
+	left,
+	right
+}

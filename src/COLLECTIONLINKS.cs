@@ -1,0 +1,4 @@
+public enum COLLECTIONLINKS
+{
+	Dungeon
+}

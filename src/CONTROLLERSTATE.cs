@@ -1,0 +1,5 @@
+public enum CONTROLLERSTATE
+{
+	SpawnViewObj,
+	ShowText
+}

@@ -1,0 +1,1 @@
+public delegate void ControllerCallback<T, U>(T a, U b);

@@ -1,0 +1,2 @@
+public delegate void CreatureCallback<T>(T a);
+public delegate void CreatureCallback<T, U>(T a, U b);

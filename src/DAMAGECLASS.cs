@@ -1,0 +1,5 @@
+public enum DAMAGECLASS
+{
+	melee,
+	ranged
+}

@@ -1,0 +1,7 @@
+public enum DUNGEONBLOCKSTATE
+{
+	undiscovered,
+	discovered,
+	opened,
+	blocked
+}

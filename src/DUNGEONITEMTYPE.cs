@@ -1,0 +1,11 @@
+public enum DUNGEONITEMTYPE
+{
+	weapon,
+	armor,
+	leftHand,
+	artifact,
+	consumable,
+	instantEffect,
+	nonusable,
+	showArtifact
+}

@@ -1,0 +1,10 @@
+public enum DUNGEONITEMUSETYPE
+{
+	single,
+	singleFriendly,
+	global,
+	selfSkill,
+	alchemy,
+	equipArtifact,
+	equipLeft
+}

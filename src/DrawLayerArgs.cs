@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Payload of Creature.SetDrawLayer.
+/// </summary>
+public class DrawLayerArgs : EventArgs
+{
+
+}

@@ -1,0 +1,9 @@
+public enum ELEMENT
+{
+	none,
+	phys,
+	fire,
+	ice,
+	venom,
+	shock
+}

@@ -1,0 +1,8 @@
+public enum EQUIPTYPE
+{
+	Backpack,
+	RightHand,
+	LeftHand,
+	Armor,
+	Relic
+}

@@ -1,0 +1,3 @@
+public delegate void GameCallback();
+public delegate void GameCallback<T>(T a);
+public delegate void GameCallback<T, U>(T a, U b);

@@ -1,0 +1,5 @@
+public enum HEROROOMTYPE
+{
+	choosing,
+	chosen
+}

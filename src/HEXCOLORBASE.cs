@@ -1,0 +1,8 @@
+public enum HEXCOLORBASE
+{
+	dark,
+	light,
+	lightMed,
+	lightMonochrome,
+	grey
+}

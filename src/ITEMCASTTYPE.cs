@@ -1,0 +1,8 @@
+public enum ITEMCASTTYPE
+{
+	noCast,
+	equip,
+	selfEffect,
+	spellEffect,
+	throwEffect
+}

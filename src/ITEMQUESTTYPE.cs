@@ -1,0 +1,5 @@
+public enum ITEMQUESTTYPE
+{
+	food,
+	bomb
+}

@@ -1,0 +1,6 @@
+public enum ITEMSTATUS
+{
+	CanFind,
+	CanBuy,
+	AlreadyHave
+}

@@ -1,0 +1,4 @@
+public interface Icontainable
+{
+	void GetItem(string itemID);
+}

@@ -1,0 +1,4 @@
+public interface Icountable
+{
+	float item_chance { get; }
+}

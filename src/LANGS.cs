@@ -1,0 +1,5 @@
+public enum LANGS
+{
+	english,
+	russian
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The hero's layer behaviour.
+/// </summary>
+public class LayerBehaviourHero : LayerBehaviour
+{
+
+}

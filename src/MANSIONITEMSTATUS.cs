@@ -1,0 +1,5 @@
+public enum MANSIONITEMSTATUS
+{
+	canBuy,
+	alreadyHave
+}

@@ -1,0 +1,6 @@
+public enum MAPBLOCKGOODTYPE
+{
+	ico_gold,
+	item_greenCrystal,
+	item_redCrystal
+}

@@ -1,0 +1,1 @@
+public delegate void MapActionsCallBack(string id, object obj);

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the controllers of dungeon objects (MonsterController).
+/// </summary>
+public class ObjectController : MonoBehaviour {
+}

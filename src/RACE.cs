@@ -1,0 +1,8 @@
+public enum RACE
+{
+	CommonRace,
+	UndeadRace,
+	SandRace,
+	GreenskinRace,
+	DemonRace
+}

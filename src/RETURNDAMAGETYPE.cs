@@ -1,0 +1,5 @@
+public enum RETURNDAMAGETYPE
+{
+	byHero,
+	byItem
+}

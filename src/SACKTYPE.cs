@@ -1,0 +1,6 @@
+public enum SACKTYPE
+{
+	small,
+	medium,
+	big
+}

@@ -1,0 +1,5 @@
+public enum SKILLTYPE
+{
+	active,
+	passive
+}

@@ -1,0 +1,6 @@
+public enum SKILLUSETYPE
+{
+	ONCHARGE,
+	hero,
+	singleFriendly
+}

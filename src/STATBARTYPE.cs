@@ -1,0 +1,9 @@
+public enum STATBARTYPE
+{
+	hp,
+	at,
+	sh,
+	crit,
+	magicResist,
+	durabArmor
+}

@@ -1,0 +1,11 @@
+public enum TEXTCOLORTYPE
+{
+	white,
+	silver,
+	silverBlue,
+	golden,
+	orange,
+	green,
+	purple,
+	red
+}

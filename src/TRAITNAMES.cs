@@ -1,0 +1,43 @@
+/// <summary>
+/// Trait names as in Trait.TRAITIDLIST (a trait takes its Name from ToString).
+/// </summary>
+public enum TRAITNAMES
+{
+	None,
+	Bloodless,
+	Dodger,
+	Tank,
+	Terrifying,
+	Greedy,
+	Archer,
+	Explosive,
+	Barricade,
+	Immune,
+	Bite,
+	Necromancer,
+	Cannibalism,
+	Antimage,
+	Spiked,
+	ManaEater,
+	Spurt,
+	Shaman,
+	Healer,
+	Trapper,
+	Rage,
+	Agression,
+	Bloodhunger,
+	Contrattacker,
+	Windfury,
+	Stealth,
+	VitalPower,
+	Sniper,
+	DeathMark,
+	Clumsy,
+	Taunt,
+	SpellEater,
+	Thief,
+	MotherEarth,
+	Scout,
+	Piercing,
+	Miasma
+}

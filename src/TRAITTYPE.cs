@@ -1,0 +1,6 @@
+public enum TRAITTYPE
+{
+	trait,
+	battlecry,
+	deathrattle
+}

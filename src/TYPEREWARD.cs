@@ -1,0 +1,5 @@
+public enum TYPEREWARD
+{
+	gold,
+	redCrystal
+}

@@ -1,0 +1,6 @@
+public enum VITALVALUETYPE
+{
+	baseValue,
+	adjustedBaseValue,
+	currentValue
+}
