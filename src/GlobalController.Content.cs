@@ -160,6 +160,14 @@ public partial class GlobalController
 		new MansionHoadricCube().AddPrice(100);
 		new MansionOrb().AddPrice(100);
 		new MansionPodkova().AddPrice(100);
+
+		// The bomb bottles trophy has no class of its own; GameStatics reads its bought state.
+		MansionItem bottles = new MansionItem();
+		bottles.itemName = "MansionBottles";
+		bottles.MansionItemPrice = 100;
+		RawGameItem.allItems.Add(bottles.itemName, bottles);
+		MansionItem.MansionItemsDict.Add(bottles.itemName, bottles);
+		bottles.LoadItem();
 	}
 
 	/// <summary>

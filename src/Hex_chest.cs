@@ -330,7 +330,7 @@ public class Hex_chest :ParentObject
 		if (ScaleItemTween != null)
 			ScaleItemTween.complete ();
 			
-		ScaleItemTween = Go.to (itemSprite, 0.2f, new GoTweenConfig ().vector3Prop ("Scale", new Vector3 (0.75f, 0.75f, 0.75f), false).setIterations(2, GoLoopType.PingPong).setEaseType (GoEaseType.SineInOut));
+		ScaleItemTween = Go.to (itemSprite, 0.2f, new GoTweenConfig ().vector3Prop ("scale", new Vector3 (0.75f, 0.75f, 0.75f), false).setIterations(2, GoLoopType.PingPong).setEaseType (GoEaseType.SineInOut));
 
 		if (slot == null) 
 		{

@@ -30,6 +30,6 @@ namespace UnityEngine
 			loadedLevelName = name;
 		}
 		public static void OpenURL(string url) { OpenedURL = url; Debug.Log("OpenURL: " + url); }
-		public static void Quit() { QuitRequested = true; }
+		public static void Quit() { QuitRequested = true; Engine.SendToAll("OnApplicationQuit"); }
 	}
 }

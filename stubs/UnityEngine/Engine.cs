@@ -39,13 +39,12 @@ namespace UnityEngine
 			Time.frameCount++;
 
 			RunStarts();
-			foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled && b.started) Send(b, "FixedUpdate", null);
-			StepCoroutines(Coroutine.WaitKind.FixedUpdate);
+			MouseEvents();
 			foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled && b.started) Send(b, "Update", null);
 			RunInvokes();
-			StepCoroutines(Coroutine.WaitKind.Frame);
+			StepCoroutines();
 			foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled && b.started) Send(b, "LateUpdate", null);
-			StepCoroutines(Coroutine.WaitKind.EndOfFrame);
+			foreach (Camera c in FindObjects(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToList()) SendToObject(c.gameObject, "OnPostRender", null);
 			RunDestroys();
 			Input.EndFrame();
 		}
@@ -53,6 +52,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); destroys.Clear(); withCoroutines.Clear(); Exceptions.Clear();
+			mouseOver = mouseDown = null;
 			RequestedLevel = null;
 			Time.Reset();
 			Input.Reset();
@@ -67,7 +67,7 @@ namespace UnityEngine
 		{
 			if (type == typeof(GameObject)) return LiveObjects().Where(g => g.activeInHierarchy).Cast<Object>().ToList();
 			return LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-				.Where(c => !c.destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).Cast<Object>().ToList();
+				.Where(c => !c.destroyed && type.IsInstanceOfType(c)).Cast<Object>().ToList();
 		}
 		internal static IEnumerable<GameObject> Roots() { return LiveObjects().Where(g => g.transform.parent == null).ToList(); }
 
@@ -185,6 +185,25 @@ namespace UnityEngine
 				}
 		}
 
+		// OnMouseOver/Exit for the collider under the mouse (main camera), OnMouseDown/Up on the left button, as the engine sends them
+		static GameObject mouseOver, mouseDown;
+		static void MouseEvents()
+		{
+			Camera cam = Camera.main;
+			GameObject hit = null;
+			if (cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit h, cam.farClipPlane, cam.cullingMask)) hit = h.collider.gameObject;
+			if (mouseOver != hit && mouseOver) SendToObject(mouseOver, "OnMouseExit", null);
+			mouseOver = hit;
+			if (hit == null) return;
+			SendToObject(hit, "OnMouseOver", null);
+			if (Input.GetMouseButtonDown(0)) { mouseDown = hit; SendToObject(hit, "OnMouseDown", null); }
+			if (Input.GetMouseButtonUp(0) && mouseDown) { SendToObject(mouseDown, "OnMouseUp", null); mouseDown = null; }
+		}
+		internal static void SendToAll(string method)
+		{
+			foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled) Send(b, method, null);
+		}
+
 		static void RunInvokes()
 		{
 			foreach (MonoBehaviour b in Behaviours())
@@ -202,19 +221,20 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
+			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
 			var c = new Coroutine(owner, routine);
 			owner.coroutines.Add(c);
 			if (!withCoroutines.Contains(owner)) withCoroutines.Add(owner);
 			c.Step();
 			return c;
 		}
-		static void StepCoroutines(Coroutine.WaitKind kind)
+		static void StepCoroutines()
 		{
 			foreach (MonoBehaviour b in withCoroutines.ToList())
 			{
 				if (b.destroyed) { withCoroutines.Remove(b); continue; }
 				foreach (Coroutine c in b.coroutines.ToList())
-					if (!c.done && c.startFrame < Time.frameCount && c.Ready(kind)) c.Step();
+					if (!c.done && c.Ready()) c.Step();
 				if (b.coroutines.Count == 0) withCoroutines.Remove(b);
 			}
 		}
