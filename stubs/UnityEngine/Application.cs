@@ -24,6 +24,8 @@ namespace UnityEngine
 		public static string OpenedURL { get; private set; }
 		public static bool QuitRequested { get; private set; }
 
+		internal static void Reset() { loadedLevelName = ""; OpenedURL = null; QuitRequested = false; }
+
 		public static void LoadLevel(string name)
 		{
 			Engine.LoadLevel(name);

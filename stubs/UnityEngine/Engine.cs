@@ -49,14 +49,47 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
+		// the objects dropped count as destroyed (== null) from then on; no messages are sent
 		public static void Reset()
 		{
-			objects.Clear(); destroys.Clear(); withCoroutines.Clear(); Exceptions.Clear();
+			foreach (GameObject g in objects.Concat(resources.Values.OfType<GameObject>()).ToList())
+				foreach (GameObject d in g.SelfAndDescendants().ToList())
+				{
+					foreach (Component c in d.components)
+					{
+						c.destroyed = true;
+						if (c is MonoBehaviour mb) { mb.coroutines.Clear(); mb.invokes.Clear(); }
+					}
+					d.destroyed = true;
+				}
+			objects.Clear(); destroys.Clear(); withCoroutines.Clear(); Exceptions.Clear(); resources.Clear();
 			mouseOver = mouseDown = null;
 			RequestedLevel = null;
 			Time.Reset();
 			Input.Reset();
-			Application.loadedLevelName = "";
+			Application.Reset();
+		}
+
+		// ---- the project's Resources folder: prefabs and other assets the host puts there ----
+		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
+		// A GameObject put here becomes an asset (a prefab): out of the scene, never active, so components added to it
+		// afterwards get no Awake; Instantiate makes live copies of it.
+		public static void SetResource(string path, Object asset)
+		{
+			resources[path] = asset;
+			if (asset is GameObject go)
+			{
+				go.transform.SetParent(null, true);
+				go.asset = true;
+				foreach (GameObject g in go.SelfAndDescendants()) objects.Remove(g);
+				RefreshActive(go);
+			}
+		}
+		internal static Object GetResource(string path, Type type)
+		{
+			if (!resources.TryGetValue(path, out Object o)) return null;
+			if (type.IsInstanceOfType(o)) return o;
+			return o is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
 
 		// ---- registry ----
@@ -69,7 +102,7 @@ namespace UnityEngine
 			return LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
 				.Where(c => !c.destroyed && type.IsInstanceOfType(c)).Cast<Object>().ToList();
 		}
-		internal static IEnumerable<GameObject> Roots() { return LiveObjects().Where(g => g.transform.parent == null).ToList(); }
+		internal static IEnumerable<GameObject> Roots() { return LiveObjects().Where(g => g.transform.parent == null && !g.asset).ToList(); }
 
 		internal static Type FindType(string name)
 		{
@@ -150,10 +183,11 @@ namespace UnityEngine
 			methodCache[key] = m;
 			return m;
 		}
-		internal static bool Send(Component c, string method, object arg)
+		// engine messages take no argument; SendMessage also reaches a one-parameter method with the value (default when none)
+		internal static bool Send(Component c, string method, object arg, bool message = false)
 		{
 			MethodInfo m = FindMethod(c.GetType(), method, arg == null ? 0 : 1);
-			if (m == null && arg == null) m = FindOptionalArg(c.GetType(), method);
+			if (m == null && arg == null && message) m = FindOptionalArg(c.GetType(), method);
 			if (m == null) return false;
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { arg };
 			object result;
@@ -167,11 +201,11 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(type, name, 1);
 			return m != null && m.GetParameters().Length == 1 ? m : null;
 		}
-		internal static bool SendToObject(GameObject go, string method, object arg)
+		internal static bool SendToObject(GameObject go, string method, object arg, bool message = false)
 		{
 			bool any = false;
 			foreach (Component c in go.components.ToList())
-				if (c is MonoBehaviour && !c.destroyed) any |= Send(c, method, arg);
+				if (c is MonoBehaviour && !c.destroyed) any |= Send(c, method, arg, message);
 			return any;
 		}
 
@@ -293,15 +327,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
 		{
 			if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcGo == null)
-			{
-				var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, new Dictionary<Object, Object>(), true);
-				copy.destroyed = false;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject root = CloneTree(srcGo, map);
 			root.name = srcGo.name + "(Clone)";

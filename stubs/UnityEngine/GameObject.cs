@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal bool active = true;
 		internal bool notifiedActive;
 		internal bool dontDestroyOnLoad;
+		internal bool asset;
 		Transform tr;
 
 		public GameObject() : this("New Game Object") { }
@@ -52,7 +53,7 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && !destroyed && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return active && !destroyed && !asset && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value)
 		{
 			if (active == value) return;
@@ -99,7 +100,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			bool any = Engine.SendToObject(this, methodName, value);
+			bool any = Engine.SendToObject(this, methodName, value, true);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Resources (text files under Engine.ResourcesPath come back as TextAssets; prefabs and art are not there, so they load as null) and TextAsset.
+// Stand-in for the Unity engine (UnityEngine): Resources (assets the host put there with Engine.SetResource, and text files under Engine.ResourcesPath as TextAssets; anything else, as prefabs and art not put there, loads as null) and TextAsset.
 using System;
 using System.IO;
 using System.Text;
@@ -33,8 +33,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object Load(string path) { return LoadText(path); }
-		public static Object Load(string path, Type systemTypeInstance) { return systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? LoadText(path) : null; }
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			return Engine.GetResource(path, systemTypeInstance) ?? (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? LoadText(path) : null);
+		}
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 	}
 }
