@@ -28,8 +28,9 @@ static class Program
 		for (int frame = 0; Engine.RequestedLevel == null && frame < 600; frame++)
 		{
 			Engine.Frame(1f / 60f);
-			string now = (logo0.activeSelf ? "logo_0" : "logo_1") + ", background alpha " + background.color.a.ToString("0.0");
-			if (now != shown)
+			float alpha = background.color.a;
+			string now = (logo0.activeSelf ? "logo_0" : "logo_1") + (alpha < 0.01f ? " shown" : alpha > 0.99f ? " behind black" : null);
+			if (now.Contains(" ") && now != shown)
 				Console.WriteLine("{0,5:0.00}s  {1}", Time.time, shown = now);
 		}
 		Console.WriteLine("level asked for: " + (Engine.RequestedLevel ?? "none"));

@@ -193,7 +193,6 @@ public class AchievementManager : MonoBehaviour
 			RefreshAchievements ();
 		}
 			else{
-				obj.GetComponent<AchievementHandler> ().AchievementCompleted (a);
 				a.FinishEvent -= ShowFinishedHiddenAchievement;
 				a.isActive = false;
 				a.isFinished = true;

@@ -10,5 +10,6 @@ public enum DUNGEONFLOORTYPE
 	pit,
 	pitPrep,
 	pitReward,
-	random
+	// The normal floor as Block reads it: its contents come from the floor's ObjectGenerator.
+	random = normal
 }

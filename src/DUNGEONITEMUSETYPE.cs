@@ -3,7 +3,8 @@ public enum DUNGEONITEMUSETYPE
 	single,
 	singleFriendly,
 	global,
-	selfSkill,
+	// The bag's use handler names the items used on the hero at once (set as global) by this name.
+	selfSkill = global,
 	alchemy,
 	equipArtifact,
 	equipLeft

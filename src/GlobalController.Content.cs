@@ -35,6 +35,7 @@ public partial class GlobalController
 		Trait.traitsDictionary.Clear();
 		Trait.TraitsList.Clear();
 		CustomFloorSpec.allFloorSpecs.Clear();
+		DialogNodeRes.Dialogs.Clear();
 
 		AddTradeSpecs();
 		AddRawItems();
@@ -46,6 +47,11 @@ public partial class GlobalController
 		new WorldActInfo(WORLDTYPE.undead, "globalmap", "acts/act_1", "acts/act_1_description");
 		new WorldActInfo(WORLDTYPE.forest, "globalmap", "acts/act_2", "acts/act_2_description");
 		new WorldActInfo(WORLDTYPE.desert, "globalmap", "acts/act_3", "acts/act_3_description");
+
+		// The intro on the map of the acts (CinematicWorldMap): the lands break after line 3 and the
+		// portals show with line 4.
+		for (int i = 0; i < 8; i++)
+			new DialogNodeRes("intro", i, "intro/intro_" + i);
 
 		new DungeonTileSpec(WORLDTYPE.undead, 2, 2, 2, 2, 2);
 		new DungeonTileSpec(WORLDTYPE.forest, 2, 2, 2, 2, 2);

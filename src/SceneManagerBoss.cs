@@ -222,6 +222,7 @@ public class SceneManagerBoss : MonoBehaviour {
             InputBossCow.Instance.SetAttackAllowance();
             ControllerItemsMenu.Instance.isButtonBlocked = false;
             ControllerSkills.Instance.isButtonBlocked = false;
+            CheckTutorial();
         });
 
         StartEvent();

@@ -13,11 +13,11 @@ public class ItemsTests
 		Host.Fresh();
 		Dungeon run = new Dungeon(HEROCLASS.Paladin);
 		ObjectHero hero = ObjectHero.Instance;
-		hero.HP_VAL -= 15;
+		hero.HP_VAL = 5;
 		float hp = hero.HP_VAL;
 
-		GameController.Instance.TryAddItemToInvetory("HealPotion");
-		GameController.Instance.TryAddItemToInvetory("HealPotion");
+		GameController.Instance.TryAddItemToInvetory("HealPotionAlchemist");
+		GameController.Instance.TryAddItemToInvetory("HealPotionAlchemist");
 		Host.RunUntil(() => false, 1.5f);
 		Assert.Empty(Engine.Exceptions);
 		Assert.Equal(2, run.slots[0].amount);
@@ -27,7 +27,7 @@ public class ItemsTests
 		Messenger.Broadcast("event_useItem");
 		Host.RunUntil(() => false, 1.5f);
 		Assert.Empty(Engine.Exceptions);
-		Assert.Equal(hp + 10, hero.HP_VAL);
+		Assert.Equal(hp + 20, hero.HP_VAL);
 		Assert.Equal(1, run.slots[0].amount);
 	}
 }

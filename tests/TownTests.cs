@@ -5,102 +5,61 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-// What the town's menus and the run's payments stand on, built as the scenes and prefabs would hold it.
-static class TownHost
+public class TownTests
 {
-	// A new game on slot 1: the persistent controller and the slot's data with all content registered.
-	public static void NewGame(int coins)
+	// A new game on slot 1 with the coins saved: the persistent controller and the slot's data with all content.
+	static void NewGame(int coins)
 	{
+		Host.Fresh();
 		new GameObject("GlobalController").AddComponent<GlobalController>();
 		DataController.CurrentData = new DataController(1).CreateData();
 		DataController.CurrentData.gameStatistics.data.coins = coins;
+		PoolManager.Pools.Create("Menus");
+		PoolManager.Pools.Create("pool_fx");
 	}
 
-	public static SpawnPool Pool(string name)
+	// The dungeon run the mortar, the alchemist and the blacksmith stand in, with the hero holding gold.
+	static Dungeon Run(int gold)
 	{
-		return PoolManager.Pools.ContainsKey(name) ? PoolManager.Pools[name] : PoolManager.Pools.Create(name);
+		Host.Fresh();
+		Dungeon run = new Dungeon(HEROCLASS.Paladin);
+		DataController.CurrentData.gameStatistics.data.coins = gold;
+		return run;
 	}
 
-	// A prefab the pool holds under id (a plain object unless the test adds to it).
-	public static GameObject PoolPrefab(string pool, string id)
+	// A plain prefab the pool holds under id.
+	static GameObject PoolPrefab(string pool, string id)
 	{
-		GameObject prefab = new GameObject(id);
-		prefab.SetActive(false);
-		prefab.transform.parent = Pool(pool).transform;
-		Pool(pool).prefabs[id] = prefab.transform;
+		GameObject prefab = Dungeon.Prefab(id);
+		(PoolManager.Pools.ContainsKey(pool) ? PoolManager.Pools[pool] : PoolManager.Pools.Create(pool)).prefabs[id] = prefab.transform;
 		return prefab;
 	}
 
-	// The menu prefab AddMenu spawns for id: the menu class with the backdrop and body every Menu_base has.
-	public static T MenuPrefab<T>(string id) where T : Menu_base
+	static GameObject Child(GameObject parent, string name)
 	{
-		GameObject prefab = PoolPrefab("Menus", id);
-		T menu = prefab.AddComponent<T>();
-		Host.Set(menu, "obj_black", Child(prefab, "black").AddComponent<tk2dSlicedSprite>().gameObject);
-		Host.Set(menu, "obj_menu", Child(prefab, "menu"));
-		return menu;
-	}
-
-	public static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
+		return Host.Child<Transform>(parent, name).gameObject;
 	}
 
 	// A button that sends method to target when lifted.
-	public static tk2dUIItem Button(GameObject parent, string name, GameObject target, string method)
+	static tk2dUIItem Button(GameObject parent, string name, GameObject target, string method)
 	{
-		tk2dUIItem b = Child(parent, name).AddComponent<tk2dUIItem>();
+		tk2dUIItem b = Host.Child<tk2dUIItem>(parent, name);
 		b.sendMessageTarget = target;
 		b.SendMessageOnUpMethodName = method;
 		return b;
 	}
 
 	// The live copy of a menu spawned from the Menus pool.
-	public static T Shown<T>() where T : Menu_base
+	static T Shown<T>() where T : Menu_base
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
-	public static void Wait(float seconds)
+	static void Wait(float seconds)
 	{
 		Host.RunUntil(() => false, seconds);
 	}
 
-	// The dungeon scene as it stands once the run has started: the controller, the hero's gui
-	// ("skillGuiHandler") and the hero. The run's start (GameController.Start, ObjectHero.INITIALIZE)
-	// is the dungeon's job; here their Instance fields are handed as that start leaves them.
-	public static GameController Run(WORLDTYPE world = WORLDTYPE.undead)
-	{
-		Pool("pool_fx");
-		PoolPrefab("pool_fx", "eff_sparkGold");
-		PoolPrefab("pool_fx", "efx_meatSparks");
-		GameObject gui = new GameObject("skillGuiHandler");
-		gui.SetActive(false);
-		HeroGui heroGui = gui.AddComponent<HeroGui>();
-		Host.Set(heroGui, "obj_guiMobile", Child(gui, "mobile"));
-		Host.Set(heroGui, "obj_guiPC", Child(gui, "pc"));
-		Host.Set(heroGui, "tmesh_gold", Child(gui, "gold").AddComponent<tk2dTextMesh>());
-		Host.Set(heroGui, "tmesh_meat", Child(gui, "meat").AddComponent<tk2dTextMesh>());
-		gui.SetActive(true);
-
-		GameObject controller = new GameObject("GameController");
-		controller.SetActive(false);
-		GameController.Instance = controller.AddComponent<GameController>();
-		GameController.Instance.dungeonLevel = controller.AddComponent<DungeonLevel>();
-		GameController.Instance.dungeonLevel.worldType = world;
-		GameController.Instance.dungeonLevel.currentFloor = 1;
-
-		GameObject hero = new GameObject("hero");
-		hero.SetActive(false);
-		ObjectHero.Instance = hero.AddComponent<ObjectHero>();
-		return GameController.Instance;
-	}
-}
-
-public class TownTests
-{
 	// The mansion scene: the gold bar and one piece of furniture, tapped to open its buy menu.
 	class Mansion
 	{
@@ -110,25 +69,25 @@ public class TownTests
 
 		public Mansion(string itemID)
 		{
-			TownHost.PoolPrefab("pool_fx", "efx_pickItem");
-			MansionNewItem menu = TownHost.MenuPrefab<MansionNewItem>("BuyMansionItem");
+			PoolPrefab("pool_fx", "efx_pickItem");
+			MansionNewItem menu = Dungeon.Menu<MansionNewItem>("BuyMansionItem");
 			foreach (string f in new[] { "tMesh_leib", "tMesh_descr", "tMesh_priceTxt" })
-				Host.Set(menu, f, TownHost.Child(menu.gameObject, f).AddComponent<tk2dTextMesh>());
-			Host.Set(menu, "obj_buyBtn", TownHost.Button(menu.gameObject, "btn_buy", menu.gameObject, "Buy").gameObject);
+				Host.Set(menu, f, Child(menu.gameObject, f).AddComponent<tk2dTextMesh>());
+			Host.Set(menu, "obj_buyBtn", Button(menu.gameObject, "btn_buy", menu.gameObject, "Buy").gameObject);
 
 			GameObject scene = new GameObject("mansion");
 			scene.SetActive(false);
-			BarController bar = TownHost.Child(scene, "bar_gold").AddComponent<BarController>();
-			gold = TownHost.Child(bar.gameObject, "value").AddComponent<tk2dTextMesh>();
+			BarController bar = Child(scene, "bar_gold").AddComponent<BarController>();
+			gold = Child(bar.gameObject, "value").AddComponent<tk2dTextMesh>();
 			Host.Set(bar, "tmesh_value", gold);
 
-			GameObject pieceObj = TownHost.Child(scene, itemID);
+			GameObject pieceObj = Child(scene, itemID);
 			pieceSprite = pieceObj.AddComponent<tk2dSprite>();
 			MansionGameItem item = pieceObj.AddComponent<MansionGameItem>();
 			Host.Set(item, "mansionItemID", itemID);
 			Host.Set(item, "sprites", new List<tk2dBaseSprite> { pieceSprite });
 			Host.Set(item, "spritesRenderer", new List<SpriteRenderer>());
-			piece = TownHost.Button(pieceObj, "tap", pieceObj, "TryToBuy");
+			piece = Button(pieceObj, "tap", pieceObj, "TryToBuy");
 
 			MansionController controller = scene.AddComponent<MansionController>();
 			Host.Set(controller, "bar_gold", bar);
@@ -141,18 +100,17 @@ public class TownTests
 	[Fact]
 	public void AMansionPieceIsBoughtWithGoldAndStaysBought()
 	{
-		Host.Fresh();
-		TownHost.NewGame(150);
+		NewGame(150);
 		Mansion mansion = new Mansion("MansionBooks");
 		Assert.Equal("150", mansion.gold.text);
 		Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1f), mansion.pieceSprite.color);
 
 		mansion.piece.RaiseUp();
-		MansionNewItem menu = TownHost.Shown<MansionNewItem>();
+		MansionNewItem menu = Shown<MansionNewItem>();
 		Assert.Equal("100", ((tk2dTextMesh)Field(menu, "tMesh_priceTxt")).text);
 		Assert.Equal("Bookshelf", ((tk2dTextMesh)Field(menu, "tMesh_leib")).text);
 
-		TownHost.Wait(0.7f);
+		Wait(0.7f);
 		((GameObject)Field(menu, "obj_buyBtn")).GetComponent<tk2dUIItem>().RaiseUp();
 		Assert.Equal(50, DataController.CurrentData.gameStatistics.data.coins);
 		Assert.Equal("50", mansion.gold.text);
@@ -164,6 +122,189 @@ public class TownTests
 		// The next time the content is registered (a new start of the same slot) the piece is owned.
 		AdvanceSingleton<GlobalController>.Instance.InitializeSpecs();
 		Assert.Equal(MANSIONITEMSTATUS.alreadyHave, MansionItem.MansionItemsDict["MansionBooks"].MansionItemStatus);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AMansionPieceShortOfItsPriceOrAlreadyOwnedIsNotSold()
+	{
+		NewGame(99);
+		Mansion mansion = new Mansion("MansionBooks");
+		Assert.Equal(new Color(0.75f, 0f, 0f, 0.5f), mansion.pieceSprite.color);
+
+		mansion.piece.RaiseUp();
+		MansionNewItem menu = Shown<MansionNewItem>();
+		Wait(0.7f);
+		((GameObject)Field(menu, "obj_buyBtn")).GetComponent<tk2dUIItem>().RaiseUp();
+		Wait(1f);
+		Assert.Equal(99, DataController.CurrentData.gameStatistics.data.coins);
+		Assert.Equal(MANSIONITEMSTATUS.canBuy, MansionItem.MansionItemsDict["MansionBooks"].MansionItemStatus);
+		Assert.True(menu.gameObject.activeSelf);
+
+		// An owned piece opens its menu without the buy button.
+		menu.Exit();
+		Wait(1f);
+		MansionItem.MansionItemsDict["MansionBooks"].MansionItemStatus = MANSIONITEMSTATUS.alreadyHave;
+		mansion.piece.RaiseUp();
+		Assert.True(menu.gameObject.activeSelf);
+		Assert.False(((GameObject)Field(menu, "obj_buyBtn")).activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The mortar's pay menu ("pay_mortar") with one price in gold; the action runs once paid.
+	static PayController OpenPay(string price, bool payAtOnce, Action paid)
+	{
+		PayController pay = Dungeon.Menu<PayController>("pay_mortar");
+		GameObject buy = Child(pay.gameObject, "btn_buy");
+		Host.Set(pay, "obj_buy", buy);
+		Host.Set(pay, "paymentsIDs", new List<string> { price });
+		pay.tmesh_list = new List<tk2dTextMesh>();
+		pay.paymentsTextList = new List<tk2dTextMesh> { Child(pay.gameObject, "price").AddComponent<tk2dTextMesh>() };
+		Hashtable config = new Hashtable();
+		config.Add("action", paid);
+		config.Add("payAtOnce", payAtOnce);
+		AdvanceSingleton<GlobalController>.Instance.AddMenu("pay_mortar", config);
+		return Shown<PayController>();
+	}
+
+	[Theory]
+	[InlineData(49, false)]
+	[InlineData(50, true)]
+	public void ThePayMenuOffersBuyingOnlyWhenTheGoldCoversThePrice(int gold, bool offered)
+	{
+		Run(gold);
+		PayController pay = OpenPay("Coin_50", true, () => { });
+		Assert.Equal(gold + " / 50", pay.paymentsTextList[0].text);
+		Assert.Equal(offered, ((GameObject)Field(pay, "obj_buy")).activeSelf);
+	}
+
+	[Theory]
+	[InlineData(true, 30)]
+	[InlineData(false, 80)]
+	public void PayingChargesTheGoldOnlyWhenPaidAtOnceAndThenRunsTheAction(bool payAtOnce, int goldAfter)
+	{
+		Run(80);
+		int reported = 0;
+		GameController.Instance.GetCoinsEvent += v => reported += v;
+		int runs = 0;
+		PayController pay = OpenPay("Coin_50", payAtOnce, () => runs++);
+		Wait(0.7f);
+
+		Messenger.Broadcast("event_pay");
+		Assert.Equal(goldAfter, ObjectHero.Instance.Gold_VALUE);
+		Assert.Equal(goldAfter - 80, reported);
+		Assert.Equal(0, runs);
+		Wait(1f);
+		Assert.Equal(1, runs);
+		Assert.False(pay.gameObject.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The alchemist's menu as MiniGameAlchemist opens it, with the speech bubble its answers use.
+	static MenuAlchemist OpenAlchemist()
+	{
+		MenuAlchemist prefab = Dungeon.Menu<MenuAlchemist>("MenuAlchemist");
+		Host.Set(prefab, "tmesh_coinsAmount", Child(prefab.gameObject, "coins").AddComponent<tk2dTextMesh>());
+		Host.Set(prefab, "progressBar", Child(prefab.gameObject, "bar").AddComponent<tk2dSlicedSprite>());
+		Host.DialogBlob();
+		AdvanceSingleton<GlobalController>.Instance.AddMenu("MenuAlchemist");
+		return Shown<MenuAlchemist>();
+	}
+
+	[Fact]
+	public void TheAlchemistTakesOnlyWholeFeesAndKeepsHisPot()
+	{
+		Run(120);
+		MenuAlchemist menu = OpenAlchemist();
+		tk2dTextMesh pot = (tk2dTextMesh)Field(menu, "tmesh_coinsAmount");
+		Assert.Equal("0 / 1000", pot.text);
+		Wait(0.7f);
+
+		menu.SendMessage("InvestBig");
+		Assert.Equal(20, ObjectHero.Instance.Gold_VALUE);
+		Assert.Equal("100 / 1000", pot.text);
+		Assert.Equal("Every coin counts!", Host.BlobText());
+		Wait(3f);
+		menu.SendMessage("InvestSmall");
+		Assert.Equal(20, ObjectHero.Instance.Gold_VALUE);
+		Assert.Equal("100 / 1000", pot.text);
+		Assert.Equal("You do not have enough gold.", Host.BlobText());
+
+		AdvanceSingleton<GlobalController>.Instance.InitializeSpecs();
+		AlchemistFloor floor = (AlchemistFloor)CustomFloorSpec.allFloorSpecs.Find(f => f is AlchemistFloor);
+		Assert.Equal(100, floor.current_coins);
+		Assert.False(floor.helped);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The blacksmith's timing game as the anvil spawns it ("BlackSmithMiniGameBar" from Resources).
+	class Anvil
+	{
+		public BlackSmithMiniGameBar bar;
+		public tk2dSlicedSprite green, sweet;
+
+		public Anvil()
+		{
+			GameObject fader = PoolPrefab("Objects", "ResourceAnvil");
+			BlackSmithFader f = fader.AddComponent<BlackSmithFader>();
+			Host.Set(f, "tmesh_value", Child(fader, "value").AddComponent<tk2dTextMesh>());
+			Host.Set(f, "spr_coin", Child(fader, "coin").AddComponent<tk2dSprite>());
+
+			GameObject prefab = Dungeon.Prefab("BlackSmithMiniGameBar");
+			BlackSmithMiniGameBar b = prefab.AddComponent<BlackSmithMiniGameBar>();
+			foreach (string t in new[] { "tmesh_mod", "tmesh_hits", "tmesh_info", "tmesh_counter" })
+				Host.Set(b, t, Child(prefab, t).AddComponent<tk2dTextMesh>());
+			Host.Set(b, "spr_back", Child(prefab, "back").AddComponent<tk2dSprite>());
+			Host.Set(b, "transform_pointer", Child(prefab, "pointer").transform);
+			Host.Set(b, "transform_menu", Child(prefab, "menu").transform);
+			Host.Set(b, "anim_blacksmith", Child(prefab, "blacksmith").AddComponent<Animator>());
+			GameObject zone = Child(prefab, "green");
+			Host.Set(b, "bar_green", zone.AddComponent<tk2dSlicedSprite>());
+			Host.Set(b, "bar_sweetSpot", Child(zone, "sweet").AddComponent<tk2dSlicedSprite>());
+			Host.Prefab(prefab);
+
+			GameObject game = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BlackSmithMiniGameBar"), Vector3.zero, Quaternion.identity);
+			bar = game.GetComponent<BlackSmithMiniGameBar>();
+			green = (tk2dSlicedSprite)Field(bar, "bar_green");
+			sweet = (tk2dSlicedSprite)Field(bar, "bar_sweetSpot");
+		}
+
+		float Center { get { return green.transform.position.x; } }
+
+		// Presses space once the marker is well inside the zone (and off its sweet spot), or well outside it.
+		public void Strike(bool inZone)
+		{
+			Assert.True(Host.RunUntil(() =>
+			{
+				float d = Math.Abs(bar.pointerPosition - Center);
+				return inZone ? d < bar.gr_size * 0.5f - 6f && d > bar.sw_size * 0.5f + 6f : d > bar.gr_size * 0.5f + 10f;
+			}, 6f));
+			Input.PressKey(KeyCode.Space);
+			Engine.Frame();
+			Wait(0.3f);
+		}
+	}
+
+	[Fact]
+	public void BlacksmithHitsPayTheRankGoldAndAMissEndsTheRoundWithItsRecord()
+	{
+		Run(0);
+		Anvil anvil = new Anvil();
+		Wait(3f);
+
+		anvil.Strike(true);
+		anvil.Strike(true);
+		anvil.Strike(true);
+		Assert.Equal(3, ObjectHero.Instance.Gold_VALUE);
+		anvil.Strike(false);
+		Assert.Equal(3, ObjectHero.Instance.Gold_VALUE);
+		Assert.True(Host.RunUntil(() => anvil.bar == null, 1f));
+
+		AdvanceSingleton<GlobalController>.Instance.InitializeSpecs();
+		BlackSmithFloor floor = (BlackSmithFloor)CustomFloorSpec.allFloorSpecs.Find(f => f is BlackSmithFloor);
+		Assert.Equal(3, floor.hitsMade);
+		Assert.Equal(3, floor.maxGoldEarned);
+		Assert.Equal(0, floor.level);
 		Assert.Empty(Engine.Exceptions);
 	}
 
