@@ -95,6 +95,10 @@ public partial class GlobalController
 		new TradeItemsData("LuckyCoin", 10, 5, 0.5f);
 		new TradeItemsData("Amber", 10, 5, 0.5f);
 		new TradeItemsData("Bucket", 5, 2);
+		new TradeItemsData("Flower", 4, 2);
+		new TradeItemsData("IronIngot", 6, 3);
+		new TradeItemsData("StoneShock", 8, 4);
+		new TradeItemsData("Sera", 4, 2);
 		new TradeItemsData("GoldenCoin", 0, 0);
 		new TradeItemsData("LargeGoldenCoin", 0, 0);
 		new TradeItemsData("GreenCrystall", 0, 0);

@@ -149,5 +149,6 @@ public class ItemDataDescription : Icountable, Imergebale
 
 		this.isAvailable = t.isAvailable;
 		this.isDiscovered = t.isDiscovered;
+		this._progress = t.progress;
 	}
 }

@@ -325,7 +325,7 @@ public class MenuCraft : Menu_base
 		playerHeroAnim.SetTrigger (trigger);
 
 		var strList = new List<string> (){ ScriptLocalization.Get (id) };
-		var str = strList [0].Replace ("@HERONAME", ScriptLocalization.Get ("Hero/Name_") + DataController.CurrentData.current_hero.heroclass);
+		var str = strList [0].Replace ("@HERONAME", ScriptLocalization.Get ("Hero/Name_" + DataController.CurrentData.current_hero.heroclass));
 
 		var dialog = Instantiate (Resources.Load ("DialogBlob"), new Vector3 (0, 0, 0), Quaternion.identity)as GameObject;
 		var volumeArr = new Vector2[] { new Vector2 (350, 140) };

@@ -40,8 +40,13 @@ public class ObjectDataCreature : ObjectData
     public ElementValue PoisonElement = new ElementValue();
     public ElementValue ShockElement = new ElementValue();
 
+    /// <summary>
+    /// The trait ids set on the prefab; ObjectMonster applies them when it is initialized.
+    /// </summary>
+    public List<string> traitsIds = new List<string>();
+
     public List<string> ReturnTraits()
     {
-        return VitalParameteres.traitsIds;
+        return traitsIds;
     }
 }

@@ -503,6 +503,7 @@ public class ObjectHero : ObjectCore {
         Instance = this;
         SetValues();
         GameController.Instance.EndFloorEvents += DecreaseMeat;
+        HeroMoraleChangeDel += (val) => GameController.Instance.ChangeMoraleEvent(val);
         GetComponent<UiHeroBehaviour>().enabled = true;
         INITIALIZEGUI();
         AddAllSkills();

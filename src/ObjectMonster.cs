@@ -81,6 +81,9 @@ public class ObjectMonster : ObjectCore
         SetValues();
         ObjectData.isFiend = monsterType != MONSTERTYPE.ally;
         AllMonsterList.Add(this);
+        // Counted like the kill in Death, so the floor's reward comes when the last one dies.
+        if (monsterType != MONSTERTYPE.ally)
+            GameController.Instance.dungeonLevel.floors[GameController.Instance.dungeonLevel.currentFloor - 1].monsterAmount++;
 
         RecieveDamageAction += GetDamage;
         RecieveDamageWithoutMissAction += GetDamageWithoutMiss;
@@ -355,6 +358,8 @@ public class ObjectMonster : ObjectCore
         Controller.Instance.ViewEvent(CONTROLLERSTATE.SpawnViewObj, new GenericSpawnArgs("efx_mobDeath", "pool_fx", CenterPointTransform.position, Quaternion.identity));
         if (monsterType != MONSTERTYPE.ally)
             GameController.Instance.GetMonsterKill();
+        if (monsterType == MONSTERTYPE.boss)
+            GameController.Instance.KillBossEvent();
 
         GetDestroyed(this);
         GetDestroyedGlobal(this);

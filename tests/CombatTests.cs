@@ -78,6 +78,32 @@ public class CombatTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// Every monster but an ally counts on its floor when the block places it and as a kill when slain (here by a bomb
+	// before its block opened, so it leaves no loot); a boss's death is also reported as a boss kill.
+	[Theory]
+	[InlineData(MONSTERTYPE.normal, 1, 0)]
+	[InlineData(MONSTERTYPE.boss, 1, 1)]
+	[InlineData(MONSTERTYPE.ally, 0, 0)]
+	public void SlainMonstersAreCountedByTheirKind(MONSTERTYPE type, int counted, int bossKills)
+	{
+		Host.Fresh();
+		Arena arena = new Arena();
+		int bosses = 0;
+		GameController.Instance.KillBossEvent += () => bosses++;
+		ObjectMonster monster = arena.Monster("Ghost", 5, 1, null, null, type);
+		Assert.Equal(counted, DungeonLevel.Instance.floors[0].monsterAmount);
+
+		monster.RecieveDamageAction(new AttackData(50, ELEMENT.phys, 0, new List<MODIFIERTYPE> { MODIFIERTYPE.Bomb }));
+		Host.RunUntil(() => false, 1.5f);
+
+		Assert.True(monster == null);
+		Assert.Equal(counted, DataController.CurrentData.gameStatistics.data.monstersKilled);
+		Assert.Equal(0, DungeonLevel.Instance.floors[0].monsterAmount);
+		Assert.Equal(bossKills, bosses);
+		Assert.True(arena.home.childObject == null);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// Hits dealt to a monster as bombs, spells and traps deal them (its RecieveDamageAction), on a monster of HP 20:
 	// element protection resists whole hits of its element, blocks take off flat amounts (PHYSBLOCK for physical
 	// hits, ELEMENTBLOCK for the rest), a crit doubles the hit and cannot be dodged, DeathMark adds 2.

@@ -16,6 +16,8 @@ static class Host
 	{
 		Engine.Reset();
 		Messenger.Cleanup();
+		// A story dialog queued by an earlier run's level would otherwise open on this test's map.
+		GlobalController.DialogMapEvent = delegate { };
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Engine.PersistentDataPath = dir;
@@ -119,17 +121,22 @@ class Dungeon
 	public ControllerSkills book;
 	public PaladinBar bar;
 	public readonly List<ButtonGameItem> slots = new List<ButtonGameItem>(), equip = new List<ButtonGameItem>();
-	public tk2dTextMesh title, text, charges;
+	public tk2dTextMesh title, text, charges, tipTitle, tipText;
 	public TMPro.TextMeshPro skillTitle, skillText;
 	public readonly List<ButtonGameSkill> skillSlots = new List<ButtonGameSkill>();
+	public GameObject skillUse;
 
-	public Dungeon(HEROCLASS heroClass)
+	public Dungeon(HEROCLASS heroClass, SACKTYPE sack = SACKTYPE.big)
 	{
+		// The statics the last run's GameController cleared as it went (OnDisable) and a new one's Awake resets.
+		Block.GlobalBlockOpenEvent = delegate { };
+		GameController.BattleTurnEvent = delegate { };
 		new GameObject("GlobalController").AddComponent<GlobalController>();
 		Engine.Frame();
 		DataController.CurrentData = new DataController(0).CreateData();
 		GlobalController.Instance.AddSkillSpecs();
 		DataController.CurrentData.current_hero = HeroSpec.heroSpecs[(int)heroClass];
+		DataController.CurrentData.gameStatistics.data.sackType = sack;
 
 		PoolManager.Pools.Create("pool_fx");
 		PoolManager.Pools.Create("Menus");
@@ -137,6 +144,8 @@ class Dungeon
 		PoolPrefab("DungeonMisc_pool", "item_dummy").AddComponent<tk2dSprite>();
 		foreach (string id in new[] { "DamageText", "EffectText" })
 			PoolPrefab("DungeonMisc_pool", id).AddComponent<tk2dTextMesh>();
+		foreach (string id in new[] { "efx_yellowFlow", "efx_redFlow", "efx_blueFlow", "efx_greenFlow" })
+			PoolPrefab("pool_fx", id);
 
 		GameObject gui = new GameObject("skillGuiHandler");
 		gui.SetActive(false);
@@ -156,10 +165,15 @@ class Dungeon
 		GameController.Instance = game.AddComponent<GameController>();
 		DungeonLevel.Instance = GameController.Instance.dungeonLevel = game.AddComponent<Undead_1>();
 		DungeonLevel.Instance.nameID = "Undead_1";
+		// the run's first floor, as GenerateDungeon lists it (monsters count themselves on it)
+		DungeonLevel.Instance.floors.Add(new DungeonFloor(1, DUNGEONFLOORTYPE.normal));
 
 		GameObject barObj = Prefab("bar");
 		bar = barObj.AddComponent<PaladinBar>();
-		Host.Set(bar, "chargesSpriteList", new List<tk2dBaseSprite>());
+		List<tk2dBaseSprite> pips = new List<tk2dBaseSprite>();
+		for (int i = 0; i < 5; i++)
+			pips.Add(new GameObject("charge" + i).AddComponent<tk2dSprite>());
+		Host.Set(bar, "chargesSpriteList", pips);
 		Host.Set(bar, "ps1", barObj.AddComponent<ParticleSystem>());
 		Host.Set(bar, "ps2", new GameObject("ps2").AddComponent<ParticleSystem>());
 		Host.Set(bar, "fill_bar", barObj.AddComponent<tk2dSlicedSprite>());
@@ -168,10 +182,13 @@ class Dungeon
 
 		// The tip a first found item opens.
 		NewItemMenu tip = Menu<NewItemMenu>("tipNewItem");
-		foreach (string f in new[] { "tMesh_leib", "tMesh_descr" })
-			Host.Set(tip, f, new GameObject(f).AddComponent<tk2dTextMesh>());
+		Host.Set(tip, "tMesh_leib", tipTitle = new GameObject("tip_title").AddComponent<tk2dTextMesh>());
+		Host.Set(tip, "tMesh_descr", tipText = new GameObject("tip_text").AddComponent<tk2dTextMesh>());
 		Host.Set(tip, "spr_icon", new GameObject("icon").AddComponent<tk2dSprite>());
 		Host.Set(tip, "psNewItem", tip.gameObject.AddComponent<ParticleSystem>());
+		// The tips the bag shows once: for the first big item, artifact and salvage.
+		foreach (string id in new[] { "tip_bigItemsStack", "tip_artifact", "tip_charging" })
+			Menu<MenuTip>(id).tmesh_list = new List<tk2dTextMesh>();
 
 		GameObject bagRoot = new GameObject("menu_items");
 		bagRoot.SetActive(false);
@@ -195,7 +212,7 @@ class Dungeon
 		bag.list_btnEquipItems = equip;
 		bagRoot.SetActive(true);
 
-		// The skill book, with a slot for each active skill of the hero.
+		// The skill book, with a slot for each active skill of the hero (buttons numbered from 1).
 		GameObject bookRoot = new GameObject("menu_skills");
 		bookRoot.SetActive(false);
 		book = bookRoot.AddComponent<ControllerSkills>();
@@ -213,9 +230,17 @@ class Dungeon
 		charges = new GameObject("charges").AddComponent<tk2dTextMesh>();
 		Host.Set(book, "tMesh_valsAmountIOS", charges);
 		Host.Set(book, "tMesh_valsAmountPC", charges);
-		Host.Set(book, "buttons", new List<Button_listener> { Button("use_skill0"), Button("use_skill1") });
+		GameObject pcBar = new GameObject("pc_description");
+		SkillDescriptionBar description = pcBar.AddComponent<SkillDescriptionBar>();
+		Host.Set(description, "spr_type", new GameObject("type").AddComponent<tk2dSprite>());
+		Host.Set(description, "tm_leib", new GameObject("leib").AddComponent<TMPro.TextMeshPro>());
+		Host.Set(description, "tm_description", new GameObject("description").AddComponent<TMPro.TextMeshPro>());
+		Host.Set(book, "PcDescriptionBar", description);
+		Button_listener skillUse = Button("use_skill");
+		Host.Set(book, "buttons", new List<Button_listener> { Button("close_skills"), skillUse });
+		this.skillUse = skillUse.gameObject;
 		foreach (SkillData skill in DataController.CurrentData.current_hero.ReturnSkills().FindAll(sk => sk.skillType == SKILLTYPE.active))
-			skillSlots.Add(SkillSlot(skillSlots.Count));
+			skillSlots.Add(SkillSlot(skillSlots.Count + 1));
 		book.list_btnSkillsMobile = book.list_btnSkillsPC = skillSlots;
 		bookRoot.SetActive(true);
 
@@ -225,6 +250,7 @@ class Dungeon
 		hero.ObjectData = new ObjectDataHero();
 		hero.ObjectData.creature_id = DataController.CurrentData.current_hero.heroID;
 		hero.CenterPointTransform = new GameObject("center").transform;
+		hero.HeroEffects = new List<Modifier>();
 		heroObj.AddComponent<SkillReciever>();
 		heroObj.AddComponent<UiHeroBehaviour>();
 		heroObj.AddComponent<LayerBehaviourHero>();
@@ -252,7 +278,9 @@ class Dungeon
 		GameObject go = Prefab("skill" + id);
 		ButtonGameSkill slot = go.AddComponent<ButtonGameSkill>();
 		Host.Set(slot, "btnID", id);
-		Host.Set(slot, "questionMarkObj", new GameObject("question"));
+		GameObject question = new GameObject("question");
+		question.transform.parent = go.transform;
+		Host.Set(slot, "questionMarkObj", question);
 		Host.Set(slot, "icon_sprite", go.AddComponent<tk2dSprite>());
 		Host.Set(slot, "obj_selecter", new GameObject("selecter"));
 		Host.Set(slot, "icon_fade", new GameObject("fade").AddComponent<tk2dSprite>());
@@ -468,16 +496,25 @@ class ActMap
 // come from their prefab in Resources as the level spawns them (Block.SpawnMonster, through DungeonObjectManager).
 class Arena
 {
-	public readonly Dungeon dungeon = new Dungeon(HEROCLASS.Paladin);
+	public readonly Dungeon dungeon;
 	public readonly Block near, home, far, wall;
 
-	public Arena()
+	public Arena(HEROCLASS heroClass = HEROCLASS.Paladin)
 	{
+		// the game's static events as a dungeon scene starts with them: the last run's GameController cleared them in
+		// OnDisable, the new one in Awake (the scene's GameController stays asleep here)
+		GameController.BattleTurnEvent = delegate { };
+		ObjectCore.OpenActionGlobal = delegate { };
+		ObjectCore.GetDestroyedGlobal = delegate { };
+		ObjectCore.AttackActionGlobal = delegate { };
+		ObjectCore.AttackActionEvent = delegate { };
+		Block.GlobalBlockOpenEvent = delegate { };
+		Creature.CreatureCreatEvent = delegate { };
+		dungeon = new Dungeon(heroClass);
 		// a new floor, as GameController begins one
 		Block.allBlocks.Clear();
 		ObjectMonster.AllMonsterList.Clear();
 		ObjectMonster.ActiveMonster_list.Clear();
-		DungeonLevel.Instance.floors.Add(new DungeonFloor(1, DUNGEONFLOORTYPE.normal) { monsterAmount = 1 });
 		DataController.CurrentData.currentDungeonData = DungeonData.dungeonDatasDict[WORLDTYPE.undead][1];
 		DataController.CurrentData.SetGameState("tip_armor", true);
 		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -545,12 +582,12 @@ class Arena
 	}
 
 	// The monster's prefab (its data as set on it, its parts, ash as its only loot), spawned closed on the home block.
-	public ObjectMonster Monster(string id, float hp, float at, string[] traits = null, Action<ObjectDataCreature> setup = null)
+	public ObjectMonster Monster(string id, float hp, float at, string[] traits = null, Action<ObjectDataCreature> setup = null, MONSTERTYPE type = MONSTERTYPE.normal)
 	{
 		GameObject go = Asset(id);
 		ObjectMonster m = go.AddComponent<ObjectMonster>();
 		m.ObjectData = new ObjectDataCreature { creature_id = id, HP = hp, AT = at };
-		m.ObjectData.VitalParameteres.traitsIds.AddRange(traits ?? new string[0]);
+		m.ObjectData.traitsIds.AddRange(traits ?? new string[0]);
 		if (setup != null)
 			setup(m.ObjectData);
 		m.CenterPointTransform = Host.Child<Transform>(go, "center");
@@ -564,7 +601,7 @@ class Arena
 		loot.spawnOnlyFromEditor = true;
 		Host.Set(loot, "NormalLoot", new List<SpawnLootContainer> { new SpawnLootContainer("block_ash", string.Empty, 100) });
 		go.SetActive(true);
-		return home.SpawnMonster(id, string.Empty, -100);
+		return home.SpawnMonster(id, string.Empty, -100, false, type);
 	}
 
 	// A tap on the object's collider through the main camera.
@@ -659,7 +696,12 @@ class DungeonRun
 		CrossScript cross = Asset("cross").AddComponent<CrossScript>();
 		Host.Set(cross, "spr", cross.gameObject.AddComponent<tk2dSprite>());
 		PoolManager.Pools["DungeonMisc_pool"].prefabs["cross"] = cross.transform;
-		foreach (string fx in new[] { "bat_fly", "efx_pickItem", "efx_mobDeath" })
+		foreach (string text in new[] { "DamageText", "EffectText" })
+		{
+			GameObject t = Asset(text, go => { go.AddComponent<tk2dTextMesh>(); Host.Set(go.AddComponent<ObjectPoolHandler>(), "isManual", true); });
+			PoolManager.Pools["DungeonMisc_pool"].prefabs[text] = t.transform;
+		}
+		foreach (string fx in new[] { "bat_fly", "efx_pickItem", "efx_mobDeath", "efx_meatSparks", "eff_aparkBlood", "eff_healBuff" })
 			PoolManager.Pools["pool_fx"].prefabs[fx] = Asset(fx).transform;
 
 		// The blocks' contents.
@@ -703,6 +745,7 @@ class DungeonRun
 			go.AddComponent<UiHeroBehaviour>();
 			go.AddComponent<LayerBehaviourHero>();
 			go.AddComponent<DestructableBehaviour>();
+			go.AddComponent<AttackCreatureBehaviour>();
 			Host.Child<Animator>(go, "animator");
 		});
 		Asset("bar_vampire", go => { go.AddComponent<VampireBar>(); go.AddComponent<HeroBar>(); });
@@ -719,6 +762,7 @@ class DungeonRun
 		foreach (string f in new[] { "tmesh_floor", "tmesh_hp", "tmesh_sh", "tmesh_meat", "tmesh_gold" })
 			Host.Set(heroGui, f, Host.Child<tk2dTextMesh>(gui, f));
 		Host.Set(heroGui, "bar_hp", Host.Child<tk2dClippedSprite>(gui, "bar_hp"));
+		Host.Set(heroGui, "spr_morale", Host.Child<tk2dSprite>(gui, "morale"));
 		heroGui.hero_place = Host.Child<Transform>(gui, "hero_place");
 		Host.Child<Transform>(Host.Child<Transform>(gui, "Hero").gameObject, "chargeParent");
 		gui.SetActive(true);
@@ -761,6 +805,16 @@ class DungeonRun
 			Host.Set(banner, f, Host.Child<tk2dTextMesh>(banner.gameObject, f));
 		Host.Set(banner, "spr_iconReward", Host.Child<tk2dSprite>(banner.gameObject, "icon"));
 		Host.Child<RatHandler>(new GameObject("rats"), "rat").gameObject.AddComponent<BoxCollider>();
+		// The dungeon events' icon, the informer that shows an event and the darkness of the dark event.
+		IconDescription icon = Asset("EventIcon").AddComponent<IconDescription>();
+		icon.spr_icon = Host.Child<tk2dSprite>(icon.gameObject, "icon");
+		GameObject informer = Dungeon.Prefab("LightInformer");
+		GameEventInformer informerMenu = informer.AddComponent<GameEventInformer>();
+		Host.Set(informerMenu, "spr_bg", Host.Child<tk2dSprite>(informer, "bg"));
+		Host.Set(informerMenu, "tMesh_name", Host.Child<tk2dTextMesh>(informer, "name"));
+		Host.Set(informerMenu, "tMesh_descr", Host.Child<tk2dTextMesh>(informer, "descr"));
+		PoolManager.Pools["Menus"].prefabs["LightInformer"] = informer.transform;
+		Asset("DeepDungeonShadow").AddComponent<EasySprite_Circle_Fade>();
 		Host.Set(new GameObject("QuestManager").AddComponent<QuestManager>(), "questChance", questChance);
 
 		GameObject scene = new GameObject("game");
@@ -778,4 +832,89 @@ class DungeonRun
 		Host.RunUntil(() => false, 0.5f);
 		return Block.allBlocks.SingleOrDefault(b => b.blockTypeChar == 'x');
 	}
+}
+
+// The hero choice of the main menu as the scene holds it: the arrows, the buttons, the labels,
+// the stats panel and the tower prefab. The controller's object stays awake (it is found by name and
+// its Update runs while the screen is hidden); its screen, the child "menu" the towers stand in, is
+// MainMenu's first menu.
+class ChooseScreen
+{
+	static GameObject Part(GameObject parent, string name) { return Host.Child<Transform>(parent, name).gameObject; }
+	static T Part<T>(GameObject parent, string name) where T : Component { return Host.Child<T>(parent, name); }
+
+	public GameObject root, panel, stats, btnChoose, btnProceed;
+	public Transform notAllowed, left, right;
+	public tk2dTextMesh name, notAvailable, hp, heroName;
+	public Controller_menuChooseHero menu;
+
+	public ChooseScreen()
+	{
+		foreach (string id in new[] { "Paladin", "Vampire", "Witch", "Bard" })
+			Host.HeroPrefab(id);
+
+		GameObject tower = new GameObject("prefab_tower");
+		tower.SetActive(false);
+		HeroTower heroTower = tower.AddComponent<HeroTower>();
+		heroTower.parent_heroPlace = Part(tower, "heroPlace").transform;
+		Host.Set(heroTower, "sprite_shield", Part<tk2dSprite>(tower, "shield"));
+		Host.Set(heroTower, "sprite_tower", Part<tk2dSprite>(tower, "tower"));
+		Host.Prefab(tower);
+
+		root = new GameObject("menu_chooseHero");
+		root.SetActive(false);
+		menu = root.AddComponent<Controller_menuChooseHero>();
+		left = Part(root, "arrow_left").transform;
+		right = Part(root, "arrow_right").transform;
+		Host.Set(menu, "ButtonsChoose", new[] { left, right });
+		Host.Set(menu, "prefab_tower", tower);
+		panel = Part(root, "menu");
+		Host.Set(menu, "objMenu", panel);
+		Host.Set(menu, "tmesh_nameLeib", name = Part<tk2dTextMesh>(root, "name"));
+		btnChoose = Part(root, "btn_choose");
+		btnProceed = Part(root, "btn_proceed");
+		Host.Set(menu, "prefab_btnChoose", btnChoose);
+		Host.Set(menu, "prefab_btnProceed", btnProceed);
+		Host.Set(menu, "prefab_btnChange", Part(root, "btn_change"));
+		Host.Set(menu, "prefab_mansion", Part(root, "btn_mansion"));
+		Host.Set(menu, "tr_buttonBackMenu", Part(root, "btn_back").transform);
+		Host.Set(menu, "audiomisc", Part<AudioSourcePro>(root, "audio"));
+		menu.ObjNotAllowed = Part(root, "notAllowed").transform;
+		menu.tmesh_notAvailable = Part<tk2dTextMesh>(root, "notAvailable");
+		notAllowed = menu.ObjNotAllowed;
+		notAvailable = menu.tmesh_notAvailable;
+
+		// The stats panel: the hero's name and description, an HP bar and the weapon and armor buttons.
+		stats = Part(root, "heroStats");
+		stats.SetActive(false);
+		Host.Set(menu, "obj_heroStats", stats);
+		Hero_stats heroStats = stats.AddComponent<Hero_stats>();
+		Host.Set(heroStats, "buttonHolder", Part(stats, "buttons").transform);
+		Host.Set(heroStats, "tMesh_heroName", heroName = Part<tk2dTextMesh>(stats, "heroName"));
+		Host.Set(heroStats, "tMesh_heroDescription", Part<tk2dTextMesh>(stats, "heroDescr"));
+		Host.Set(heroStats, "tMesh_notify", Part<tk2dTextMesh>(Part(stats, "notify"), "text"));
+		StatBarScript bar = Part<StatBarScript>(stats, "bar_hp");
+		Host.Set(bar, "tMesh_value", hp = Part<tk2dTextMesh>(bar.gameObject, "value"));
+		Host.Set(heroStats, "StatBars", new List<StatBarScript> { bar });
+		List<ButtonSkill> items = new List<ButtonSkill>();
+		foreach (string slot in new[] { "weapon", "armor" })
+		{
+			ButtonSkill b = Part<ButtonSkill>(stats, slot);
+			Host.Set(b, "obj_lockState", Part(b.gameObject, "lock"));
+			Host.Set(b, "spr_icon", Part<tk2dSprite>(b.gameObject, "icon"));
+			Host.Set(b, "sprList", new List<tk2dBaseSprite>());
+			Host.Set(b, "tMeshList", new List<tk2dTextMesh>());
+			items.Add(b);
+		}
+		Host.Set(heroStats, "buttonItems", items);
+
+		GameObject mainMenu = new GameObject("mainMenu");
+		mainMenu.SetActive(false);
+		MainMenu.Instance = mainMenu.AddComponent<MainMenu>();
+		MainMenu.Instance.obj_menus = new List<GameObject> { panel, Part(mainMenu, "options") };
+		MainMenu.Instance.obj_menus[1].SetActive(false);
+		root.SetActive(true);
+	}
+
+	public HeroTower Tower(int i) { return HeroTower.heroTowerList[i]; }
 }

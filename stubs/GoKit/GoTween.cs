@@ -106,6 +106,7 @@ public class GoTween : AbstractGoTween
 			}
 			bool last = iterations >= 0 && iteration + 1 >= iterations;
 			apply(progress(iteration, 1f), last);
+			onUpdateHandler?.Invoke(this);
 			onIterationEndHandler?.Invoke(this);
 			iteration++;
 			if (last) { finish(); return (local - iteration * duration) / timeScale; }

@@ -382,6 +382,8 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!stub && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+					// the serializer leaves dictionaries out: a copy keeps the one its own initializer made
+					if (!stub && typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map));
 				}
 			}

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Floors are drawn at random (the generator and the monster picks); the tests check what holds for every draw.
+public class DungeonFloorsTests : IDisposable
+{
+	// The run's scene is left as a level change leaves it: its objects go with their OnDisable/OnDestroy (GameController
+	// resets the static events), so no handler of this test reaches the next one.
+	public void Dispose()
+	{
+		Application.LoadLevel("mainMenu");
+		Engine.Frame();
+	}
+
+	static bool HasMonster(Block b) { return b.childObject != null && b.childObject.GetComponent<ObjectMonster>() != null; }
+
+	static Block At(int x, int y) { return x < 0 || y < 0 || x >= DungeonLevel.XSIZE || y >= DungeonLevel.YSIZE ? null : Block.fieldBlocks[y, x]; }
+
+	static List<Block> Way(Block target, bool throughMonsters)
+	{
+		var from = new Dictionary<Block, Block>();
+		var queue = new Queue<Block>(Block.allBlocks.Where(b => b.BLOCKSTATE == DUNGEONBLOCKSTATE.opened && b.isDiscoverable));
+		foreach (Block b in queue) from[b] = null;
+		while (queue.Count > 0 && !from.ContainsKey(target))
+		{
+			Block b = queue.Dequeue();
+			foreach (Block n in new[] { At(b.x + 1, b.y), At(b.x - 1, b.y), At(b.x, b.y + 1), At(b.x, b.y - 1) })
+			{
+				if (n == null || from.ContainsKey(n) || (n != target && (n.blockTypeChar == 'o' || (!throughMonsters && HasMonster(n))))) continue;
+				from[n] = b;
+				queue.Enqueue(n);
+			}
+		}
+		if (!from.ContainsKey(target)) return null;
+		var path = new List<Block>();
+		for (Block b = target; b.BLOCKSTATE != DUNGEONBLOCKSTATE.opened; b = from[b]) path.Insert(0, b);
+		return path;
+	}
+
+	// Taps open the blocks on the shortest way from the open ones to the target, round monsters and chasms where
+	// it can; each must have been lit by the one before. A monster met on the way is slain.
+	static void WalkTo(Block target)
+	{
+		foreach (Block b in Way(target, false) ?? Way(target, true))
+		{
+			Assert.Equal(DUNGEONBLOCKSTATE.discovered, b.BLOCKSTATE);
+			b.Click();
+			Host.RunUntil(() => false, 0.3f);
+			if (b != target && HasMonster(b))
+			{
+				b.childObject.GetComponent<ObjectMonster>().HP_VALUE = 0;
+				Host.RunUntil(() => false, 1.5f);
+			}
+		}
+	}
+
+	// A run of the second undead dungeon: its first floor is built from the level class with the door open and its
+	// sides lit; the shut door shows the key tip; the way to the key is tapped open, the key flies to the door, and
+	// through the door the next floor is built in place of the first.
+	[Fact]
+	public void RunBuildsTheFloorFromItsLevelAndTheKeyedDoorLeadsToTheNext()
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun("Undead_1");
+		Block start = DungeonRun.Started();
+		DungeonLevel level = run.game.dungeonLevel;
+		Assert.IsType<Undead_1>(level);
+		Assert.Equal(new[] { DUNGEONFLOORTYPE.normal, DUNGEONFLOORTYPE.normal, DUNGEONFLOORTYPE.normal, DUNGEONFLOORTYPE.normal, DUNGEONFLOORTYPE.tavern, DUNGEONFLOORTYPE.boss }, level.floors.Select(f => f.floorType));
+		Assert.Equal(25, Block.allBlocks.Count);
+		Assert.NotNull(start.childObject.GetComponent<BlockStart>());
+		Block keyBlock = Block.allBlocks.Single(b => b.blockTypeChar == 'k');
+		Assert.NotNull(keyBlock.childObject.GetComponent<Key>());
+		foreach (Block b in Block.allBlocks.Where(b => b != start))
+			Assert.Equal(Math.Abs(b.x - start.x) + Math.Abs(b.y - start.y) == 1 ? DUNGEONBLOCKSTATE.discovered : DUNGEONBLOCKSTATE.undiscovered, b.BLOCKSTATE);
+		Assert.Contains(Block.allBlocks, b => b.blockTypeChar == 'm' && HasMonster(b));
+		Assert.Equal(Block.allBlocks.Count(HasMonster), ObjectMonster.AllMonsterList.Count);
+		Assert.Equal("Floor 1", HeroGui.use.transform.Find("tmesh_floor").GetComponent<tk2dTextMesh>().text);
+
+		start.childObject.ClickEvent();
+		Host.RunUntil(() => false, 1f);
+		Assert.True(GameObject.Find("tipKeyInfo(Clone)").activeSelf);
+		Assert.Equal(1, level.currentFloor);
+
+		WalkTo(keyBlock);
+		keyBlock.childObject.ClickEvent();
+		Host.RunUntil(() => false, 2f);
+		start.childObject.ClickEvent();
+		Host.RunUntil(() => false, 0.7f);
+		Block next = DungeonRun.Started(3f);
+		Host.RunUntil(() => false, 1f);
+		Assert.Equal(2, level.currentFloor);
+		Assert.NotNull(next);
+		Assert.Equal(25, Block.allBlocks.Select(b => b.x * 5 + b.y).Distinct().Count());
+		Assert.DoesNotContain(Block.allBlocks, b => b.BLOCKSTATE == DUNGEONBLOCKSTATE.opened && b != next);
+		Assert.Equal(1, DataController.CurrentData.gameStatistics.data.floorsCleared);
+		Assert.Equal("Floor 2", HeroGui.use.transform.Find("tmesh_floor").GetComponent<tk2dTextMesh>().text);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Every regular level lays out its floors (boss on its boss level, taverns on their beat, custom floors never
+	// first) and builds the first with its own monsters and objects.
+	[Theory]
+	[InlineData("Undead_2")][InlineData("Undead_3")][InlineData("Undead_4")][InlineData("Undead_5")][InlineData("Undead_7")]
+	[InlineData("Forest_1")][InlineData("Forest_2")][InlineData("Forest_3")][InlineData("Forest_4")][InlineData("Forest_5")][InlineData("Forest_7")]
+	[InlineData("Desert_1")][InlineData("Desert_2")][InlineData("Desert_3")][InlineData("Desert_4")][InlineData("Desert_5")][InlineData("Desert_7")]
+	public void EveryLevelPlansItsFloorsAndBuildsTheFirst(string name)
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun(name);
+		Assert.NotNull(DungeonRun.Started());
+		DungeonLevel level = run.game.dungeonLevel;
+		Assert.Equal(name, level.GetType().Name);
+		Assert.Equal(Enumerable.Range(1, level.floorAmount - 1), level.floors.Select(f => f.num));
+		foreach (DungeonFloor f in level.floors)
+			if (f.num == level.bossLevel) Assert.Equal(DUNGEONFLOORTYPE.boss, f.floorType);
+			else if (f.num % level.tavernSequence == 0) Assert.Equal(DUNGEONFLOORTYPE.tavern, f.floorType);
+			else Assert.Contains(f.floorType, f.num == 1 ? new[] { DUNGEONFLOORTYPE.normal } : new[] { DUNGEONFLOORTYPE.normal, DUNGEONFLOORTYPE.custom });
+		Assert.Equal(25, Block.allBlocks.Count);
+		Assert.All(ObjectMonster.AllMonsterList, m => Assert.Contains(level.worldType.ToString(), MonsterSpec.monster_specs[m.ObjectData.creature_id].dungeons));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The generator's placing rules, over many draws: one start and one key, the key never beside the start, chasms
+	// never beside the start or each other, elites never next to the start or a monster.
+	[Fact]
+	public void GeneratorKeepsItsPlacingRules()
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun("Desert_1");
+		DungeonRun.Started();
+		Func<ObjectGenerator, char, int, int, bool> near = (g, c, x, y) =>
+			Enumerable.Range(x - 1, 3).Any(i => Enumerable.Range(y - 1, 3).Any(j => (i != x || j != y) && i >= 0 && j >= 0 && i < 5 && j < 5 && g.ReturnID(i, j) == c));
+		Func<ObjectGenerator, char, int, int, bool> side = (g, c, x, y) =>
+			new[] { (x + 1, y), (x - 1, y), (x, y + 1), (x, y - 1) }.Any(p => p.Item1 >= 0 && p.Item2 >= 0 && p.Item1 < 5 && p.Item2 < 5 && g.ReturnID(p.Item1, p.Item2) == c);
+		for (int n = 0; n < 300; n++)
+		{
+			run.game.dungeonLevel.currentFloor = 1 + n % 19;
+			var g = new ObjectGenerator(run.game.dungeonLevel.floor);
+			var cells = Enumerable.Range(0, 25).Select(i => (x: i / 5, y: i % 5, c: g.ReturnID(i / 5, i % 5))).ToList();
+			Assert.Single(cells, p => p.c == 'x');
+			Assert.Single(cells, p => p.c == 'k');
+			Assert.Contains(cells, p => p.c == 'm');
+			foreach (var p in cells)
+			{
+				if (p.c == 'k') Assert.False(near(g, 'x', p.x, p.y));
+				if (p.c == 'o') Assert.False(near(g, 'x', p.x, p.y) || near(g, 'o', p.x, p.y));
+				if (p.c == 'E') Assert.False(side(g, 'x', p.x, p.y) || side(g, 'm', p.x, p.y));
+			}
+		}
+	}
+
+	// An opened monster blocks the closed blocks around it (taps on them do nothing) until it is slain; then each
+	// gets back the state it had, the lit ones lit again.
+	[Fact]
+	public void OpenedMonsterBlocksItsNeighboursUntilSlain()
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun("Undead_1");
+		DungeonRun.Started();
+		Block lair = Block.allBlocks.Where(b => b.blockTypeChar == 'm').OrderBy(b => Way(b, false) == null ? 99 : Way(b, false).Count).First();
+		WalkTo(lair);
+		ObjectMonster monster = lair.childObject.GetComponent<ObjectMonster>();
+		Assert.Contains(monster, ObjectMonster.ActiveMonster_list);
+		List<Block> around = Enumerable.Range(-1, 3).SelectMany(i => Enumerable.Range(-1, 3).Select(j => At(lair.x + i, lair.y + j)))
+			.Where(b => b != null && b != lair && b.BLOCKSTATE != DUNGEONBLOCKSTATE.opened).ToList();
+		Assert.NotEmpty(around);
+		Assert.All(around, b => Assert.Equal(DUNGEONBLOCKSTATE.blocked, b.BLOCKSTATE));
+		Assert.All(around, b => Assert.NotNull(b.cross));
+		Block side = around.First(b => Math.Abs(b.x - lair.x) + Math.Abs(b.y - lair.y) == 1);
+		side.Click();
+		Host.RunUntil(() => false, 0.5f);
+		Assert.Equal(DUNGEONBLOCKSTATE.blocked, side.BLOCKSTATE);
+
+		monster.HP_VALUE = 0;
+		Host.RunUntil(() => false, 1.5f);
+		Assert.DoesNotContain(monster, ObjectMonster.ActiveMonster_list);
+		foreach (Block b in around)
+			Assert.Equal(Math.Abs(b.x - lair.x) + Math.Abs(b.y - lair.y) == 1 || b.PREV_BLOCKSTATE == DUNGEONBLOCKSTATE.discovered ? DUNGEONBLOCKSTATE.discovered : DUNGEONBLOCKSTATE.undiscovered, b.BLOCKSTATE);
+		side.Click();
+		Host.RunUntil(() => false, 0.5f);
+		Assert.Equal(DUNGEONBLOCKSTATE.opened, side.BLOCKSTATE);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Earlier deaths of the hero leave graves: the floor of the death becomes a grave floor, a death on the boss
+	// floor marks the floor before it, and a tavern keeps its tavern.
+	[Theory]
+	[InlineData(2, 3)]
+	[InlineData(4, 0)]
+	[InlineData(5, 5)]
+	public void EarlierDeathsLeaveGraveFloors(int diedAt, int graveFloor)
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun("Undead_1");
+		DataController.CurrentData.currentDungeonData.FloorDieProgress[HEROCLASS.Vampire].Add(diedAt);
+		DungeonRun.Started();
+		DungeonLevel level = run.game.dungeonLevel;
+		Assert.Equal(graveFloor == 0 ? new int[0] : new[] { graveFloor }, level.floors.Where(f => f.floorType == DUNGEONFLOORTYPE.grave).Select(f => f.num));
+		if (graveFloor != 0)
+			Assert.Same(DungeonLevel.HeroGrave, level.floors[graveFloor - 1].customFieldMask);
+		Assert.Equal(DUNGEONFLOORTYPE.boss, level.floors[5].floorType);
+	}
+
+	// On the boss floor the portal stays dead until the boss's reward wakes it; then it ends the dungeon with the
+	// winner's menu.
+	[Fact]
+	public void BossFloorPortalEndsTheDungeonOnceWoken()
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun("Undead_1");
+		GameObject win = DungeonRun.Asset("MenuGameOverWin");
+		PathologicalGames.PoolManager.Pools["Menus"].prefabs["MenuGameOverWin"] = win.transform;
+		DungeonRun.Started();
+		run.game.OpenNextFloor(5);
+		Assert.True(Host.RunUntil(() => ObjectMonster.AllMonsterList.Exists(m => m.monsterType == MONSTERTYPE.boss), 4f));
+		Host.RunUntil(() => false, 1f);
+		Assert.Equal(6, run.game.dungeonLevel.currentFloor);
+		Assert.Equal(GAMEMODE.bossLevel, run.game.gameMode);
+		Assert.Equal(1, ObjectMonster.AllMonsterList.Count);
+		Assert.Same(Block.fieldBlocks[1, 2], ObjectMonster.AllMonsterList[0].GetComponent<ParentObject>().parent);
+		HexPortal portal = Block.fieldBlocks[4, 2].childObject.GetComponent<HexPortal>();
+
+		portal.ClickEvent();
+		Host.RunUntil(() => false, 0.5f);
+		Assert.Null(GameObject.Find("MenuGameOverWin(Clone)"));
+		BossController.Instance.AddPortalEvent();
+		portal.ClickEvent();
+		Host.RunUntil(() => false, 0.5f);
+		Assert.NotNull(GameObject.Find("MenuGameOverWin(Clone)"));
+		Assert.Empty(Engine.Exceptions);
+	}
+}
