@@ -384,23 +384,37 @@ namespace UnityEngine
 					if (!stub && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 					// the serializer leaves dictionaries out: a copy keeps the one its own initializer made
 					if (!stub && typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
-					f.SetValue(dst, CopyValue(f.GetValue(src), map));
+					f.SetValue(dst, CopyValue(f.GetValue(src), map, !stub));
 				}
 			}
 		}
-		static object CopyValue(object v, Dictionary<Object, Object> map)
+		// the serializer copies a serializable class of the game's field by field, as a new object
+		static object CopyPlain(object v, Dictionary<Object, Object> map)
+		{
+			Type type = v.GetType();
+			object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !typeof(IDictionary).IsAssignableFrom(f.FieldType))
+						f.SetValue(copy, CopyValue(f.GetValue(v), map, true));
+			return copy;
+		}
+		static object CopyValue(object v, Dictionary<Object, Object> map, bool deep = false)
 		{
 			if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+			if (deep && v != null && v.GetType().IsClass && v.GetType().IsSerializable && !(v is Array) && !(v is Delegate) && v.GetType().Assembly != typeof(object).Assembly && v.GetType().Assembly != stubAssembly)
+				return CopyPlain(v, map);
 			if (v is Array arr)
 			{
 				Array na = (Array)arr.Clone();
-				for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map), i);
+				for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map, deep), i);
 				return na;
 			}
 			if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var nl = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object e in list) nl.Add(CopyValue(e, map));
+				foreach (object e in list) nl.Add(CopyValue(e, map, deep));
 				return nl;
 			}
 			return v;
