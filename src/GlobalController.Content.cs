@@ -183,16 +183,18 @@ public partial class GlobalController
 	/// <summary>
 	/// The six heroes in HEROCLASS order, which is also their heroOrder and their index in
 	/// heroSpecs. Only the Paladin is free at the start; the others are freed from prisons.
+	/// BatsRush is the one skill written, and every hero carries it: the floors place spell scrolls
+	/// for a hero's skills, so a hero with none could not pick one up.
 	/// </summary>
 	void AddHeroSpecs()
 	{
-		AddHero(HEROCLASS.Paladin, true, new string[0], "Dagger");
+		AddHero(HEROCLASS.Paladin, true, new string[] {"BatsRush"}, "Dagger");
 		AddHero(HEROCLASS.Vampire, false, new string[] {"BatsRush"}, "Dagger");
-		AddHero(HEROCLASS.Witch, false, new string[0], "WitchWeapon_0")
+		AddHero(HEROCLASS.Witch, false, new string[] {"BatsRush"}, "WitchWeapon_0")
 			.AddSpecificItems(new Dictionary<string, string> {{"Dagger", "WitchWeapon_0"}});
-		AddHero(HEROCLASS.Bard, false, new string[0], "Dagger");
-		AddHero(HEROCLASS.Demoness, false, new string[0], "Dagger");
-		AddHero(HEROCLASS.Werewolf, false, new string[0], "Dagger");
+		AddHero(HEROCLASS.Bard, false, new string[] {"BatsRush"}, "Dagger");
+		AddHero(HEROCLASS.Demoness, false, new string[] {"BatsRush"}, "Dagger");
+		AddHero(HEROCLASS.Werewolf, false, new string[] {"BatsRush"}, "Dagger");
 	}
 
 	HeroSpec AddHero(HEROCLASS heroClass, bool isAvailableOnStart, string[] skills, string weaponID)
