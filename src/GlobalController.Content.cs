@@ -86,11 +86,15 @@ public partial class GlobalController
 		new TradeItemsData("ManaPotion", 10, 5, 1f);
 		new TradeItemsData("AgilePotion", 15, 7, 0.5f);
 		new TradeItemsData("BerserkerPotion", 15, 7, 0.5f);
+		new TradeItemsData("PurifyPotion", 15, 7, 0.5f);
 		new TradeItemsData("Beer", 5, 2, 1f, false, true);
 		new TradeItemsData("MeatPortion", 5, 2, 1f, false, true);
 		new TradeItemsData("BombShock", 15, 7, 0.5f);
 		new TradeItemsData("BombShockEnchanted", 25, 12);
 		new TradeItemsData("BombPoisonEnchanted", 25, 12);
+		new TradeItemsData("BombFire", 15, 7, 0.5f);
+		new TradeItemsData("BombIce", 15, 7, 0.5f);
+		new TradeItemsData("BombPoison", 15, 7, 0.5f);
 		new TradeItemsData("Lantern", 10, 5, 0.5f);
 		new TradeItemsData("LuckyCoin", 10, 5, 0.5f);
 		new TradeItemsData("Amber", 10, 5, 0.5f);
@@ -98,6 +102,11 @@ public partial class GlobalController
 		new TradeItemsData("Flower", 4, 2);
 		new TradeItemsData("IronIngot", 6, 3);
 		new TradeItemsData("StoneShock", 8, 4);
+		new TradeItemsData("StoneSharp", 8, 4);
+		new TradeItemsData("StoneFire", 8, 4);
+		new TradeItemsData("StoneIce", 8, 4);
+		new TradeItemsData("StonePoison", 8, 4);
+		new TradeItemsData("ElementalStone", 8, 4);
 		new TradeItemsData("Sera", 4, 2);
 		new TradeItemsData("GoldenCoin", 0, 0);
 		new TradeItemsData("LargeGoldenCoin", 0, 0);
@@ -117,6 +126,29 @@ public partial class GlobalController
 		new TradeItemsData("Medallion", 50, 25, 0.1f, true);
 		new TradeItemsData("MisticCape", 50, 25, 0.1f, true);
 		new TradeItemsData("NeutralMask", 50, 25, 0.1f, true);
+		new TradeItemsData("BloodStone", 50, 25, 0.1f, true);
+		new TradeItemsData("BloodCup", 50, 25, 0.1f, true);
+		new TradeItemsData("Discount", 50, 25, 0.1f, true);
+		new TradeItemsData("Fork", 50, 25, 0.1f, true);
+		new TradeItemsData("SummonBook", 50, 25, 0.1f, true);
+		new TradeItemsData("Vodoodoll", 50, 25, 0.1f, true);
+		new TradeItemsData("WickedEye", 50, 25, 0.1f, true);
+		new TradeItemsData("InkFlask", 50, 25, 0.1f, true);
+		new TradeItemsData("FarmerHat", 50, 25, 0.1f, true);
+		// Quest rewards: food, thrown weapons and shields; the trader does not sell them.
+		new TradeItemsData("Bread", 4, 2, 0f, false, true);
+		new TradeItemsData("Cheese", 4, 2, 0f, false, true);
+		new TradeItemsData("Chocolate", 6, 3, 0f, false, true);
+		new TradeItemsData("Fish", 4, 2, 0f, false, true);
+		new TradeItemsData("RottenMeat", 2, 1, 0f, false, true);
+		new TradeItemsData("BlueMushroom", 10, 5);
+		new TradeItemsData("TreasureMap", 10, 5);
+		new TradeItemsData("ThrowingKnife", 15, 7, 0f, true);
+		new TradeItemsData("ThrowingAxe", 20, 10, 0f, true);
+		new TradeItemsData("Pistol", 30, 15, 0f, true);
+		new TradeItemsData("SmallBuckler", 30, 15, 0f, true);
+		new TradeItemsData("ShieldSpike", 40, 20, 0f, true);
+		new TradeItemsData("ShieldElemental", 40, 20, 0f, true);
 	}
 
 	/// <summary>

@@ -157,6 +157,38 @@ public class QuestsTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// An item reward through the quest's own path: the smith takes an iron ingot and rolls one of his wares (any of
+	// them), which lands in the bag while the outcome names it.
+	[Fact]
+	public void QuestItemRewardLandsInTheBag()
+	{
+		Host.Fresh();
+		new DungeonRun("Forest_1");
+		QuestMenuPrefab();
+		// The scene's tips for a first found item and a first big item.
+		NewItemMenu tip = Dungeon.Menu<NewItemMenu>("tipNewItem");
+		foreach (string f in new[] { "tMesh_leib", "tMesh_descr" })
+			Host.Set(tip, f, Host.Child<tk2dTextMesh>(tip.gameObject, f));
+		Host.Set(tip, "spr_icon", Host.Child<tk2dSprite>(tip.gameObject, "icon"));
+		Host.Set(tip, "psNewItem", tip.gameObject.AddComponent<ParticleSystem>());
+		Dungeon.Menu<MenuTip>("tip_bigItemsStack").tmesh_list = new List<tk2dTextMesh>();
+		DungeonRun.Started();
+		List<ButtonGameItem> slots = ControllerItemsMenu.Instance.list_btnItems;
+		slots.First(b => b.item == null).AddItem(new IronIngot { isDiscovered = true }, 1);
+		List<ItemData> before = slots.Select(b => b.item).ToList();
+
+		Open("QuestBlacksmith");
+		QuestMenu menu = Shown();
+		Choose(menu, 0);
+		ItemData reward = slots.Select(b => b.item).Where(i => i != null && !before.Contains(i)).Single();
+		Assert.Contains(reward.id, new[] { "ShieldElemental", "ThrowingKnife", "MagicWand", "IronShield", "SmallBuckler", "ShieldSpike" });
+		string name = I2.Loc.ScriptLocalization.Get("items/" + reward.id).Split('#')[0];
+		Assert.Contains(name, Plot(menu));
+		Host.RunUntil(() => false, 1f);
+		Assert.StartsWith(name, UnityEngine.Object.FindObjectOfType<NewItemMenu>().transform.Find("tMesh_leib").GetComponent<tk2dTextMesh>().text);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// A dungeon event is announced by the informer; tapping it away starts the event (darkness: -20 accuracy and its
 	// icon), and the floor's end lifts it again.
 	[Fact]

@@ -19,6 +19,7 @@ namespace I2.Loc
 			// 0.
 			if (CurrentIndex<0) CurrentIndex=0;
 			else CurrentIndex = (CurrentIndex+1) % Languages.Count;
+			LocalizationManager.CurrentLanguage = Languages[CurrentIndex];
 
 			// Reschedules itself, so it runs every 3 seconds.
 			Invoke ("test", 3f);

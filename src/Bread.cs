@@ -1,0 +1,31 @@
+/// <summary>
+/// Food kept in the bag: eating it adds two portions to the hero's food;
+/// quests that ask for food take it.
+/// </summary>
+public class Bread : ItemData
+{
+	int food = 2;
+
+	public Bread()
+	{
+		itemQuestType = ITEMQUESTTYPE.food;
+		id = "Bread";
+		picID = "item_Bread";
+		ChanceToDrop = 0.5f;
+		dungeonItemType = DUNGEONITEMTYPE.consumable;
+		dungeonItemUseType = DUNGEONITEMUSETYPE.global;
+		itemCastType = ITEMCASTTYPE.spellEffect;
+		element = ELEMENT.none;
+		Load();
+		valsID.Add("@val0", food);
+		GlobalAction = Eat;
+		TradeItemsData tid = TradeItemsData.TradeData[ToString()];
+		sell_value = tid.sellValue;
+		buy_value = tid.buyValue;
+	}
+
+	void Eat()
+	{
+		ObjectHero.Instance.Meat_VALUE += food;
+	}
+}

@@ -1,0 +1,31 @@
+/// <summary>
+/// Food kept in the bag: eating it adds one portion to the hero's food;
+/// quests that ask for food take it.
+/// </summary>
+public class Cheese : ItemData
+{
+	int food = 1;
+
+	public Cheese()
+	{
+		itemQuestType = ITEMQUESTTYPE.food;
+		id = "Cheese";
+		picID = "item_Cheese";
+		ChanceToDrop = 0.5f;
+		dungeonItemType = DUNGEONITEMTYPE.consumable;
+		dungeonItemUseType = DUNGEONITEMUSETYPE.global;
+		itemCastType = ITEMCASTTYPE.spellEffect;
+		element = ELEMENT.none;
+		Load();
+		valsID.Add("@val0", food);
+		GlobalAction = Eat;
+		TradeItemsData tid = TradeItemsData.TradeData[ToString()];
+		sell_value = tid.sellValue;
+		buy_value = tid.buyValue;
+	}
+
+	void Eat()
+	{
+		ObjectHero.Instance.Meat_VALUE += food;
+	}
+}
