@@ -718,7 +718,7 @@ class DungeonRun
 		HexPortal portal = Content<HexPortal>("hex_dPortal");
 		foreach (string f in new[] { "spr_blink", "spr_self", "spr_shadow", "spr_active" })
 			Host.Set(portal, f, Host.Child<tk2dSprite>(portal.gameObject, f));
-		foreach (string id in new[] { "block_meat", "block_coin", "block_bag", "block_spell0", "mortar" })
+		foreach (string id in new[] { "block_meat", "block_coin", "block_bag", "block_spell0", "mortar", "chestBlueReward" })
 			Content<ParentObject>(id);
 		Content<BlockChasm>("block_chasm");
 		Content<TrapChop>("block_chopper");
