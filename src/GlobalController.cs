@@ -171,7 +171,9 @@ public partial class GlobalController : AdvanceSingleton<GlobalController>
 		_instance = this;
 		DontDestroyOnLoad(gameObject);
 
+		// Loaded, or created with its defaults on a first start, and kept at once.
 		new GlobalData().Load();
+		GlobalData.Instance.Save();
 		isAlternativeGui = GlobalData.Instance.isAlternativeUI;
 
 		switch (GlobalData.Instance.CurrentLanguage)

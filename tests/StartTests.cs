@@ -25,5 +25,10 @@ public class StartTests
 		Assert.True(Host.RunUntil(() => Engine.RequestedLevel != null, 3f));
 		Assert.Equal("mainMenu", Engine.RequestedLevel);
 		Assert.Equal(1f, background.color.a, 2);
+		// The persistent controller outlives the first scene, and the settings it loaded are kept.
+		Assert.NotNull(GlobalController.Instance);
+		Engine.Frame();
+		Assert.True(start == null);
+		Assert.True(ES2.Exists("global.rw?tag=DataGlobalStatistics"));
 	}
 }
