@@ -200,6 +200,10 @@ public partial class GlobalController : AdvanceSingleton<GlobalController>
 				dungeonCollections.Add(sprDatas[id]);
 		}
 		spriteCollectionLinks[COLLECTIONLINKS.Dungeon] = dungeonCollections;
+
+		// The main menu builds the hero towers as it wakes, before any save slot is chosen.
+		InitializeSpecs();
+		AddSkillSpecs();
 	}
 
 	#endregion

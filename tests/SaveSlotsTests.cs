@@ -113,7 +113,6 @@ public class SaveSlotsTests
 		DataController.CurrentData = null;
 		GameSaveSlot.isClicked = false;
 		Host.StartGame();
-		GlobalController.Instance.InitializeSpecs(); GlobalController.Instance.AddSkillSpecs(); // TEMP
 	}
 
 	// A tap on the title screen shows the slots; an empty slot tapped starts a new game (saved at once) and opens the
