@@ -37,6 +37,7 @@ public class GlobalData
 	/// Range is in tenths; 10 means full volume, and 0 also mutes.
 	/// </summary>
 	private int _musicPower = 10; //should be devided on 10 before using
+	[JsonProperty(Order = -2)] // written first, so a saved mute is read after it
 	public  int musicPower
 	{
 		get { return _musicPower; }
@@ -54,6 +55,7 @@ public class GlobalData
 	}
 
 	private int _soundPower = 10; //should be devided on 10 before using
+	[JsonProperty(Order = -2)] // written first, so a saved mute is read after it
 	public  int soundPower
 	{
 		get { return _soundPower; }

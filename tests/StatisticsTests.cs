@@ -97,6 +97,10 @@ public class StatisticsTests
 		JObject saved = JObject.Parse(ES2.Load<string>("global.rw?tag=DataGlobalStatistics"));
 		Assert.True((bool)saved["isMusicMute"]);
 		Assert.False((bool)saved["isSoundMute"]);
+		// As the next start reads them back.
+		new GlobalData().Load();
+		Assert.True(GlobalData.Instance.isMusicMute);
+		Assert.True(SoundManager.IsMusicMuted());
 
 		Tap("close");
 		Host.RunUntil(() => false, 1f);
