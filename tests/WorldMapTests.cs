@@ -10,27 +10,6 @@ public class WorldMapTests
 	static string Sprite(Component c, string part = "spr_0") { return c.transform.Find(part).GetComponent<tk2dSprite>().CurrentSpriteName; }
 	static string Text(Transform t, string part) { return t.Find(part).GetComponent<tk2dTextMesh>().text; }
 
-	// A new game whose hero is the Paladin and who has seen the desert's intro, so its map opens the usual
-	// way; Resources hold the hero and the desert's monsters.
-	static void NewGame()
-	{
-		Host.Fresh();
-		Host.StartGame();
-		Host.DialogBlob();
-		new DataController(0).CreateData();
-		DataController.CurrentData.current_hero = HeroSpec.heroSpecs[0];
-		DataController.CurrentData.maps.Add(new MapEventSpec(WORLDTYPE.desert, true, new List<MapBlockData>(), "NormalMapOpening"));
-		Host.HeroPrefab("Paladin");
-		foreach (string id in new[] { "Scarab", "Scorpion", "Mummy", "SandMan", "Anubis", "SandWorm" })
-		{
-			GameObject monster = new GameObject(id);
-			monster.SetActive(false);
-			monster.AddComponent<LayerBehaviourMonster>().ShadowRenderer = Part<SpriteRenderer>(monster, "shadow");
-			monster.AddComponent<ObjectMonster>().CenterPointTransform = monster.transform;
-			Host.Prefab(monster);
-		}
-	}
-
 	static DungeonData Dungeon(string id)
 	{
 		return DungeonData.dungeonDatasDict[WORLDTYPE.desert].Find(d => d.nameID == id);
