@@ -108,7 +108,7 @@ public class BossCowGameObject : BaseBossGameObject
             Controller.Instance.ViewEvent(CONTROLLERSTATE.ShowText, new ShowTextArgs(val.ToString(), transform.position + new Vector3(160f, 40f, 0), TEXTCOLORTYPE.silver, "DamageText", gameObject, 1f));
         }
         bossData.HP -= val;
-        BossHpBarHandler.UpdateBar(bossData.HP);
+        BossHpBarHandler.UpdateBar(bossData.HP / bossData.BaseHP);
         BossDamageListener();
     }
 
@@ -146,6 +146,11 @@ public class BossCowGameObject : BaseBossGameObject
         bossDataObject.Initialize(true);
         bossDataObject.OpenEvent();
         bossDataObject.RecalculateCenterPosition();
+        bossData = new BossData(bossDataObject.HP_VALUE, bossDataObject.ReturnObjectData().VitalParameteres.Params["AT"].CurrentValue);
+        cowMilestones.Enqueue(0.66f);
+        cowMilestones.Enqueue(0.33f);
+        BossDamageListener += CowEncounter;
+        BossDamageListener += CheckKill;
         Go.Wait(this, 2f, (obj) =>
         {
             SetArmsLayer(4, -2);

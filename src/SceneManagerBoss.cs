@@ -142,6 +142,9 @@ public class SceneManagerBoss : MonoBehaviour {
     /// </summary>
     public void WinBossHandler()
     {
+        GameController.Instance.KillBossEvent -= WinBossHandler;
+        SpawnElements = false;
+        FinishEvent();
         Transform UpperGui = GameObject.FindGameObjectWithTag("guiUpBar").transform;
 
         Go.Wait(this, 0.5f, delegate (AbstractGoTween objF3)
@@ -189,6 +192,7 @@ public class SceneManagerBoss : MonoBehaviour {
         
         obj.gameObject.SetActive(true);
         BossObjectScript = obj.GetComponentInChildren<BaseBossGameObject>();
+        GameController.Instance.KillBossEvent += WinBossHandler;
         BossObjectScript.SetPlace();
 
         Go.Wait(this, 0.2f, delegate (AbstractGoTween objF)

@@ -298,4 +298,50 @@ public class BossesTests
 		Assert.Contains("attack3", scene.Animator.triggersSet);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// The boss falls: the zombie cow to the hero's blows from the hit button (it rears up as its health passes two
+	// thirds), the goblin king as its monster dies. No more elements fall, the hero's descriptions come back, and
+	// the floor of coins rises around a portal that ends the dungeon.
+	[Theory]
+	[InlineData(typeof(Undead_6), "BigUndeadCow", typeof(BossCowGameObject))]
+	[InlineData(typeof(Forest_6), "BigGoblinKing", typeof(BossGoblinGameObject))]
+	public void FallenBossLeavesThePortalThatEndsTheDungeon(Type levelType, string creatureId, Type bossType)
+	{
+		Host.Fresh();
+		BossScene scene = new BossScene(levelType, creatureId, bossType, true);
+		DungeonRun.Floor();
+		PoolManager.Pools["Menus"].prefabs["MenuGameOverWin"] = DungeonRun.Asset("MenuGameOverWin").transform;
+		// The run stands on its boss floor.
+		scene.level.floors.Add(scene.level.floor = new DungeonFloor(1, DUNGEONFLOORTYPE.boss));
+		GameController.Instance.dungeonLevel = scene.level;
+		PoolManager.Pools["pool_fx"].prefabs["efx_mobDeath"] = DungeonRun.Asset("efx_mobDeath").transform;
+		scene.Fight();
+		System.Reflection.FieldInfo described = typeof(HeroGui).GetField("isDescriptionAllowed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		Assert.False((bool)described.GetValue(HeroGui.use));
+		if (bossType == typeof(BossCowGameObject))
+		{
+			tk2dSlicedSprite fill = scene.Creature.GetComponentInChildren<BaseBossGameObject>().BossHpBarHandler.transform.Find("fill").GetComponent<tk2dSlicedSprite>();
+			for (int hit = 1; hit <= 20; hit++)
+			{
+				SceneManagerBoss.Instance.HeroAttackEvent();
+				Host.RunUntil(() => false, 0.3f);
+				Assert.Equal(hit >= 7, scene.Animator.triggersSet.Contains("attack2"));
+				if (hit == 7)
+					Assert.Equal(485f * 13 / 20, fill.dimensions.x, 1);
+			}
+			Assert.Contains("die", scene.Animator.triggersSet);
+		}
+		else
+			scene.Monster.HP_VALUE = 0;
+		Assert.False(SceneManagerBoss.Instance.SpawnElements);
+		Assert.True((bool)described.GetValue(HeroGui.use));
+
+		Assert.True(Host.RunUntil(() => Block.fieldBlocks[2, 2] != null && Block.fieldBlocks[2, 2].childObject != null, 2f));
+		Host.RunUntil(() => false, 2f);
+		Assert.Equal(8, Block.allBlocks.Count(b => b.gameObject.activeSelf && b.childObject != null && b.childObject.name.StartsWith("block_bigGold")));
+		Block.fieldBlocks[2, 2].childObject.GetComponent<HexPortal>().ClickEvent();
+		Host.RunUntil(() => false, 0.5f);
+		Assert.NotNull(GameObject.Find("MenuGameOverWin(Clone)"));
+		Assert.Empty(Engine.Exceptions);
+	}
 }

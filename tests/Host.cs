@@ -661,6 +661,48 @@ class DungeonRun
 		}).GetComponent<T>();
 	}
 
+	// The floor's blocks in the "DungeonMisc_pool" pool and their contents as Resources prefabs.
+	public static void Floor()
+	{
+		GameObject block = Asset("block", go =>
+		{
+			Block b = go.AddComponent<Block>();
+			tk2dSprite sprite = Host.Child<tk2dSprite>(go, "sprite");
+			Host.Set(b, "sprite_block", sprite);
+			Host.Set(b, "sprite_shadow", Host.Child<tk2dSprite>(go, "shadow"));
+			Host.Set(b, "blockSprites", new List<tk2dBaseSprite>());
+			Host.Set(go.AddComponent<LayerOrderManager>(), "spriteList", new List<Renderer> { sprite.renderer });
+			go.AddComponent<BoxCollider>();
+		});
+		PoolManager.Pools["DungeonMisc_pool"].prefabs["block"] = block.transform;
+		foreach (string fx in new[] { "efx_blockCrush_01", "efx_blockCrush_02", "efx_blockCrush_03" })
+			PoolManager.Pools["DungeonMisc_pool"].prefabs[fx] = Asset(fx).transform;
+		CrossScript cross = Asset("cross").AddComponent<CrossScript>();
+		Host.Set(cross, "spr", cross.gameObject.AddComponent<tk2dSprite>());
+		PoolManager.Pools["DungeonMisc_pool"].prefabs["cross"] = cross.transform;
+		// The blocks' contents.
+		BlockStart door = Content<BlockStart>("block_start");
+		Host.Set(door, "spr_door", Host.Child<tk2dSprite>(door.gameObject, "door"));
+		Host.Set(door, "spr_blink", Host.Child<tk2dSprite>(door.gameObject, "blink"));
+		Host.Set(door, "anim_door", door.transform.Find("door").gameObject.AddComponent<tk2dSpriteAnimator>());
+		Key key = Content<Key>("block_key");
+		Host.Set(key, "key_transform", Host.Child<tk2dSprite>(key.gameObject, "key").transform);
+		Host.Set(key, "objShadow", Host.Child<Transform>(key.gameObject, "shadow").gameObject);
+		Host.Set(key, "anim", key.gameObject.AddComponent<ObjectAnimator>());
+		Host.Set(key.GetComponent<ObjectAnimator>(), "_transform", key.transform.Find("key"));
+		Host.Set(key, "boxCollider", key.gameObject.AddComponent<BoxCollider>());
+		HexPortal portal = Content<HexPortal>("hex_dPortal");
+		foreach (string f in new[] { "spr_blink", "spr_self", "spr_shadow", "spr_active" })
+			Host.Set(portal, f, Host.Child<tk2dSprite>(portal.gameObject, f));
+		foreach (string id in new[] { "block_meat", "block_coin", "block_bigGold", "block_bag", "block_spell0", "mortar", "chestBlueReward" })
+			Content<ParentObject>(id);
+		Content<BlockChasm>("block_chasm");
+		Content<TrapChop>("block_chopper");
+		Block_Crystall crystal = Content<Block_Crystall>("obj_crystall");
+		Host.Set(crystal, "spr_item", crystal.GetComponent<tk2dSprite>());
+		Host.Set(crystal, "animator", crystal.gameObject.AddComponent<tk2dSpriteAnimator>());
+	}
+
 	public DungeonRun(string level, float questChance = 0f, HEROCLASS heroClass = HEROCLASS.Vampire)
 	{
 		// The blocks and monsters of an earlier test left with their scene.
@@ -680,22 +722,7 @@ class DungeonRun
 		new GameObject("DungeonObjectManager").AddComponent<DungeonObjectManager>();
 		foreach (string pool in new[] { "pool_fx", "Menus", "DungeonMisc_pool" })
 			PoolManager.Pools.Create(pool);
-		GameObject block = Asset("block", go =>
-		{
-			Block b = go.AddComponent<Block>();
-			tk2dSprite sprite = Host.Child<tk2dSprite>(go, "sprite");
-			Host.Set(b, "sprite_block", sprite);
-			Host.Set(b, "sprite_shadow", Host.Child<tk2dSprite>(go, "shadow"));
-			Host.Set(b, "blockSprites", new List<tk2dBaseSprite>());
-			Host.Set(go.AddComponent<LayerOrderManager>(), "spriteList", new List<Renderer> { sprite.renderer });
-			go.AddComponent<BoxCollider>();
-		});
-		PoolManager.Pools["DungeonMisc_pool"].prefabs["block"] = block.transform;
-		foreach (string fx in new[] { "efx_blockCrush_01", "efx_blockCrush_02", "efx_blockCrush_03" })
-			PoolManager.Pools["DungeonMisc_pool"].prefabs[fx] = Asset(fx).transform;
-		CrossScript cross = Asset("cross").AddComponent<CrossScript>();
-		Host.Set(cross, "spr", cross.gameObject.AddComponent<tk2dSprite>());
-		PoolManager.Pools["DungeonMisc_pool"].prefabs["cross"] = cross.transform;
+		Floor();
 		foreach (string text in new[] { "DamageText", "EffectText" })
 		{
 			GameObject t = Asset(text, go => { go.AddComponent<tk2dTextMesh>(); Host.Set(go.AddComponent<ObjectPoolHandler>(), "isManual", true); });
@@ -704,27 +731,6 @@ class DungeonRun
 		foreach (string fx in new[] { "bat_fly", "efx_pickItem", "efx_mobDeath", "efx_meatSparks", "eff_aparkBlood", "eff_healBuff" })
 			PoolManager.Pools["pool_fx"].prefabs[fx] = Asset(fx).transform;
 
-		// The blocks' contents.
-		BlockStart door = Content<BlockStart>("block_start");
-		Host.Set(door, "spr_door", Host.Child<tk2dSprite>(door.gameObject, "door"));
-		Host.Set(door, "spr_blink", Host.Child<tk2dSprite>(door.gameObject, "blink"));
-		Host.Set(door, "anim_door", door.transform.Find("door").gameObject.AddComponent<tk2dSpriteAnimator>());
-		Key key = Content<Key>("block_key");
-		Host.Set(key, "key_transform", Host.Child<tk2dSprite>(key.gameObject, "key").transform);
-		Host.Set(key, "objShadow", Host.Child<Transform>(key.gameObject, "shadow").gameObject);
-		Host.Set(key, "anim", key.gameObject.AddComponent<ObjectAnimator>());
-		Host.Set(key.GetComponent<ObjectAnimator>(), "_transform", key.transform.Find("key"));
-		Host.Set(key, "boxCollider", key.gameObject.AddComponent<BoxCollider>());
-		HexPortal portal = Content<HexPortal>("hex_dPortal");
-		foreach (string f in new[] { "spr_blink", "spr_self", "spr_shadow", "spr_active" })
-			Host.Set(portal, f, Host.Child<tk2dSprite>(portal.gameObject, f));
-		foreach (string id in new[] { "block_meat", "block_coin", "block_bag", "block_spell0", "mortar", "chestBlueReward" })
-			Content<ParentObject>(id);
-		Content<BlockChasm>("block_chasm");
-		Content<TrapChop>("block_chopper");
-		Block_Crystall crystal = Content<Block_Crystall>("obj_crystall");
-		Host.Set(crystal, "spr_item", crystal.GetComponent<tk2dSprite>());
-		Host.Set(crystal, "animator", crystal.gameObject.AddComponent<tk2dSpriteAnimator>());
 		foreach (MonsterSpec spec in MonsterSpec.monster_specsList)
 			Asset(spec.id, go =>
 			{
