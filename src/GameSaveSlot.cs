@@ -123,7 +123,7 @@ public class GameSaveSlot : MonoBehaviour {
 
 	void SaveiCloudHandler()
 	{
-		
+		StartCoroutine(IcloudSaveGame());
 	}
 
 	IEnumerator IcloudSaveGame()
@@ -212,7 +212,7 @@ public class GameSaveSlot : MonoBehaviour {
 
 	void LoadiCloudHandler()
 	{
-		
+		StartCoroutine(IcloudLoadGame());
 	}
 
 	public void ConfirmEraseSlot()

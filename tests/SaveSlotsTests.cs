@@ -8,7 +8,8 @@ public class SaveSlotsTests
 {
 	// The main menu as its scene holds it: the camera's "steam" child, the title pieces the intro slides in, the
 	// hero choice, the menus ContinueStart shows and three slots. Each slot is tapped through its tk2dUIItem, which
-	// sends its method to the slot (the scene's wiring): the slot itself "ClickSlot", its erase button "EraseSlot",
+	// sends its method to the slot (the scene's wiring): the slot itself "ClickSlot", its cloud button "SaveToiCloud",
+	// its erase button "EraseSlot",
 	// the confirm and cancel buttons of the erasing state "ConfirmEraseSlot" and "CancelEraseSlot".
 	class MenuScene
 	{
@@ -58,7 +59,7 @@ public class SaveSlotsTests
 			Wire(go, go, "ClickSlot");
 			List<GameObject> states = new List<GameObject> { Part(go, "empty"), Part(go, "filled"), Part(go, "erasing") };
 			Host.Set(slot, "objs_slotStates", states);
-			Host.Set(slot, "button_icloud", Button(go, "icloud", null));
+			Host.Set(slot, "button_icloud", Button(go, "icloud", "SaveToiCloud"));
 			Host.Set(slot, "button_erase", Button(go, "erase", "EraseSlot"));
 			Host.Set(slot, "button_confirmErase", Button(states[2], "confirm", "ConfirmEraseSlot"));
 			Host.Set(slot, "button_cancelErase", Button(states[2], "cancel", "CancelEraseSlot"));
@@ -161,6 +162,39 @@ public class SaveSlotsTests
 		Assert.False(ES2.Exists("saveFile_2.rw"));
 		Assert.False(DataController.saveDatasDictionary.ContainsKey(2));
 		Assert.Null(DataController.CurrentData);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The slot's cloud button copies a filled slot's save to the cloud, with its notices; on the slot emptied it
+	// brings the copy back, and the slot shows the game again.
+	[Fact]
+	public void CloudButtonKeepsAFilledSlotAndRestoresItWhenEmptied()
+	{
+		Launch();
+		GameObject box = new GameObject("CloudNotify");
+		box.SetActive(false);
+		CloudNotify notify = box.AddComponent<CloudNotify>();
+		Host.Set(notify, "spr_back", Host.Child<tk2dSprite>(box, "back"));
+		tk2dTextMesh notice = Host.Child<tk2dTextMesh>(box, "text");
+		Host.Set(notify, "tmesh_text", notice);
+		box.SetActive(true);
+		MenuScene scene = new MenuScene();
+		scene.TapToStart();
+		MenuScene.Tap(scene.slots[1]);
+		DataController.CurrentData.gameStatistics.data.dungeonsFinished = 3;
+		DataController.CurrentData.SaveGame();
+
+		MenuScene.Tap(scene.slots[1], "icloud");
+		Assert.Equal("Saved to the cloud", notice.text);
+		MenuScene.Tap(scene.slots[1], "erase");
+		MenuScene.Tap(scene.slots[1], "confirm");
+		Assert.Equal("empty", MenuScene.State(scene.slots[1]));
+
+		MenuScene.Tap(scene.slots[1], "icloud");
+		Assert.Equal("Loaded from the cloud", notice.text);
+		Assert.Equal("filled", MenuScene.State(scene.slots[1]));
+		Assert.Equal("3 / 18", MenuScene.Progress(scene.slots[1]));
+		Assert.True(ES2.Exists("saveFile_2.rw"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -1,5 +1,8 @@
-// Stand-in for the iCloud documents plug-in (JCloudDocument, JCloudDocumentOperation): no cloud here,
-// so it is never available and every operation ends at once with an error.
+// Stand-in for the iCloud documents plug-in (JCloudDocument, JCloudDocumentOperation): the cloud is a folder,
+// "iCloud" under Application.persistentDataPath; each operation ends at once.
+using System.IO;
+using UnityEngine;
+
 public class JCloudDocumentOperation
 {
 	public bool finished;
@@ -10,23 +13,29 @@ public class JCloudDocumentOperation
 
 public static class JCloudDocument
 {
+	static string Folder { get { return Path.Combine(Application.persistentDataPath, "iCloud"); } }
+
 	public static bool PollCloudDocumentAvailability()
 	{
-		return false;
+		return true;
 	}
 
+	// A document that isn't in the cloud reads as no bytes, without an error.
 	public static JCloudDocumentOperation FileReadAllBytes(string path)
 	{
-		return Unavailable();
+		string file = Path.Combine(Folder, path);
+		return Done(File.Exists(file) ? File.ReadAllBytes(file) : null);
 	}
 
 	public static JCloudDocumentOperation FileWriteAllBytes(string path, byte[] bytes)
 	{
-		return Unavailable();
+		Directory.CreateDirectory(Folder);
+		File.WriteAllBytes(Path.Combine(Folder, path), bytes);
+		return Done(true);
 	}
 
-	static JCloudDocumentOperation Unavailable()
+	static JCloudDocumentOperation Done(object result)
 	{
-		return new JCloudDocumentOperation { finished = true, progress = 100f, error = "iCloud is not available" };
+		return new JCloudDocumentOperation { finished = true, progress = 100f, result = result };
 	}
 }
