@@ -123,7 +123,8 @@ public class DungeonFloorsTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// The generator's placing rules, over many draws: one start and one key, the key never beside the start, chasms
+	// The generator's placing rules, over many draws: one start and one key, the counts of the floor's band, the key
+	// never beside the start, chasms
 	// never beside the start or each other, elites never next to the start or a monster.
 	[Fact]
 	public void GeneratorKeepsItsPlacingRules()
@@ -143,6 +144,12 @@ public class DungeonFloorsTests : IDisposable
 			Assert.Single(cells, p => p.c == 'x');
 			Assert.Single(cells, p => p.c == 'k');
 			Assert.Contains(cells, p => p.c == 'm');
+			// The counts follow the floor's band of the dungeon: its monsters (one in the centre and the stage's
+			// amount in two halves) and 1 to 3 treasures on the first floors, up to 4 or 5 deeper.
+			float rate = (float)run.game.dungeonLevel.currentFloor / run.game.dungeonLevel.floorAmount;
+			int stage = rate >= 0.8f ? 1 : rate >= 0.5f ? 2 : rate >= 0.15f ? 3 : 0, monsters = run.game.dungeonLevel.MonstersPerStages[stage];
+			Assert.InRange(cells.Count(p => p.c == 'm'), 1, 1 + Mathf.CeilToInt(monsters * 0.5f) + Mathf.CeilToInt(monsters * 0.5f - 1f));
+			Assert.InRange(cells.Count(p => p.c == '$'), 1, stage == 0 ? 3 : stage == 2 ? 4 : 5);
 			foreach (var p in cells)
 			{
 				if (p.c == 'k') Assert.False(near(g, 'x', p.x, p.y));
