@@ -138,25 +138,28 @@ public class CombatTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// Hits on the hero (HP 30, armour 2): armour soaks up to its points unless the hit is a crit, piercing or
-	// starvation; the holy shield stops everything; DeathMark adds 2.
+	// Hits on the hero (HP 30, armour 2, element block 3): armour soaks up to its points unless the hit is a crit,
+	// piercing or starvation; the element block only an elemental hit; the holy shield stops everything; DeathMark
+	// adds 2.
 	[Theory]
-	[InlineData(5f, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 27f)]
-	[InlineData(1f, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 30f)]
-	[InlineData(5f, 100f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 20f)]
-	[InlineData(5f, 0f, MODIFIERTYPE.Piercing, MODIFIERTYPE.none, 25f)]
-	[InlineData(5f, 0f, MODIFIERTYPE.Starvation, MODIFIERTYPE.none, 25f)]
-	[InlineData(5f, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.HolyShield, 30f)]
-	[InlineData(5f, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.DeathMark, 25f)]
-	public void HitsOnTheHeroFollowItsArmour(float damage, float critChance, MODIFIERTYPE kind, MODIFIERTYPE heroStatus, float hpLeft)
+	[InlineData(5f, ELEMENT.phys, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 27f)]
+	[InlineData(1f, ELEMENT.phys, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 30f)]
+	[InlineData(5f, ELEMENT.phys, 100f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 20f)]
+	[InlineData(5f, ELEMENT.phys, 0f, MODIFIERTYPE.Piercing, MODIFIERTYPE.none, 25f)]
+	[InlineData(5f, ELEMENT.phys, 0f, MODIFIERTYPE.Starvation, MODIFIERTYPE.none, 25f)]
+	[InlineData(5f, ELEMENT.phys, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.HolyShield, 30f)]
+	[InlineData(5f, ELEMENT.phys, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.DeathMark, 25f)]
+	[InlineData(8f, ELEMENT.ice, 0f, MODIFIERTYPE.Weapon, MODIFIERTYPE.none, 27f)]
+	public void HitsOnTheHeroFollowItsArmour(float damage, ELEMENT element, float critChance, MODIFIERTYPE kind, MODIFIERTYPE heroStatus, float hpLeft)
 	{
 		Host.Fresh();
 		Arena arena = new Arena();
 		ObjectHero hero = arena.dungeon.hero;
 		if (heroStatus != MODIFIERTYPE.none)
 			hero.ObjectData.EffectStatusList.Add(heroStatus);
+		hero.ReturnVital("ELEMENTBLOCK").AddBuff(new VitalBuff("test", 3f));
 
-		hero.RecieveDamageAction(new AttackData(damage, ELEMENT.phys, critChance, new List<MODIFIERTYPE> { kind }));
+		hero.RecieveDamageAction(new AttackData(damage, element, critChance, new List<MODIFIERTYPE> { kind }));
 
 		Assert.Equal(hpLeft, hero.HP_VAL);
 		Host.RunUntil(() => false, 1f);
