@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
@@ -197,6 +198,69 @@ public class TownTests
 		Wait(1f);
 		Assert.Equal(1, runs);
 		Assert.False(pay.gameObject.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The goblin trader's menu ("MenuTrader") as its prefab holds it: the slot prefab, the price, name and
+	// description, the selecters, the offer and inventory rows and the four buttons.
+	static MenuTraderGobb OpenTrader(params string[] goods)
+	{
+		MenuTraderGobb prefab = Dungeon.Menu<MenuTraderGobb>("MenuTrader");
+		GameObject root = prefab.gameObject;
+		GameObject slot = Dungeon.Prefab("itemSlot");
+		ItemShopSlot shopSlot = slot.AddComponent<ItemShopSlot>();
+		Host.Set(shopSlot, "spr_icon", Child(slot, "icon").AddComponent<tk2dSprite>());
+		Host.Set(shopSlot, "_collider", slot.AddComponent<BoxCollider>());
+		Host.Set(shopSlot, "tMesh_amount", Child(slot, "amount").AddComponent<tk2dTextMesh>());
+		Host.Set(prefab, "prefab_itemSlot", slot);
+		Host.Set(prefab, "npcAnim", Child(root, "npc").AddComponent<Animator>());
+		foreach (string f in new[] { "tMesh_price", "tMesh_itemName", "tMesh_description" })
+			Host.Set(prefab, f, Child(root, f).AddComponent<tk2dTextMesh>());
+		Host.Set(prefab, "spr_bucket", Child(root, "bucket").AddComponent<tk2dSprite>());
+		foreach (string f in new[] { "selecter_shop", "selecter_inventory", "transformOfferMenu", "transformInventoryMenu", "npcPosition" })
+			Host.Set(prefab, f, Child(root, f).transform);
+		Host.Set(prefab, "obj_buttons", new List<GameObject> { Child(root, "button_sell"), Child(root, "button_bucket"), Child(root, "button_steal"), Child(root, "button_buy") });
+		Host.DialogBlob();
+		TraderObject trader = new GameObject("trader").AddComponent<TraderObject>();
+		Host.Set(trader, "itemsToSell", goods);
+		trader.OpenGoblinShop();
+		return Shown<MenuTraderGobb>();
+	}
+
+	// The trader asks his price less the hero's discount (15 gold less 20% is 12); with too little gold
+	// nothing changes hands; a buy takes the gold, puts the item in the bag and lowers his stock; selling it back
+	// pays its sell price.
+	[Fact]
+	public void TraderSellsLessTheDiscountOnlyForEnoughGoldAndBuysBack()
+	{
+		Run(11);
+		// The trader stands on the run's floor, which each trade saves.
+		DungeonLevel.Instance.floor = DungeonLevel.Instance.floors[0];
+		ObjectHero.Instance.ReturnVital("Discount").AddBuff(new VitalBuff("test", 20f));
+		MenuTraderGobb menu = OpenTrader("AgilePotion", "Beer", "Beer", "Beer");
+		Transform offer = (Transform)Field(menu, "transformOfferMenu");
+		ItemShopSlot potion = offer.GetChild(0).GetComponent<ItemShopSlot>();
+		potion.clickSlotAction();
+		Assert.Equal("12", ((tk2dTextMesh)Field(menu, "tMesh_price")).text);
+
+		Messenger.Broadcast("event_Buy");
+		Assert.Equal(11, ObjectHero.Instance.Gold_VALUE);
+		Assert.Null(ControllerItemsMenu.Instance.list_btnItems.Find(b => b.item != null && b.item.id == "AgilePotion"));
+
+		ObjectHero.Instance.Gold_VALUE = 20;
+		Messenger.Broadcast("event_Buy");
+		Assert.Equal(8, ObjectHero.Instance.Gold_VALUE);
+		Assert.NotNull(ControllerItemsMenu.Instance.list_btnItems.Find(b => b.item != null && b.item.id == "AgilePotion"));
+		Assert.Equal(4, potion.amount);
+		Assert.Equal(4, GameController.Instance.amountstraderItems[0]);
+
+		Transform inventory = (Transform)Field(menu, "transformInventoryMenu");
+		ItemShopSlot owned = Enumerable.Range(0, inventory.childCount).Select(i => inventory.GetChild(i).GetComponent<ItemShopSlot>()).First(sl => sl.data != null && sl.data.id == "AgilePotion");
+		owned.clickSlotAction();
+		Assert.Equal("7", ((tk2dTextMesh)Field(menu, "tMesh_price")).text);
+		Messenger.Broadcast("event_Sell");
+		Assert.Equal(15, ObjectHero.Instance.Gold_VALUE);
+		Assert.Null(ControllerItemsMenu.Instance.list_btnItems.Find(b => b.item != null && b.item.id == "AgilePotion"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
