@@ -24,6 +24,9 @@ public class BossScarab : RawGameItem
 	}
 	public override void GetItem(Transform _itemTransform, Action _event)
 	{
+		isFound = true;
+		itemFound = isFound;
+		ES2.Save<string>(JsonConvert.SerializeObject(this), "saveFile_" + DataController.CurrentData.id + ".rw?tag=itemsUnique_" + itemName);
 		_itemTransform.localEulerAnglesTo(0.5f, new Vector3(0f, 0f, 360f), false);
 		// Subtracting a negative z puts the item 10 units past the first block, e.g. z 0 becomes
 		// 10.

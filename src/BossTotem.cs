@@ -24,6 +24,9 @@ public class BossTotem : RawGameItem
 	}
 	public override void GetItem(Transform _itemTransform, Action _event)
 	{
+		isFound = true;
+		itemFound = isFound;
+		ES2.Save<string>(JsonConvert.SerializeObject(this), "saveFile_" + DataController.CurrentData.id + ".rw?tag=itemsUnique_" + itemName);
 		_itemTransform.localEulerAnglesTo(0.5f, new Vector3(0f, 0f, 360f), false);
 		// The target is the first block's position with z raised by 10, e.g. 5 becomes 15.
 		_itemTransform.positionTo(0.49f, MapEvents.Instance.AllBlocks[0].transform.position - new Vector3(0f, 0f, -10f), false);

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
@@ -105,13 +106,9 @@ public class WorldMapTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// A chest shows its item; when the player taps it away it is given (200 gold), the chest stays open
-	// and its lands open, also on the next visit.
-	[Fact]
-	public void MapChestGivesItsItemOnceAndOpensItsLands()
+	// The map's informer that shows what a chest gives, with its banner, and the pooled item and sparks.
+	static GameObject Informer(ActMap scene)
 	{
-		ActMap.NewGame();
-		ActMap scene = new ActMap();
 		GetObjectInformer informer = Part<GetObjectInformer>(scene.root, "informer");
 		Host.Set(informer, "bg_blackSpr", Part<tk2dSlicedSprite>(informer.gameObject, "black"));
 		GameObject banner = Part(informer.gameObject, "banner");
@@ -126,6 +123,40 @@ public class WorldMapTests
 			prefab.AddComponent<tk2dSprite>();
 			PoolManager.Pools.Create(p[0]).prefabs[p[1]] = prefab.transform;
 		}
+		return banner;
+	}
+
+	// A boss relic from a chest (the desert's scarab, the forest's totem) is found and stays found in the slot's
+	// save, which the relic reads back as the game loads.
+	[Theory]
+	[InlineData("BossScarab")]
+	[InlineData("BossTotem")]
+	public void BossRelicFromAChestIsKeptFound(string relic)
+	{
+		ActMap.NewGame();
+		ActMap scene = new ActMap();
+		GameObject banner = Informer(scene);
+		MapBlockChest chest = scene.Block<MapBlockChest>("chest", 0f, 3);
+		Host.Set(chest, "itemId", relic);
+		scene.Open(chest);
+		ActMap.Tap(chest);
+		Assert.True(Host.RunUntil(() => banner.activeSelf, 2f));
+		Host.RunUntil(() => false, 0.5f);
+		ActMap.Tap(scene.events.tr_startMap);
+		Host.RunUntil(() => false, 2f);
+		Assert.True(((dynamic)RawGameItem.ReturnItem(relic)).isFound);
+		Assert.True(JsonConvert.DeserializeObject<HeroItem>(ES2.Load<string>("saveFile_" + DataController.CurrentData.id + ".rw?tag=itemsUnique_" + relic)).isFound);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// A chest shows its item; when the player taps it away it is given (200 gold), the chest stays open
+	// and its lands open, also on the next visit.
+	[Fact]
+	public void MapChestGivesItsItemOnceAndOpensItsLands()
+	{
+		ActMap.NewGame();
+		ActMap scene = new ActMap();
+		GameObject banner = Informer(scene);
 		MapBlockChest chest = scene.Block<MapBlockChest>("chest", 0f, 3);
 		Host.Set(chest, "itemId", "MedChestReward");
 		MapBlockTower tower = scene.Tower("Desert_1", 200f);
