@@ -56,6 +56,7 @@ public class PayController : Menu_base {
 	protected override void INI (Hashtable h)
 	{
 		base.INI (h);
+		payementList.Clear ();
 		// The Hashtable must hold an Action under "action"; it runs 0.2 s after paying.
 		act = (Action)h["action"];
 

@@ -198,6 +198,17 @@ public class TownTests
 		Wait(1f);
 		Assert.Equal(1, runs);
 		Assert.False(pay.gameObject.activeSelf);
+
+		// The menu opened again from its pool charges its price once, not once for each opening.
+		ObjectHero.Instance.Gold_VALUE = 80;
+		Hashtable again = new Hashtable();
+		again.Add("action", (Action)(() => runs++));
+		again.Add("payAtOnce", payAtOnce);
+		AdvanceSingleton<GlobalController>.Instance.AddMenu("pay_mortar", again);
+		Assert.Same(pay, Shown<PayController>());
+		Wait(0.7f);
+		Messenger.Broadcast("event_pay");
+		Assert.Equal(goldAfter, ObjectHero.Instance.Gold_VALUE);
 		Assert.Empty(Engine.Exceptions);
 	}
 
