@@ -161,6 +161,12 @@ public class TownTests
 		Host.Set(pay, "paymentsIDs", new List<string> { price });
 		pay.tmesh_list = new List<tk2dTextMesh>();
 		pay.paymentsTextList = new List<tk2dTextMesh> { Child(pay.gameObject, "price").AddComponent<tk2dTextMesh>() };
+		return ShowPay(payAtOnce, paid);
+	}
+
+	// Opens the pay menu from its pool.
+	static PayController ShowPay(bool payAtOnce, Action paid)
+	{
 		Hashtable config = new Hashtable();
 		config.Add("action", paid);
 		config.Add("payAtOnce", payAtOnce);
@@ -201,11 +207,7 @@ public class TownTests
 
 		// The menu opened again from its pool charges its price once, not once for each opening.
 		ObjectHero.Instance.Gold_VALUE = 80;
-		Hashtable again = new Hashtable();
-		again.Add("action", (Action)(() => runs++));
-		again.Add("payAtOnce", payAtOnce);
-		AdvanceSingleton<GlobalController>.Instance.AddMenu("pay_mortar", again);
-		Assert.Same(pay, Shown<PayController>());
+		Assert.Same(pay, ShowPay(payAtOnce, () => runs++));
 		Wait(0.7f);
 		Messenger.Broadcast("event_pay");
 		Assert.Equal(goldAfter, ObjectHero.Instance.Gold_VALUE);
