@@ -31,6 +31,8 @@ public class ControllerMenuOptions : MonoBehaviour
 		Messenger.AddListener("event_opResolution", event_opResolution);
 		Messenger.AddListener("event_opAlternativeUI", event_opAlternativeUI);
 		Messenger.AddListener("event_opShowcase", event_opShowcase);
+		Messenger.AddListener("event_opMusic", event_opMusic);
+		Messenger.AddListener("event_opSound", event_opSound);
 		Messenger.AddListener("event_returntomainmenuOptions", event_returntomainmenu);
 		// Toggles the alternative UI button's parent on and back off, leaving it hidden whenever
 		// the screen opens.
@@ -67,6 +69,8 @@ public class ControllerMenuOptions : MonoBehaviour
 		Messenger.RemoveListener("event_opAlternativeUI", event_opAlternativeUI);
 		Messenger.RemoveListener("event_opResolution", event_opResolution);
 		Messenger.RemoveListener("event_opShowcase", event_opShowcase);
+		Messenger.RemoveListener("event_opMusic", event_opMusic);
+		Messenger.RemoveListener("event_opSound", event_opSound);
 		Messenger.RemoveListener("event_returntomainmenuOptions", event_returntomainmenu);
 	}
 

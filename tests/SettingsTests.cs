@@ -33,7 +33,7 @@ public class SettingsTests
 			Host.Set(options, "tmesh_musVolume", music);
 			Host.Set(options, "tmesh_soundVolume", sound);
 
-			foreach (string id in new[] { "event_MusicLower", "event_MusicHigher", "event_SoundLower", "event_SoundHigher", "event_opResolution", "event_opAlternativeUI" })
+			foreach (string id in new[] { "event_MusicLower", "event_MusicHigher", "event_SoundLower", "event_SoundHigher", "event_opResolution", "event_opAlternativeUI", "event_opMusic", "event_opSound" })
 			{
 				GameObject b = Child(id);
 				buttons[id] = b.AddComponent<tk2dUIItem>();
@@ -89,6 +89,9 @@ public class SettingsTests
 		screen.Press("event_SoundLower");
 		screen.Press("event_opResolution");
 		screen.Press("event_opAlternativeUI");
+		screen.Press("event_opMusic");
+		screen.Press("event_opSound");
+		screen.Press("event_opSound");
 		screen.flagButton.RaiseUp();
 		Engine.Frame();
 
@@ -96,6 +99,8 @@ public class SettingsTests
 		Assert.Equal("9", screen.sound.text);
 		Assert.Equal(0.7f, SoundManager.volumeMusic, 3);
 		Assert.Equal(0.9f, SoundManager.volumeSFX, 3);
+		Assert.True(SoundManager.musicMuted && GlobalData.Instance.isMusicMute);
+		Assert.False(SoundManager.sfxMuted || GlobalData.Instance.isSoundMute);
 		Assert.True(Screen.fullScreen);
 		Assert.True(GlobalController.Instance.isAlternativeGui);
 		Assert.Equal("Russian", LocalizationManager.CurrentLanguage);
@@ -108,8 +113,11 @@ public class SettingsTests
 		Engine.Frame();
 		SoundManager.SetVolumeMusic(1f);
 		SoundManager.SetVolumeSFX(1f);
+		SoundManager.MuteMusic(false);
 		LocalizationManager.CurrentLanguage = "English";
 		StartGame();
+		Assert.True(SoundManager.musicMuted);
+		Assert.False(SoundManager.sfxMuted);
 
 		Assert.Equal(0.7f, SoundManager.volumeMusic, 3);
 		Assert.Equal(0.9f, SoundManager.volumeSFX, 3);
