@@ -212,11 +212,13 @@ public class ObjectMonster : ObjectCore
     }
 
     /// <summary>
-    /// The same as GetDamage, but the hit cannot be dodged.
+    /// The same as GetDamage, but the hit cannot be dodged. Nothing strikes after it, so the
+    /// effects waiting for the hit (a bomb's) land with it, as after a melee strike.
     /// </summary>
     public void GetDamageWithoutMiss(EventArgs _args)
     {
         TakeHit(_args as AttackData, false);
+        GetBuffAferAttackEvent();
     }
 
     void TakeHit(AttackData args, bool canDodge)

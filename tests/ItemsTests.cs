@@ -166,8 +166,8 @@ public class ItemsTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// A bomb is thrown at the monster tapped after choosing it: the monster takes its shock damage and the bomb is
-	// spent. A lucky coin is refused by a monster that is not greedy, and stays in the bag.
+	// A bomb is thrown at the monster tapped after choosing it: the monster takes its shock damage and is shocked at
+	// once, and the bomb is spent. A lucky coin is refused by a monster that is not greedy, and stays in the bag.
 	// The bag's target pick takes the press; held past a click's 0.35 s, the press is no attack on the monster.
 	static void Target(GameObject target)
 	{
@@ -199,6 +199,7 @@ public class ItemsTests
 		Messenger.Broadcast("event_useItem");
 		Target(m.gameObject);
 		Assert.Equal(9, m.HP_VALUE);
+		Assert.Contains(MODIFIERTYPE.Shock, m.ReturnObjectData().EffectStatusList);
 		Assert.Null(run.slots[0].item);
 
 		Choose(run, run.slots[1]);
