@@ -36,6 +36,8 @@ public class MiniGameMushroom : MiniGameBase
         Block b = Block.fieldBlocks[2, 2];
         b.childObject.gameObject.SetActive(true);
         mushroom = b.childObject.GetComponent<ObjectMonster>();
+        // The handler goes with the mushroom, which KillGame destroys.
+        mushroom.GetDestroyed += delegate { DieEvent(); };
         mushroom.OpenEvent();
         Go.Wait(this, 0.5f,
             delegate(AbstractGoTween obj)

@@ -239,4 +239,48 @@ public class DungeonFloorsTests : IDisposable
 		Assert.NotNull(GameObject.Find("MenuGameOverWin(Clone)"));
 		Assert.Empty(Engine.Exceptions);
 	}
+	// Forest_1's mushroom floor, laid on floor 2 as the level lays its custom floors: the door is shut while the
+	// mushroom counts down; struck down by the first strike, the mushroom opens it, and through it floor 3 is built.
+	[Fact]
+	public void MushroomSlainBeforeItsCountdownOpensTheDoor()
+	{
+		Host.Fresh();
+		DungeonRun run = new DungeonRun("Forest_1");
+		DungeonRun.Asset("MushroomEvil", go =>
+		{
+			ObjectMonster m = go.AddComponent<ObjectMonster>();
+			m.ObjectData = new ObjectDataCreature { creature_id = "MushroomEvil", HP = 1, AT = 1 };
+			m.CenterPointTransform = Host.Child<Transform>(go, "center");
+			go.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+			go.AddComponent<LayerBehaviourMonster>();
+			go.AddComponent<DestructableBehaviour>();
+			go.AddComponent<SkillReciever>();
+			go.AddComponent<InputMushroom>();
+			Host.Child<Animator>(go, "animator");
+		});
+		DungeonRun.Started();
+		MushroomFloor spec = (MushroomFloor)CustomFloorSpec.allFloorSpecs.Find(f => f.id == "MushroomFloorEvent");
+		spec.isTutorialEnabled = false; // its tip seen on an earlier run
+		run.game.dungeonLevel.floors[1] = new DungeonFloor(2, DUNGEONFLOORTYPE.custom).AddCustomFieldMask(spec.map).AddStartAction(delegate { spec.InitializeFloor(); });
+		run.game.OpenNextFloor(1);
+		Assert.True(Host.RunUntil(() => MiniGameMushroom.Instance != null, 5f));
+		Block door = Block.fieldBlocks[0, 2];
+		ObjectMonster mushroom = Block.fieldBlocks[2, 2].childObject.GetComponent<ObjectMonster>();
+		Host.RunUntil(() => false, 3f);
+		door.childObject.ClickEvent();
+		Host.RunUntil(() => false, 1f);
+		Assert.Equal(2, run.game.dungeonLevel.currentFloor);
+
+		// The scene's camera stands before the field.
+		Camera.main.transform.position = new Vector3(0, 0, -1000);
+		Arena.Tap(mushroom.gameObject);
+		Host.RunUntil(() => false, 2f);
+		Assert.True(mushroom == null || mushroom.ObjectData.isKilled);
+		door.childObject.ClickEvent();
+		Host.RunUntil(() => false, 0.7f);
+		DungeonRun.Started(4f);
+		Assert.Equal(3, run.game.dungeonLevel.currentFloor);
+		Assert.Equal(GAMEMODE.dungeon, run.game.gameMode);
+		Assert.Empty(Engine.Exceptions);
+	}
 }

@@ -730,6 +730,12 @@ class DungeonRun
 		}
 		foreach (string fx in new[] { "bat_fly", "efx_pickItem", "efx_mobDeath", "efx_meatSparks", "eff_aparkBlood", "eff_healBuff" })
 			PoolManager.Pools["pool_fx"].prefabs[fx] = Asset(fx).transform;
+		// The icon an effect shows over its creature (the hero's dagger makes its target bleed).
+		GameObject effectIcon = Asset("ModifierRenderer");
+		ModifierRenderer r = effectIcon.AddComponent<ModifierRenderer>();
+		Host.Set(r, "textmesh_val", Host.Child<tk2dTextMesh>(effectIcon, "val"));
+		Host.Set(r, "sprite_modifier", Host.Child<tk2dSprite>(effectIcon, "icon"));
+		Host.Set(r, "sprite_back", Host.Child<tk2dSprite>(effectIcon, "back"));
 
 		foreach (MonsterSpec spec in MonsterSpec.monster_specsList)
 			Asset(spec.id, go =>
