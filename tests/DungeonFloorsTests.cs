@@ -100,6 +100,27 @@ public class DungeonFloorsTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// As the run's scene wakes, the persistent fader shows the level loading: a monster of the world (or the zombie cow),
+	// the loading line and one of the file's tips, until it fades back in.
+	[Fact]
+	public void LevelLoadingShowsATipFromTheLanguageFile()
+	{
+		Host.Fresh();
+		GameObject fader = new GameObject("CameraFlash");
+		CameraFlash flash = fader.AddComponent<CameraFlash>();
+		tk2dTextMesh tip = Host.Child<tk2dTextMesh>(fader, "tip");
+		Host.Set(flash, "tmesh_tip", tip);
+		Host.Set(flash, "tmesh_loading", Host.Child<tk2dTextMesh>(fader, "loading"));
+		Host.Set(flash, "bg_flash", Host.Child<tk2dSprite>(fader, "bg_flash"));
+		Host.Set(flash, "parent_mobPlace", Host.Child<Transform>(fader, "mobPlace"));
+		DungeonRun.Asset("ZombieCow", go => go.AddComponent<LayerBehaviourMonster>());
+		new DungeonRun("Undead_1");
+		Assert.True(Host.RunUntil(() => !string.IsNullOrEmpty(tip.text), 1f));
+		Assert.Contains(tip.text, Enumerable.Range(0, 27).Select(i => I2.Loc.ScriptLocalization.Get("tips/tip" + i)));
+		Assert.True(Host.RunUntil(() => !tip.gameObject.activeSelf, 6f));
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// Every regular level lays out its floors (boss on its boss level, taverns on their beat, custom floors never
 	// first) and builds the first with its own monsters and objects.
 	[Theory]

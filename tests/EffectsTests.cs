@@ -28,6 +28,8 @@ public class EffectsTests
 		Assert.Contains(MODIFIERTYPE.Shock, monster.ObjectData.EffectStatusList);
 		ModifierRenderer icon = shock.modifierRenderer;
 		Assert.Same(monster.transform, icon.transform.parent);
+		Engine.Frame();
+		Assert.Equal("Shock!", PathologicalGames.PoolManager.Pools["DungeonMisc_pool"].transform.Find("EffectText(Clone)").GetComponent<tk2dTextMesh>().text);
 
 		arena.Strike(monster);
 		Assert.Equal(new[] { "monster", "hero" }, struck);
