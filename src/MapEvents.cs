@@ -730,3 +730,84 @@ public class MapEventsForest : MapEvents
     }
 
 }
+
+public class MapEventsUndead : MapEvents
+{
+    protected override void OnEnable()
+    {
+        MapEvents.Instance = this;
+        Messenger.AddListener("StartMap", this.StartMap);
+        Messenger.AddListener<List<MapBlock>>("RevealMapBlocks", this.RevealBlocks);
+    }
+    protected override void OnDisable()
+    {
+        MapEvents.Instance = null;
+        Messenger.RemoveListener<List<MapBlock>>("RevealMapBlocks",  this.RevealBlocks);
+        Messenger.RemoveListener("StartMap", this.StartMap);
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+
+        DataController.CurrentData.currentWorldType = worldType;
+
+        // The first act's intro plays on the map of the acts, so this map always opens the usual way.
+        AllActionsDictionary.Add("NormalMapOpening",()=>this.NormalMapOpening());
+
+        mapData = LoadMapData();
+    }
+
+    protected override void ForceBlockChecking()
+    {
+        base.ForceBlockChecking();
+
+        // A first block is re-revealed if its saved data is not activated, or if its object is
+        // inactive despite being activated.
+        List<MapBlock> blocksToCheck = firstBlocksToOpen.FindAll(current => !current._mapBlockData.isActivated || !current.gameObject.activeSelf);
+
+        if (blocksToCheck.Count > 0)
+        {
+            RevealBlocks(blocksToCheck);
+        }
+    }
+
+    public override void StartMap()
+    {
+        tr_startMap.position = new Vector3(0,-72.6f,0);
+
+        if (!isAvailable)
+            return;
+
+        AllActionsDictionary[mapData.OpenActionID]();
+    }
+
+    public override MapEventSpec LoadMapData()
+    {
+        // Undead is 0, which every act's flags contain, so only an exact match is this act's map.
+        MapEventSpec m_Data = DataController.CurrentData.maps.Find((item) => ((item.worldType) == worldType));
+        if (m_Data == null)
+        {
+            m_Data = new MapEventSpec(worldType, isAvailable, AllBlocksData, "NormalMapOpening");
+        }
+        else
+        {
+            this.isAvailable = m_Data.isAvailable;
+
+            AllBlocksData = new List<MapBlockData>(m_Data.allBlocksData);
+
+            this.OpenActionID = m_Data.OpenActionID;
+        }
+
+        return m_Data;
+    }
+
+    public override void SaveMapData()
+    {
+        // The base class's lookup would take any act's map for this one; a map not saved yet is
+        // added under its own world first.
+        if (!DataController.CurrentData.maps.Contains(mapData))
+            DataController.CurrentData.maps.Add(mapData);
+        base.SaveMapData();
+    }
+}

@@ -340,19 +340,19 @@ class Dungeon
 	}
 }
 
-// The act map of the desert as its scene holds it: the map controller with its gold bar and menu buttons,
+// The act map of the desert (or the first act's) as its scene holds it: the map controller with its gold bar and menu buttons,
 // the map's events, the curtains (MapBgHandler) that open it and its blocks, each inactive until the map
 // wakes it. The "Menus" pool holds the dungeon menu; the finished-dungeon menu, another job's, stands as an
 // empty object.
 class ActMap
 {
 	public GameObject root = new GameObject("globalmap");
-	public MapEventsDesert events;
+	public MapEvents events;
 	public ControllerGlobalMap controller;
 	public readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
 	readonly List<MapBlock> all = new List<MapBlock>();
 
-	public ActMap()
+	public ActMap(WORLDTYPE world = WORLDTYPE.desert)
 	{
 		root.SetActive(false);
 		controller = Part<ControllerGlobalMap>(root, "controller");
@@ -368,8 +368,8 @@ class ActMap
 			controller.globalButtons[controller.globalButtons.Count - 1].SelfID = id;
 		}
 		Part<DungeonObjectManager>(root, "objects");
-		events = Part<MapEventsDesert>(root, "mapEvents");
-		events.worldType = WORLDTYPE.desert;
+		events = world == WORLDTYPE.undead ? Part<MapEventsUndead>(root, "mapEvents") : Part<MapEventsDesert>(root, "mapEvents");
+		events.worldType = world;
 		events.tr_startMap = Part(root, "startMap").transform;
 		events.bossAnimator = Part<Animator>(root, "boss");
 		Host.Set(events, "boss_sprites", new List<SpriteRenderer>());

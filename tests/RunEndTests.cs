@@ -152,6 +152,38 @@ public class RunEndTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// Undead_1 won on a new game: proceeding queues the armory's story dialog and fades to the first act's map. Its own
+	// events class opens it: the dialog shows, its end shows the armory button, then the finished tower opens the land
+	// it links, saved with the first act's map.
+	[Fact]
+	public void WonFirstDungeonOpensTheFirstActsMapWithItsStoryDialog()
+	{
+		Host.Fresh();
+		DungeonLevel level = Run(typeof(Undead_1), "Undead_1");
+		GameOverMenu("MenuGameOverWin", true);
+		Host.RunUntil(() => false, 5f); // the run's first seconds: the hero settles in
+		level.DungeonFinished();
+		Assert.True(Host.RunUntil(() => Shown("MenuGameOverWin").Find("obj_button").gameObject.activeSelf, 4f));
+		Messenger.Broadcast("gameover_proceed");
+		Assert.True(Host.RunUntil(() => Engine.RequestedLevel == "globalmap", 3f));
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		Engine.Frame();
+
+		ActMap scene = new ActMap(WORLDTYPE.undead);
+		scene.Dialog();
+		scene.Dialog();
+		MapBlockTower next = scene.Tower("Undead_2", 200f);
+		MapBlockTower tower = scene.Tower("Undead_1", 0f, next);
+		scene.Open(tower);
+		Assert.Same(scene.events, MapEvents.Instance);
+		Assert.True(Host.RunUntil(() => scene.buttons["ar"].activeSelf, 2f));
+		Assert.False(next.gameObject.activeSelf);
+		Assert.True(Host.RunUntil(() => next.gameObject.activeSelf, 4f));
+		MapEventSpec map = DataController.CurrentData.maps.Find(m => m.worldType == WORLDTYPE.undead);
+		Assert.True(map.allBlocksData.Find(d => d.id == next._id).isActivated);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// Stand-in for the score server on this machine: SendScore.php adds name and seed, GetScore.php lists the rows.
 	sealed class ScoreServer : IDisposable
 	{

@@ -150,16 +150,18 @@ public class WorldMapTests
 	}
 
 	// A chest shows its item; when the player taps it away it is given (200 gold), the chest stays open
-	// and its lands open, also on the next visit.
-	[Fact]
-	public void MapChestGivesItsItemOnceAndOpensItsLands()
+	// and its lands open, also on the next visit; on the desert's map, and on the first act's beside the desert's saved map.
+	[Theory]
+	[InlineData(WORLDTYPE.desert)]
+	[InlineData(WORLDTYPE.undead)]
+	public void MapChestGivesItsItemOnceAndOpensItsLands(WORLDTYPE world)
 	{
 		ActMap.NewGame();
-		ActMap scene = new ActMap();
+		ActMap scene = new ActMap(world);
 		GameObject banner = Informer(scene);
 		MapBlockChest chest = scene.Block<MapBlockChest>("chest", 0f, 3);
 		Host.Set(chest, "itemId", "MedChestReward");
-		MapBlockTower tower = scene.Tower("Desert_1", 200f);
+		MapBlockTower tower = scene.Tower(world == WORLDTYPE.undead ? "Undead_1" : "Desert_1", 200f);
 		Host.Set(chest, "linkedBlocks", new List<MapBlock> { tower });
 		scene.Open(chest);
 		ActMap.Tap(chest);
@@ -181,7 +183,7 @@ public class WorldMapTests
 		// The next visit shows the chest as it was left.
 		Object.Destroy(scene.root);
 		Engine.Frame();
-		scene = new ActMap();
+		scene = new ActMap(world);
 		chest = scene.Block<MapBlockChest>("chest", 0f, 3);
 		scene.Open(chest);
 		Assert.Equal("chest_opened", Sprite(chest, "spr_2"));
