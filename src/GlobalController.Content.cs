@@ -166,6 +166,7 @@ public partial class GlobalController
 		new BossKey();
 		new BossTotem();
 		new BossScarab();
+		new UnholyBell();
 		new PikeGlobalItem();
 		new MaceOfPurityGlobalItem();
 		new MageRobeGlobalItem();

@@ -126,11 +126,12 @@ public class WorldMapTests
 		return banner;
 	}
 
-	// A boss relic from a chest (the desert's scarab, the forest's totem) is found and stays found in the slot's
-	// save, which the relic reads back as the game loads.
+	// A boss relic from a chest (the desert's scarab, the forest's totem, the first act's bell) is found and stays
+	// found in the slot's save, which the relic reads back as the game loads.
 	[Theory]
 	[InlineData("BossScarab")]
 	[InlineData("BossTotem")]
+	[InlineData("UnholyBell")]
 	public void BossRelicFromAChestIsKeptFound(string relic)
 	{
 		ActMap.NewGame();
