@@ -37,10 +37,7 @@ public class BossesTests
 			Host.DialogBlob();
 			GameObject icon = new GameObject("ModifierRenderer");
 			icon.SetActive(false);
-			ModifierRenderer renderer = icon.AddComponent<ModifierRenderer>();
-			Host.Set(renderer, "textmesh_val", Part<tk2dTextMesh>(icon, "value"));
-			Host.Set(renderer, "sprite_modifier", Part<tk2dSprite>(icon, "icon"));
-			Host.Set(renderer, "sprite_back", Part<tk2dSprite>(icon, "back"));
+			Host.EffectIcon(icon);
 			Host.Prefab(icon);
 			foreach (string id in new[] { "DamageText", "EffectText" })
 			{

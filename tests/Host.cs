@@ -43,6 +43,15 @@ static class Host
 		return built;
 	}
 
+	// The "ModifierRenderer" prefab: the icon an effect shows over its creature, with its value and sprites.
+	public static void EffectIcon(GameObject icon)
+	{
+		ModifierRenderer r = icon.AddComponent<ModifierRenderer>();
+		Set(r, "textmesh_val", Child<tk2dTextMesh>(icon, "val"));
+		Set(r, "sprite_modifier", Child<tk2dSprite>(icon, "icon"));
+		Set(r, "sprite_back", Child<tk2dSprite>(icon, "back"));
+	}
+
 	public static T Child<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject go = new GameObject(name);
@@ -525,11 +534,7 @@ class Arena
 		new GameObject("DungeonObjectManager").AddComponent<DungeonObjectManager>();
 
 		Asset("monster_bar").AddComponent<HpBarBase>();
-		GameObject icon = Asset("ModifierRenderer");
-		ModifierRenderer r = icon.AddComponent<ModifierRenderer>();
-		Host.Set(r, "textmesh_val", Host.Child<tk2dTextMesh>(icon, "val"));
-		Host.Set(r, "sprite_modifier", Host.Child<tk2dSprite>(icon, "icon"));
-		Host.Set(r, "sprite_back", Host.Child<tk2dSprite>(icon, "back"));
+		Host.EffectIcon(Asset("ModifierRenderer"));
 		GameObject cross = Asset("cross");
 		Host.Set(cross.AddComponent<CrossScript>(), "spr", cross.AddComponent<tk2dSprite>());
 		PoolManager.Pools["DungeonMisc_pool"].prefabs["cross"] = cross.transform;
@@ -731,11 +736,7 @@ class DungeonRun
 		foreach (string fx in new[] { "bat_fly", "efx_pickItem", "efx_mobDeath", "efx_meatSparks", "eff_aparkBlood", "eff_healBuff" })
 			PoolManager.Pools["pool_fx"].prefabs[fx] = Asset(fx).transform;
 		// The icon an effect shows over its creature (the hero's dagger makes its target bleed).
-		GameObject effectIcon = Asset("ModifierRenderer");
-		ModifierRenderer r = effectIcon.AddComponent<ModifierRenderer>();
-		Host.Set(r, "textmesh_val", Host.Child<tk2dTextMesh>(effectIcon, "val"));
-		Host.Set(r, "sprite_modifier", Host.Child<tk2dSprite>(effectIcon, "icon"));
-		Host.Set(r, "sprite_back", Host.Child<tk2dSprite>(effectIcon, "back"));
+		Host.EffectIcon(Asset("ModifierRenderer"));
 
 		foreach (MonsterSpec spec in MonsterSpec.monster_specsList)
 			Asset(spec.id, go =>
