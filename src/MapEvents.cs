@@ -147,10 +147,8 @@ public class MapEvents : MonoBehaviour
         // next save.
         mapData.allBlocksData = new List<MapBlockData>(AllBlocksData);
 
-        // Matches any saved map whose flags contain every flag of this world, so a combined flag
-        // value can match a saved entry that carries extra flags. The overrides below match only
-        // exact equality.
-        MapEventSpec currentMapEvent = DataController.CurrentData.maps.Find((item) => ((item.worldType & worldType) == worldType));
+        // Only this world's own map matches: undead is 0, which every act's flags contain.
+        MapEventSpec currentMapEvent = DataController.CurrentData.maps.Find((item) => (item.worldType == worldType));
 
         if (currentMapEvent != null)
             currentMapEvent = mapData;
@@ -164,7 +162,7 @@ public class MapEvents : MonoBehaviour
     {
         // If no map is saved, a fresh spec is built from the current fields and nothing is
         // overwritten.
-        MapEventSpec m_Data = DataController.CurrentData.maps.Find((item) => ((item.worldType & worldType) == worldType));
+        MapEventSpec m_Data = DataController.CurrentData.maps.Find((item) => (item.worldType == worldType));
         if (m_Data == null)
         {
             Debug.Log("NEW");
@@ -780,34 +778,5 @@ public class MapEventsUndead : MapEvents
             return;
 
         AllActionsDictionary[mapData.OpenActionID]();
-    }
-
-    public override MapEventSpec LoadMapData()
-    {
-        // Undead is 0, which every act's flags contain, so only an exact match is this act's map.
-        MapEventSpec m_Data = DataController.CurrentData.maps.Find((item) => ((item.worldType) == worldType));
-        if (m_Data == null)
-        {
-            m_Data = new MapEventSpec(worldType, isAvailable, AllBlocksData, "NormalMapOpening");
-        }
-        else
-        {
-            this.isAvailable = m_Data.isAvailable;
-
-            AllBlocksData = new List<MapBlockData>(m_Data.allBlocksData);
-
-            this.OpenActionID = m_Data.OpenActionID;
-        }
-
-        return m_Data;
-    }
-
-    public override void SaveMapData()
-    {
-        // The base class's lookup would take any act's map for this one; a map not saved yet is
-        // added under its own world first.
-        if (!DataController.CurrentData.maps.Contains(mapData))
-            DataController.CurrentData.maps.Add(mapData);
-        base.SaveMapData();
     }
 }
