@@ -172,6 +172,14 @@ public partial class GlobalController
 		new MageRobeGlobalItem();
 		new NinjasuitGlobalItem();
 		new CrusaderArmorGlobalItem();
+		new AxeGlobalItem();
+		new BowGlobalItem();
+		new VampireWeapon1GlobalItem();
+		new WitchWeapon1GlobalItem();
+		new BardWeapon1GlobalItem();
+		new VampireSuit1GlobalItem();
+		new WitchSuit1GlobalItem();
+		new BardSuit1GlobalItem();
 
 		new craftRecipe_fireBomb();
 		new craftRecipe_iceBomb();

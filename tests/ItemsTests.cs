@@ -297,6 +297,7 @@ public class ItemsTests
 	[InlineData("CrusaderArmorGlobalItem", "CrusaderArmor", "Crusader Armor")]
 	[InlineData("MageRobeGlobalItem", "MageSuit", "Mage Robe")]
 	[InlineData("NinjasuitGlobalItem", "NinjaSuit", "Ninja Suit")]
+	[InlineData("AxeGlobalItem", "Axe", "Axe")]
 	public void RelicRewardIsDescribedAndOwnedOncePickedUp(string reward, string item, string title)
 	{
 		Host.Fresh();
@@ -338,6 +339,8 @@ public class ItemsTests
 		Wait(1f);
 
 		Assert.True(RawGameItem.allItems[reward].itemFound);
+		// Made again, as a reloaded slot makes it, it is still found.
+		Assert.True(((RawGameItem)System.Activator.CreateInstance(RawGameItem.allItems[reward].GetType())).itemFound);
 		ItemData owned = GlobalController.Instance.ReturnNewItem(item);
 		Assert.Equal(ITEMSTATUS.AlreadyHave, owned.itemstatus);
 		Assert.True(owned.isDiscovered);

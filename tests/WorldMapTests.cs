@@ -46,6 +46,26 @@ public class WorldMapTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// Each dungeon's menu shows the reward its list holds for the chosen hero (picked by heroOrder, as
+	// MenuChooseDungeon.INI picks it): for every dungeon and every hero it is a registered item with a
+	// picture, and a reward of gear gives an item that exists.
+	[Fact]
+	public void EveryDungeonsRewardIsFoundForEveryHero()
+	{
+		ActMap.NewGame();
+		foreach (List<DungeonData> act in DungeonData.dungeonDatasDict.Values)
+			foreach (DungeonData dungeon in act)
+				foreach (HeroSpec hero in HeroSpec.heroSpecs)
+				{
+					string id = dungeon.ReturnRewardDescription()[hero.heroOrder];
+					RawGameItem reward = GlobalController.Instance.ReturnNewItemRaw(id);
+					Assert.True(reward != null, dungeon.nameID + ", " + hero.heroclass + ": " + id);
+					Assert.NotEmpty(reward.spriteID);
+					if (reward is UniqueGlobalItem)
+						Assert.NotNull(GlobalController.Instance.ReturnNewItem(reward.itemName));
+				}
+	}
+
 	// The boss's tower asks for the act's boss key: without it the boss turns the hero away and no menu
 	// opens; with it the tower shows open and leads to the boss dungeon's menu.
 	[Theory]
