@@ -64,6 +64,21 @@ public class SharingTests
 		return GameController.Instance.dungeonLevel;
 	}
 
+	// The progress bar with its fill and key text, enabled.
+	static GameObject ProgressBar(out tk2dSlicedSprite fill, out tk2dTextMesh key)
+	{
+		GameObject bar = new GameObject("pcprogressbar");
+		bar.SetActive(false);
+		pcprogressbar progress = bar.AddComponent<pcprogressbar>();
+		fill = new GameObject("fill").AddComponent<tk2dSlicedSprite>();
+		key = new GameObject("key").AddComponent<tk2dTextMesh>();
+		fill.transform.parent = key.transform.parent = bar.transform;
+		Host.Set(progress, "spr_progress", fill);
+		Host.Set(progress, "tmesh_key", key);
+		bar.SetActive(true);
+		return bar;
+	}
+
 	[Fact]
 	public void StoredBetaKeysAreCheckedWithTheKeyServerWhichRefusesThem()
 	{
@@ -104,15 +119,9 @@ public class SharingTests
 		GlobalData.Instance.keysNeed = 2;
 		GlobalData.Instance.betaKeys.Add("123456");
 		DungeonLevel level = Dungeon(5, 20);
-		GameObject bar = new GameObject("pcprogressbar");
-		bar.SetActive(false);
-		pcprogressbar progress = bar.AddComponent<pcprogressbar>();
-		tk2dSlicedSprite fill = new GameObject("fill").AddComponent<tk2dSlicedSprite>();
-		tk2dTextMesh key = new GameObject("key").AddComponent<tk2dTextMesh>();
-		fill.transform.parent = key.transform.parent = bar.transform;
-		Host.Set(progress, "spr_progress", fill);
-		Host.Set(progress, "tmesh_key", key);
-		bar.SetActive(true);
+		tk2dSlicedSprite fill;
+		tk2dTextMesh key;
+		ProgressBar(out fill, out key);
 
 		Host.RunUntil(() => false, 0.9f);
 		Assert.Equal("", key.text);
@@ -137,15 +146,9 @@ public class SharingTests
 		Host.Fresh();
 		StartGame().isBetaKeys = isBetaKeys;
 		Dungeon(1, 20);
-		GameObject bar = new GameObject("pcprogressbar");
-		bar.SetActive(false);
-		pcprogressbar progress = bar.AddComponent<pcprogressbar>();
-		tk2dSlicedSprite fill = new GameObject("fill").AddComponent<tk2dSlicedSprite>();
-		tk2dTextMesh key = new GameObject("key").AddComponent<tk2dTextMesh>();
-		fill.transform.parent = key.transform.parent = bar.transform;
-		Host.Set(progress, "spr_progress", fill);
-		Host.Set(progress, "tmesh_key", key);
-		bar.SetActive(true);
+		tk2dSlicedSprite fill;
+		tk2dTextMesh key;
+		GameObject bar = ProgressBar(out fill, out key);
 		Host.RunUntil(() => false, 1.5f);
 
 		Assert.Equal(isBetaKeys, bar.activeSelf);
