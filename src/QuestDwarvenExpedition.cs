@@ -1,61 +1,7 @@
-using UnityEngine;
-using System.Collections.Generic;
-
-
 /// <summary>
 /// Dwarven expedition encounter, listed in every quest pool: the expedition is met and left behind.
-/// A single plot step and one button to leave, like QuestLost.
 /// </summary>
-public class QuestDwarvenExpedition : QuestParent
+public class QuestDwarvenExpedition : QuestSinglePlot
 {
-    protected override void Awake()
-    {
-        base.Awake();
-    }
-
-    void OnEnable()
-    {
-        Handler.GetCachedComponent<QuestRenderer>().FadeOUT();
-        Handler.GetCachedComponent<QuestRenderer>().ClearDialogButtons();
-        INIDIALOGS();
-        INIPLOTS();
-    }
-
-    void OnDisable()
-    {
-        NodeDialogs.Clear();
-        NodePlots.Clear();
-    }
-
-    protected override void INIDIALOGS()
-    {
-        List<QuestNode> _nodes = new List<QuestNode>();
-        NodeDialogs.Add(0, _nodes);
-
-        new
-        QuestNode(ref _nodes)
-            .AddLocalization("dungeonQuests", "Leave")
-            .AddLayer(0, 0)
-            .AddColor(HEXCOLORBASE.dark)
-            .AddAction(() =>
-            {
-                Handler.GetCachedComponent<QuestActions>().ExitQuest();
-            });
-    }
-
-    protected override void INIPLOTS()
-    {
-        List<QuestNode> _nodes = new List<QuestNode>();
-        NodePlots.Add(0, _nodes);
-
-        new
-        QuestNode(ref _nodes)
-            .AddLocalization("dungeonQuests", "qDwarvenExpedition_plot_0_0")
-            .AddLayer(0, 0);
-    }
-
-    protected override void StartQuest()
-    {
-        base.StartQuest();
-    }
+    protected override string PlotKey { get { return "qDwarvenExpedition_plot_0_0"; } }
 }
