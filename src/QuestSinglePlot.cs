@@ -13,11 +13,6 @@ public abstract class QuestSinglePlot : QuestParent
     /// </summary>
     protected abstract string PlotKey { get; }
 
-    protected override void Awake()
-    {
-        base.Awake();
-    }
-
     void OnEnable()
     {
         Handler.GetCachedComponent<QuestRenderer>().FadeOUT();
@@ -57,10 +52,5 @@ public abstract class QuestSinglePlot : QuestParent
         QuestNode(ref _nodes)
             .AddLocalization("dungeonQuests", PlotKey)
             .AddLayer(0, 0);
-    }
-
-    protected override void StartQuest()
-    {
-        base.StartQuest();
     }
 }
