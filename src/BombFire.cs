@@ -1,73 +1,9 @@
-using UnityEngine;
-using PathologicalGames;
-using System.Collections.Generic;
-
 /// <summary>
 /// Fire bomb: base damage 1 plus the bomb bonus, then Burn on the target; brewed from iron and a fire stone.
 /// </summary>
-public class BombFire:ItemData
+public class BombFire:ElementBomb
 {
-	Transform prefabEff;
-	private ObjectCore _Target;
-	private float attackVal = 1;
-	public BombFire()
+	public BombFire() : base("BombFire", ELEMENT.fire, "Bomb_fire", "StoneFire", "Burn")
 	{
-		itemQuestType = ITEMQUESTTYPE.bomb;
-		id = "BombFire";
-		picID = "item_BombFire";
-		ChanceToDrop = 0.6f;
-		dungeonItemType = DUNGEONITEMTYPE.consumable;
-		dungeonItemUseType = DUNGEONITEMUSETYPE.single;
-		itemCastType = ITEMCASTTYPE.throwEffect;
-		element = ELEMENT.fire;
-		Load();
-		TargetCoreAction=ThrowBomb;
-		valsID.Add("@val0",attackVal+DataController.CurrentData.gameStatistics.data.bombDamage);
-		TradeItemsData ts = TradeItemsData.TradeData[ToString()];
-		sell_value = ts.sellValue;
-		buy_value = ts.buyValue;
-
-		if(prefabEff==null)
-		{
-			prefabEff=Resources.Load<Transform>("Bomb_fire");
-		}
-		// Same cost as the shock bomb, with the stone of this bomb's element.
-		RecipePriceList.Add(new ReceipPrice("IronIngot", 2));
-		RecipePriceList.Add(new ReceipPrice("StoneFire", 1));
-		Load();
-	}
-	public override void INI ()
-	{
-		valsID["@val0"] =attackVal+DataController.CurrentData.gameStatistics.data.bombDamage;
-	}
-	public override float ReturnValue()
-	{
-		return attackVal;
-	}
-	void ThrowBomb(ObjectCore Target)
-	{
-		SoundManager.PlaySFX("axeThrow");
-		Go.Wait(this,0.1f,delegate (AbstractGoTween obj) {
-			PoolManager.Pools["pool_fx"].Spawn(prefabEff,Target.CenterPointTransform.position,Quaternion.Euler(0, 0,0));
-		});
-		// The hit lands 0.5 s after the throw, after the effect spawned at 0.1 s.
-		Go.Wait(this,0.5f,delegate (AbstractGoTween obj)
-			{
-				endThrowBomb(Target);
-		});
-	}
-	void endThrowBomb(ObjectCore Target)
-	{
-		_Target = Target;
-		// Hooked before the damage so the effect goes on in this hit's buff step.
-		Target.GetBuffAferAttackEvent += AddEffect;
-		Target.RecieveDamageWithoutMissAction.Invoke(new AttackData(attackVal+DataController.CurrentData.gameStatistics.data.bombDamage, ELEMENT.fire, 0, new List<MODIFIERTYPE>() { MODIFIERTYPE.Bomb }, null));
-		GameController.Instance.GameEventItemUsed.Invoke(this);
-	}
-	void AddEffect()
-	{
-		// Detached first so the effect is added for this hit only.
-		_Target.GetBuffAferAttackEvent -= AddEffect;
-		_Target.AddEffect("Burn", 100, 3);
 	}
 }
