@@ -11,11 +11,9 @@ public abstract class ElementBomb:ItemData
 	Transform prefabEff;
 	private ObjectCore _Target;
 	private float attackVal = 1;
-	private ELEMENT bombElement;
 	private string effectID;
 	protected ElementBomb(string id, ELEMENT element, string prefabID, string stoneID, string effectID, string hitSoundEnd = "")
 	{
-		bombElement = element;
 		this.effectID = effectID;
 		itemQuestType = ITEMQUESTTYPE.bomb;
 		this.id = id;
@@ -67,7 +65,7 @@ public abstract class ElementBomb:ItemData
 		_Target = Target;
 		// Hooked before the damage so the effect goes on in this hit's buff step.
 		Target.GetBuffAferAttackEvent += AddEffect;
-		Target.RecieveDamageWithoutMissAction.Invoke(new AttackData(attackVal+DataController.CurrentData.gameStatistics.data.bombDamage, bombElement, 0, new List<MODIFIERTYPE>() { MODIFIERTYPE.Bomb }, null));
+		Target.RecieveDamageWithoutMissAction.Invoke(new AttackData(attackVal+DataController.CurrentData.gameStatistics.data.bombDamage, element, 0, new List<MODIFIERTYPE>() { MODIFIERTYPE.Bomb }, null));
 		GameController.Instance.GameEventItemUsed.Invoke(this);
 	}
 	void AddEffect()
