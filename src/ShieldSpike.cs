@@ -5,39 +5,18 @@ using System.Collections.Generic;
 /// creature that hits the hero with its weapon; 15 durability, losing one point each battle turn,
 /// and dropped when worn out.
 /// </summary>
-public class ShieldSpike : ItemData
+public class ShieldSpike : BlockShield
 {
-	int durabilityValueMax = 15;
 	float spikeDamage = 1f;
 
-	public ShieldSpike()
+	public ShieldSpike() : base("ShieldSpike", "item_ShieldSpike", 15, "PHYSBLOCK")
 	{
-		id = "ShieldSpike";
-		picID = "item_ShieldSpike";
-		ChanceToDrop = 0.6f;
-		haveDurability = true;
-		merge = false;
-		durabilityValue = durabilityValueMax;
-		dungeonItemType = DUNGEONITEMTYPE.leftHand;
-		itemCastType = ITEMCASTTYPE.equip;
-		dungeonItemUseType = DUNGEONITEMUSETYPE.equipLeft;
-		element = ELEMENT.phys;
-		Load();
 		valsID.Add("@val0", spikeDamage);
-		TradeItemsData tid = TradeItemsData.TradeData[ToString()];
-		sell_value = tid.sellValue;
-		buy_value = tid.buyValue;
-	}
-
-	public override string ReturnDurabilityString()
-	{
-		return durabilityValue + "/" + durabilityValueMax;
 	}
 
 	public override void InitializeItemData()
 	{
-		GameController.BattleTurnEvent += ChangeDurability;
-		ObjectHero.Instance.ReturnObjectData().VitalParameteres.Params["PHYSBLOCK"].AddBuff(new VitalBuff(id, 1f));
+		base.InitializeItemData();
 		ObjectHero.Instance.RecieveDamageActionEnd += Spikes;
 	}
 
@@ -48,24 +27,9 @@ public class ShieldSpike : ItemData
 		args.Attacker.RecieveDamageAction(new AttackData(spikeDamage, ELEMENT.phys, 0f, new List<MODIFIERTYPE>() { MODIFIERTYPE.none }, null));
 	}
 
-	public override void ChangeDurability()
-	{
-		durabilityValue--;
-		if (durabilityValue <= 0)
-		{
-			btnItem.item = null;
-			btnItem.amount = 0;
-			btnItem.RenderButton();
-			btnItem = null;
-			DropItem();
-		}
-	}
-
 	public override void DropItem()
 	{
 		base.DropItem();
-		ObjectHero.Instance.ReturnObjectData().VitalParameteres.Params["PHYSBLOCK"].RemoveBuff(id);
 		ObjectHero.Instance.RecieveDamageActionEnd -= Spikes;
-		GameController.BattleTurnEvent -= ChangeDurability;
 	}
 }
