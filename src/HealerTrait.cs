@@ -4,37 +4,10 @@ using UnityEngine;
 /// Healer trait: once opened, on every second turn the monster heals the most wounded opened
 /// monster (itself included) by 2 HP.
 /// </summary>
-public class HealerTrait : Skill
+public class HealerTrait : EverySecondTurnTrait
 {
-	public int turn = 0;
-
-	void Awake()
+	protected override void Act()
 	{
-		GetParentCreature();
-		ParentCreature.OpenAction += StartHealing;
-		ParentCreature.GetDestroyed += StopHealing;
-	}
-
-	void StartHealing(System.EventArgs args)
-	{
-		GameController.Instance.TurnEventNotAeffectedByBattle += Heal;
-	}
-
-	void StopHealing(ObjectCore c)
-	{
-		GameController.Instance.TurnEventNotAeffectedByBattle -= Heal;
-	}
-
-	void Heal()
-	{
-		if (!ParentCreature.AllowSpecialAbilities())
-			return;
-
-		turn++;
-		if (turn < 2)
-			return;
-		turn = 0;
-
 		ObjectMonster wounded = null;
 		float mostLost = 0;
 		foreach (ObjectMonster m in ObjectMonster.ActiveMonster_list)
@@ -52,11 +25,5 @@ public class HealerTrait : Skill
 
 		wounded.HP_VALUE += 2;
 		Controller.Instance.ViewEvent(CONTROLLERSTATE.SpawnViewObj, new GenericSpawnArgs("eff_heal2", "pool_fx", wounded.CenterPointTransform.position, Quaternion.identity));
-	}
-
-	void OnDestroy()
-	{
-		if (GameController.Instance != null)
-			GameController.Instance.TurnEventNotAeffectedByBattle -= Heal;
 	}
 }
