@@ -4,45 +4,7 @@ using UnityEngine;
 /// Farmer's hat artifact: adds 10 loot luck (its @val0) while worn, so monsters leave more flowers, sulphur and
 /// stones.
 /// </summary>
-public class FarmerHat : ItemData
+public class FarmerHat : VitalBuffArtifact
 {
-    VitalBuff buff;
-    float bonus = 10f;
-
-    public FarmerHat()
-    {
-        id = ToString();
-        picID = "item_" + id;
-        element = ELEMENT.phys;
-        merge = false;
-        dungeonItemType = DUNGEONITEMTYPE.artifact;
-        dungeonItemUseType = DUNGEONITEMUSETYPE.equipArtifact;
-        itemCastType = ITEMCASTTYPE.equip;
-        itemstatus = ITEMSTATUS.CanFind;
-        valsID.Add("@val0", bonus);
-        Load();
-        TradeItemsData tID = TradeItemsData.TradeData[ToString()];
-        sell_value = tID.sellValue;
-        buy_value = tID.buyValue;
-    }
-
-    public override void InitializeItemData()
-    {
-        if (ObjectHero.Instance != null)
-        {
-            hero_holder = ObjectHero.Instance;
-            buff = new VitalBuff(id, bonus);
-            hero_holder.ReturnVital("LootLuck").AddBuff(buff);
-        }
-    }
-
-    public override void DropItem()
-    {
-        base.DropItem();
-        // Only a buff given at equip time is taken back.
-        if (buff != null)
-        {
-            hero_holder.ReturnVital("LootLuck").RemoveBuff(buff);
-        }
-    }
+    public FarmerHat() : base("LootLuck", 10f) { }
 }
