@@ -283,6 +283,8 @@ public class DungeonFloorsTests : IDisposable
 		MushroomFloor spec = (MushroomFloor)CustomFloorSpec.allFloorSpecs.Find(f => f.id == "MushroomFloorEvent");
 		spec.isTutorialEnabled = false; // its tip seen on an earlier run
 		run.game.dungeonLevel.floors[1] = new DungeonFloor(2, DUNGEONFLOORTYPE.custom).AddCustomFieldMask(spec.map).AddStartAction(delegate { spec.InitializeFloor(); });
+		// Floor 3 plain, not one of the level's randomly laid custom floors.
+		run.game.dungeonLevel.floors[2] = new DungeonFloor(3, DUNGEONFLOORTYPE.normal);
 		run.game.OpenNextFloor(1);
 		Assert.True(Host.RunUntil(() => MiniGameMushroom.Instance != null, 5f));
 		Block door = Block.fieldBlocks[0, 2];
