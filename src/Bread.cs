@@ -2,30 +2,9 @@
 /// Food kept in the bag: eating it adds two portions to the hero's food;
 /// quests that ask for food take it.
 /// </summary>
-public class Bread : ItemData
+public class Bread : Food
 {
-	int food = 2;
-
-	public Bread()
+	public Bread() : base("Bread", 2)
 	{
-		itemQuestType = ITEMQUESTTYPE.food;
-		id = "Bread";
-		picID = "item_Bread";
-		ChanceToDrop = 0.5f;
-		dungeonItemType = DUNGEONITEMTYPE.consumable;
-		dungeonItemUseType = DUNGEONITEMUSETYPE.global;
-		itemCastType = ITEMCASTTYPE.spellEffect;
-		element = ELEMENT.none;
-		Load();
-		valsID.Add("@val0", food);
-		GlobalAction = Eat;
-		TradeItemsData tid = TradeItemsData.TradeData[ToString()];
-		sell_value = tid.sellValue;
-		buy_value = tid.buyValue;
-	}
-
-	void Eat()
-	{
-		ObjectHero.Instance.Meat_VALUE += food;
 	}
 }

@@ -2,30 +2,9 @@
 /// Food kept in the bag: eating it adds one portion to the hero's food;
 /// quests that ask for food take it.
 /// </summary>
-public class Cheese : ItemData
+public class Cheese : Food
 {
-	int food = 1;
-
-	public Cheese()
+	public Cheese() : base("Cheese", 1)
 	{
-		itemQuestType = ITEMQUESTTYPE.food;
-		id = "Cheese";
-		picID = "item_Cheese";
-		ChanceToDrop = 0.5f;
-		dungeonItemType = DUNGEONITEMTYPE.consumable;
-		dungeonItemUseType = DUNGEONITEMUSETYPE.global;
-		itemCastType = ITEMCASTTYPE.spellEffect;
-		element = ELEMENT.none;
-		Load();
-		valsID.Add("@val0", food);
-		GlobalAction = Eat;
-		TradeItemsData tid = TradeItemsData.TradeData[ToString()];
-		sell_value = tid.sellValue;
-		buy_value = tid.buyValue;
-	}
-
-	void Eat()
-	{
-		ObjectHero.Instance.Meat_VALUE += food;
 	}
 }
