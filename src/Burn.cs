@@ -1,43 +1,13 @@
-using UnityEngine;
-
 /// <summary>
 /// Burning: the creature loses 1 HP on each turn until its steps run out (3 unless the caller
 /// gives more); it stops when the creature dies. Fire hits set the hero alight.
 /// </summary>
-public class Burn : Modifier
+public class Burn : DamageOverTime
 {
-    public override void Awake()
+    protected override void SetUp()
     {
-        base.Awake();
         spriteID = "mod_burn";
         colType = TEXTCOLORTYPE.orange;
         timeRemaining = 3;
-        merge = true;
-
-        AddRenderer();
-        core.GetDestroyed += EndWithCreature;
-        GameController.Instance.TurnEvent += DoTimer;
-    }
-
-    public override void DoTimer()
-    {
-        ObjectHero hero = core as ObjectHero;
-        if (hero != null)
-            hero.HP_VAL -= 1;
-        ObjectMonster monster = core as ObjectMonster;
-        if (monster != null)
-            monster.HP_VALUE -= 1;
-        base.DoTimer();
-    }
-
-    void EndWithCreature(ObjectCore c)
-    {
-        KillEffect();
-    }
-
-    void OnDestroy()
-    {
-        if (GameController.Instance == null) return;
-        GameController.Instance.TurnEvent -= DoTimer;
     }
 }
