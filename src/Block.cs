@@ -1775,6 +1775,7 @@ public class Block : MonoBehaviour {
             // The child and the monster event start 0.8 s later, after the opening animation.
             Go.Wait(this, 0.8f, (obj) =>
             {
+                childObject.gameObject.SetActive(true);
                 childObject.OpenAction();
             });
             Go.Wait(this, 0.8f, (obj) =>

@@ -249,6 +249,16 @@ public class DungeonFloorsTests : IDisposable
 		Assert.Equal(GAMEMODE.bossLevel, run.game.gameMode);
 		Assert.Equal(1, ObjectMonster.AllMonsterList.Count);
 		Assert.Same(Block.fieldBlocks[1, 2], ObjectMonster.AllMonsterList[0].GetComponent<ParentObject>().parent);
+		// The boss is shown, and the hero's tap strikes it.
+		ObjectMonster boss = ObjectMonster.AllMonsterList[0];
+		Assert.True(boss.gameObject.activeSelf);
+		float hp = boss.ObjectData.VitalParameteres.Params["HP"].CurrentValue;
+		Camera.main.transform.position = new Vector3(0, 0, -1000);
+		DataController.CurrentData.SetGameState("tip_armor", true);
+		Host.RunUntil(() => false, 1f);
+		Arena.Tap(boss.gameObject);
+		Host.RunUntil(() => false, 1.2f);
+		Assert.True(boss.ObjectData.VitalParameteres.Params["HP"].CurrentValue < hp);
 		HexPortal portal = Block.fieldBlocks[4, 2].childObject.GetComponent<HexPortal>();
 
 		portal.ClickEvent();

@@ -744,7 +744,10 @@ class DungeonRun
 				ObjectMonster m = go.AddComponent<ObjectMonster>();
 				m.ObjectData = new ObjectDataCreature { creature_id = spec.id, HP = 3, AT = 1 };
 				m.CenterPointTransform = Host.Child<Transform>(go, "center");
+				go.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
 				go.AddComponent<LayerBehaviourMonster>();
+				go.AddComponent<DestructableBehaviour>();
+				go.AddComponent<AttackCreatureBehaviour>();
 				go.AddComponent<SkillReciever>();
 			});
 
