@@ -261,12 +261,13 @@ public class AchievementCustomType : AchievementAction {
 }
 [Serializable]
 public class AchievementKillingType: AchievementAction {
+	MONSTERTYPE type;
 
 	/// <summary>
-	/// The type argument is not stored; any monster whose type is not none is counted.
+	/// MONSTERTYPE.none counts any monster whose type is not none, otherwise only the given type.
 	/// </summary>
 	public AchievementKillingType(MONSTERTYPE type){
-
+		this.type = type;
 	}
 	public override void RegisterAchievement ()
 	{
@@ -281,7 +282,7 @@ public class AchievementKillingType: AchievementAction {
 		ObjectMonster monster = _args as ObjectMonster;
 		if (monster == null)
 			return;
-		if (monster.monsterType != MONSTERTYPE.none){
+		if (monster.monsterType != MONSTERTYPE.none && (type == MONSTERTYPE.none || monster.monsterType == type)){
 			Data.currentValue+=1;
 		}
 	}

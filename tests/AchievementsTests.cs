@@ -147,6 +147,28 @@ public class AchievementsTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// The bounty hunter counts the elites struck down, not every monster.
+	[Fact]
+	public void BountyHunterCountsOnlyElites()
+	{
+		Run(WORLDTYPE.undead, () =>
+		{
+			foreach (string id in new[] { "Newbie", "PocketMoney", "DummySlayer", "NoviceArmorer", "Sanctuary", "BatSlayer", "Disciple", "NoviceCollector", "Rookie" })
+				Get(id).isFinished = true;
+		});
+		Assert.Contains("BountyHunter", Active());
+		foreach (MONSTERTYPE type in new[] { MONSTERTYPE.normal, MONSTERTYPE.boss, MONSTERTYPE.elite })
+		{
+			GameObject go = new GameObject(type.ToString());
+			ObjectMonster monster = go.AddComponent<ObjectMonster>();
+			monster.CenterPointTransform = go.transform;
+			monster.monsterType = type;
+			ObjectCore.GetDestroyedGlobal(monster);
+			Assert.Equal(type == MONSTERTYPE.elite, Get("BountyHunter").isFinished);
+		}
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]
 	public void TwoAchievementsDoneTogetherShowOneBannerAfterTheOtherAndPayBothRewards()
 	{
