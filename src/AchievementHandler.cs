@@ -86,7 +86,8 @@ public class AchievementHandler : MonoBehaviour
 		var rx = new System.Text.RegularExpressions.Regex(@"\[.*?\]");
 		System.Text.RegularExpressions.Match m = rx.Match(txtF);
 		var typeReward=m.Value;
-		txtF=stParts[2].Replace(typeReward,"   ");
+		if(typeReward.Length>0)
+			txtF=stParts[2].Replace(typeReward,"   ");
 		tMesh_value.text=txtF;
 		tMesh_value.maxChars=tMesh_value.text.Length;
 		switch(typeReward)
