@@ -224,6 +224,7 @@ public class BlackSmithMiniGameBar : MonoBehaviour
 
 	void GameOver()
 	{
+		ControllerInputAction=(a)=>{};
 		// Completing both tween groups stops the pointer and zones before the object is destroyed
 		// 0.3 s later.
 		if (Go.tweensWithId (200)!=null)
