@@ -98,6 +98,7 @@ public class BlobController : MonoBehaviour
             pos -= new Vector3(219f, 110f, 0f);
         }
 
+        this.pointer = pointer;
         transform.localPosition = pos;
 
         // The pointer is placed on the edge of the bubble that faces the target. Its offset scales
