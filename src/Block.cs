@@ -2090,14 +2090,13 @@ public class Block : MonoBehaviour {
     {
         if (BLOCKSTATE == DUNGEONBLOCKSTATE.opened)
         {
-            RenderSprites();
+            RenderOpenedBlock();
         }
         else {
             BLOCKSTATE = DUNGEONBLOCKSTATE.discovered;
+            // previousSpriteID is restored only on a block that is still closed.
+            sprite_block.SetSprite(previousSpriteID);
         }
-        // previousSpriteID is always restored last, replacing the sprite RenderSprites just set on
-        // an opened block.
-        sprite_block.SetSprite(previousSpriteID);
 
         BlockOpenEvent -= AddDamageFromSpikes;
         BlockStatus = BlockStatus & ~BLOCKSTATUS.spiked;
