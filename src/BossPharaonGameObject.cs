@@ -65,6 +65,13 @@ public class BossPharaonGameObject : BaseBossGameObject {
 
     void MakeTurn()
     {
+        // A destroyed boss stops listening for battle turns.
+        if (this == null || bossDataObject == null)
+        {
+            GameController.BattleTurnEvent -= MakeTurn;
+            return;
+        }
+
         // A dead boss no longer roars.
         if (bossDataObject.HP_VALUE <= 0) return;
 
