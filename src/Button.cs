@@ -21,7 +21,7 @@ public class Button : MonoBehaviour
                 {
                     // Only "btn" tagged colliders get a click; the menu and upgrade tags are
                     // caught and do nothing.
-                    hit.collider.GetComponent<Button>()._Click();
+                    if (hit.collider.GetComponent<Button>() == this) _Click();
                 }
 				else if(hit.collider.CompareTag("menuBtns")) {
 				
