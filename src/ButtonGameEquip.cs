@@ -40,6 +40,7 @@ public class ButtonGameEquip : MonoBehaviour {
     public void Initialize(bool isAllowed)
     {
         obj_selecter.SetActive(false);
+        isAllowedToUse = isAllowed;
         if(!isAllowed)
         {
             icon_sprite.SetSprite("item_slotClosed");
