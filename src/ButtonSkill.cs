@@ -190,7 +190,10 @@
 		
 		if(!selected_buttonSkill.isLocked){
 
-			if(selected_buttonSkill.skill!=null && selected_buttonSkill.skill.skillData.skillType == SKILLTYPE.passive){
+			if(describableItem==null){
+				Messenger.Broadcast("RevertSkillDescription");
+			}
+			else if(selected_buttonSkill.skill!=null && selected_buttonSkill.skill.skillData.skillType == SKILLTYPE.passive){
 				
 				// Passive skills show their standard values; items and other skills use their own
 				// description.
