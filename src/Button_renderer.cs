@@ -75,7 +75,7 @@ public class Button_renderer : MonoBehaviour {
 		{
 			return;
 		}
-		isInAction = true;
+		isInAction = en_animType != ANIMTYPE.none && en_animType != ANIMTYPE.toggle;
 		
 		GoTweenConfig config = new GoTweenConfig();
 		
