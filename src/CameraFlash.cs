@@ -219,7 +219,7 @@ public class CameraFlash : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Tweens only the alpha to "to". After "timer" seconds the color is reset to opaque black, so
+	/// Tweens only the alpha to "to". After "timer" seconds the color is reset to black at alpha "to", so
 	/// a white flash turns black for the next fade.
 	/// </summary>
 	void CameraFadeHandler(float to, GoEaseType EaseType, System.Action act, float timer = 0.4f){
@@ -249,7 +249,7 @@ public class CameraFlash : MonoBehaviour {
 		Go.addTween(tween);
 
 		Go.Wait(this,timer,obj=>{
-			bg_flash.color = new Color(0f,0f,0f,1f);
+			bg_flash.color = new Color(0f,0f,0f,to);
 		});
 
 	}

@@ -268,12 +268,15 @@ public class BossesTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// The pharaoh turns into Apophis once, when a hit leaves it at half its base HP or less; only then do its roars
-	// start, on every fourth turn.
+	// The pharaoh turns into Apophis once, when a hit leaves it at half its base HP or less, with a white blink of
+	// the screen that fades away; only then do its roars start, on every fourth turn.
 	[Fact]
 	public void PharaohBecomesApophisAtHalfHealthAndOnlyThenRoars()
 	{
 		Host.Fresh();
+		GameObject flash = new GameObject("Flash");
+		tk2dSprite overlay = Host.Child<tk2dSprite>(flash, "bg_flash");
+		Host.Set(flash.AddComponent<CameraFlash>(), "bg_flash", overlay);
 		BossScene scene = new BossScene(typeof(Desert_6), "BigBossPharaoh", typeof(BossPharaonGameObject), true);
 		scene.Fight();
 		tk2dTextMesh name = scene.Creature.GetComponentInChildren<BossBarHandler>().transform.Find("name").GetComponent<tk2dTextMesh>();
@@ -286,6 +289,7 @@ public class BossesTests
 		scene.Monster.HP_VALUE = 10;
 		Host.RunUntil(() => false, 0.5f);
 		Assert.Equal("Apophis", name.text);
+		Assert.Equal(0f, overlay.color.a);
 		Assert.Contains("idle2", scene.Animator.triggersSet);
 		Assert.Contains("grim", scene.Animator.triggersSet);
 		Assert.Equal(3, scene.Creature.GetComponent<AttackCreatureBehaviour>().fx_attack.Length);
