@@ -202,6 +202,7 @@ public Dictionary<string, System.Action<UnityEngine.Object>> map_events = new Di
 
         // obj must be a MapBlock; ids with no handler are skipped.
         MapBlock block = (MapBlock)obj;
+        ids = new List<string>(ids);
         for (int j = 0; j < ids.Count; ++j)
         {
             if (map_events.ContainsKey(ids[j]))
