@@ -139,12 +139,12 @@ public class ControllerSkills : MonoBehaviour {
 			selectedSkill.AddValue (-1);
 
 		GameController.Instance.SkillUseEvents.Invoke (selectedSkill.skill);
-		// The 0.25 s delay lets the cast animation start before the effect lands. The lambda reads
-		// the static selection when it fires, and ReturnToMenu can clear it 0.27 s after close in
-		// the alternative GUI.
+		// The 0.25 s delay lets the cast animation start before the effect lands. The lambda uses
+		// the skill captured in selectedSkill, so later changes to the static selection don't
+		// affect it.
 		Go.Wait (this, 0.25f, obj =>
 		{
-			ButtonGameSkill.selectedSkill.skill.GlobalAction.Invoke ();
+			selectedSkill.skill.GlobalAction.Invoke ();
 		});
 		ReturnToMenu(true);
 	}
@@ -282,7 +282,7 @@ public class ControllerSkills : MonoBehaviour {
 				list_btnSkills [i].gameObject.SetActive (true);
 		
 			// The selection is cleared after the 0.2 s shadow fade, and only in the alternative
-			// GUI. Delayed casts still scheduled within that time read the static selection.
+			// GUI. Delayed casts use the skill they captured, not the static selection.
 			Go.Wait (this, 0.27f, obj => {
 				ButtonGameSkill.selectedSkill = null;
 			});
