@@ -45,6 +45,7 @@ public class CrossBow : ItemData
 			base.hero_holder = ObjectHero.Instance;
 			base.hero_holder.ReturnObjectData().EffectStatusList.Add(MODIFIERTYPE.Ranged);
 			// Every hero attack now rolls for a bonus arrow.
+			base.hero_holder.AttackAction -= PowerShot;
 			base.hero_holder.AttackAction += PowerShot;
 			obj_projectile = Resources.Load("projectile_arrow") as GameObject;
 		}
@@ -103,6 +104,10 @@ public class CrossBow : ItemData
 
 	public override void DropItem()
 	{
+		if (base.hero_holder != null)
+		{
+			base.hero_holder.AttackAction -= PowerShot;
+		}
 		base.DropItem();
 	}
 }
