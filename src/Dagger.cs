@@ -32,6 +32,7 @@ public class Dagger : ItemData
 		if (ObjectHero.Instance != null)
 		{
 			base.hero_holder = ObjectHero.Instance;
+			base.hero_holder.AttackAction -= Bleed;
 			base.hero_holder.AttackAction += Bleed;
 		}
 	}
@@ -70,5 +71,14 @@ public class Dagger : ItemData
 	{
 		_Target = Target;
 		Target.GetBuffAferAttackEvent += AddEffect;
+	}
+
+	public override void DropItem()
+	{
+		if (base.hero_holder != null)
+		{
+			base.hero_holder.AttackAction -= Bleed;
+		}
+		base.DropItem();
 	}
 }
