@@ -47,7 +47,7 @@ using UnityEngine.SceneManagement;
 		EachFloorActions += StartTavernEvent;
 		DungeonFinished += GameController.Instance.event_GameOverWin;
 
-		nameID = "desert_3";
+		nameID = "desert_2";
 
 		GameController.Instance.GameEndLostEvent += LoadLost;
 

@@ -134,6 +134,8 @@ public class DungeonFloorsTests : IDisposable
 		Assert.NotNull(DungeonRun.Started());
 		DungeonLevel level = run.game.dungeonLevel;
 		Assert.Equal(name, level.GetType().Name);
+		// Its run is saved under its own name.
+		Assert.Equal(name.ToLower(), level.nameID.ToLower());
 		Assert.Equal(Enumerable.Range(1, level.floorAmount - 1), level.floors.Select(f => f.num));
 		foreach (DungeonFloor f in level.floors)
 			if (f.num == level.bossLevel) Assert.Equal(DUNGEONFLOORTYPE.boss, f.floorType);
