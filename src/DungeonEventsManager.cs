@@ -294,7 +294,9 @@ public class DungeonEventsManager : MonoBehaviour
                     _block.typeBlockEffectList.Remove(TYPEBLOCKEFFECT.poisoned);
                     try
                     {
-                        CFX_AutoDestructShuriken v = DragonGasEfxs[index];
+                        int gasIndex = DragonGasBlocks.IndexOf(_block);
+                        if (gasIndex < 0) return;
+                        CFX_AutoDestructShuriken v = DragonGasEfxs[gasIndex];
                         v.ManualStop();
                         DragonGasBlocks.Remove(_block);
                         DragonGasEfxs.Remove(v);
