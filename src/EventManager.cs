@@ -73,11 +73,11 @@ public class EventManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The dmg argument is never read, so the result starts from 1 before the element modifier.
+	/// The result starts from dmg before the element modifier.
 	/// </summary>
 	public float calculateDamageByHero(float dmg, ELEMENT elem, PhysParameteresData c) {
 		float el_mod = 1f;
-		float finalDmg = 1f;
+		float finalDmg = dmg;
 
 		if (c != null) {
 			
@@ -116,7 +116,7 @@ public class EventManager : MonoBehaviour
 			float finalDam = Mathf.Clamp (Mathf.Round (finalDmg * usefulRes), 1, 9999);
 			return finalDam;
 		} else {
-			// With no target data the result is always 1.
+			// With no target data the result is dmg rounded up.
 			return finalDmg;
 		}
 
