@@ -181,11 +181,16 @@ public static class ExtensionMethods
 
     /// <summary>
     /// Draws distinct values by retrying until amount are found. When amount is more than the
-    /// number of distinct values, or zero or less, the loop never ends.
+    /// number of distinct values, all distinct values are returned; zero or less returns an empty list.
     /// </summary>
     public static List<T> GetRandomList<T>(this List<T> list, int amount)
     {
         List<T> listRand = new List<T>();
+        int distinct = list.Distinct().Count();
+        if (amount > distinct)
+            amount = distinct;
+        if (amount <= 0)
+            return listRand;
         do
         {
             var t = list[UnityEngine.Random.Range(0, list.Count)];
