@@ -13,6 +13,8 @@ public class FloorNotify : MonoBehaviour {
 
 	private System.Action NotifyEndEvent;
 
+	private bool isClosing;
+
 	/// <summary>
 	/// Starts flattened vertically so Show can grow it in.
 	/// </summary>
@@ -40,13 +42,15 @@ public class FloorNotify : MonoBehaviour {
 	void Update(){
 
 		// A click cancels the wait and closes at once.
-		if (Input.GetMouseButtonDown (0)) {
+		if (!isClosing && Input.GetMouseButtonDown (0)) {
 			Go.killAllTweensWithTarget(this);
 			Kill();
 		}
 	}
 
 	void Kill(){
+
+		isClosing = true;
 
 		// The callback runs at the start of the fade, not after it ends.
 		if(NotifyEndEvent != null) NotifyEndEvent ();
