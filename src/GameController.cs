@@ -153,6 +153,7 @@ public class GameController : MonoBehaviour
 	    Messenger.RemoveListener("event_gameOver", event_gameOver);	
 	  
         BattleTurnEvent				= delegate() {};
+		BattleTurnEventEnd			= delegate() {};
 		ObjectCore.OpenActionGlobal					= delegate(ObjectCore args) {};
 		ObjectCore.GetDestroyedGlobal                = delegate(ObjectCore args) { };
 		ObjectCore.AttackActionGlobal				= delegate(ObjectCore args, ObjectCore args2) {};
@@ -503,12 +504,12 @@ public class GameController : MonoBehaviour
 		
 		GlobalController.ClearGameEvent.Invoke();
 		
-		DungeonLevel.Instance.currentFloor = 0;
 		DataController.CurrentData.current_hero.ATBLESSING.Clear();
 		DataController.CurrentData.current_hero.HPBLESSING.Clear();
 		DataController.CurrentData.currentDungeonData.amount_monstersKilled += Instance.stats_monstersKilled;
 		DataController.CurrentData.currentDungeonData.heroesProgressDieLevel[((HEROCLASS)Enum.Parse(typeof(HEROCLASS), DataController.CurrentData.current_hero.heroID ))] = Instance.dungeonLevel.currentFloor;
 		DataController.CurrentData.currentDungeonData.floorsUnlimited = Instance.dungeonLevel.currentFloor;
+		DungeonLevel.Instance.currentFloor = 0;
 		
 		GameStatics.Save();
 		DungeonData.Save();
