@@ -18,8 +18,8 @@ public class GetObjectInformer : MonoBehaviour
 	public Transform Obj;
 
 	/// <summary>
-	/// Set only by ShowObjectInformer, so after a chest has been shown this keeps pointing at it,
-	/// and the later position-based shows also save it and broadcast it again.
+	/// Set only by ShowObjectInformer and cleared once the chest has been saved and broadcast,
+	/// so the later position-based shows do not touch it.
 	/// </summary>
 	MapBlockChest mapBlockChest;
 
@@ -272,6 +272,7 @@ void Awake() {
 			mapBlockChest.SaveBlockData();
 			if(Messenger.eventTable.ContainsKey("chestCellEvent_openLands"))
 				Messenger.Broadcast("chestCellEvent_openLands", mapBlockChest);
+			mapBlockChest = null;
 		}
 		// Объект закрыл окошко свойств
 		if(ControllerGlobalMap.Instance!=null){
