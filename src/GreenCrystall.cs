@@ -47,8 +47,8 @@ public class GreenCrystall : ItemData {
 
     public override void DropItem() {
         base.DropItem();
-        // Removal targets the DURABILITY vital even though AddEffect adds to SH.
-        Vital _vVar = ObjectHero.Instance.ReturnVital("DURABILITY");
+        // Removal targets the SH vital, the same one AddEffect adds to.
+        Vital _vVar = ObjectHero.Instance.ReturnVital("SH");
         for (int i = 0; i < buffList.Count; i++) {
             _vVar.RemoveBuff(buffList[i]);
         }
