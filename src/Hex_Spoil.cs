@@ -27,7 +27,9 @@ public class Hex_Spoil:ParentObject{
 		itemLoot = GlobalController.Instance.ReturnNewItem(id);
 		
 		ClickEvent += OpenChest;
-		itemSprite.SetSprite (itemLoot.picID, COLLECTIONLINKS.Dungeon);
+		if (itemLoot != null) {
+			itemSprite.SetSprite (itemLoot.picID, COLLECTIONLINKS.Dungeon);
+		}
 		Go.Wait (this, 0.05f, obj => {
 			// Relative move of 40 units up, looping forever back and forth; killed before the item
 			// flies to the bag.

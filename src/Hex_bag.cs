@@ -50,7 +50,9 @@ public class Hex_bag : ParentObject {
 		int index = chance.ReturnRandom ();
 		
 		itemLoot = GlobalController.Instance.ReturnNewItem(ids [index]);
-		itemSprite.SetSprite (itemLoot.picID, COLLECTIONLINKS.Dungeon);
+		if (itemLoot != null) {
+			itemSprite.SetSprite (itemLoot.picID, COLLECTIONLINKS.Dungeon);
+		}
 		
 		ps.gameObject.SetActive (true);
 		itemSprite.gameObject.SetActive (false);
