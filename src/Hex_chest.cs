@@ -64,7 +64,7 @@ public class Hex_chest :ParentObject
 					string[] data = itemsToFall[i].Split('@');
 
 					names[i] = data[0];
-					values[i] = Convert.ToSingle(data[1]);
+					values[i] = Convert.ToSingle(data[1], System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				int gg = ExtensionMethods.ReturnRandom(values);
@@ -89,7 +89,9 @@ public class Hex_chest :ParentObject
 			itemLoot = GlobalController.Instance.ReturnNewItem("ExpBook");
 		}
 
-		itemSprite.SetSprite (itemLoot.picID, COLLECTIONLINKS.Dungeon);
+		if (itemLoot != null) {
+			itemSprite.SetSprite (itemLoot.picID, COLLECTIONLINKS.Dungeon);
+		}
 
 		FallChest ();
 	}
