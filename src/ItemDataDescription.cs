@@ -76,10 +76,11 @@ public class ItemDataDescription : Icountable, Imergebale
 		}
 		set {
 			if (_progress != value) {
+				bool wasBelow = _progress < required;
 				_progress = value;
-				// Unlocks only on exact equality: a jump past required, such as required 5 and
-				// progress going 4 to 7, never unlocks.
-				if (_progress == required) {
+				// Unlocks when progress reaches or steps past required, such as required 5 and
+				// progress going 4 to 7.
+				if (wasBelow && _progress >= required) {
 					isAvailable = true;
 					if (action != null)
 						action.UnregisterDataCondition ();

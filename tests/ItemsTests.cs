@@ -226,6 +226,16 @@ public class ItemsTests
 		Assert.True(mask.isAvailable);
 		run.hero.ChangeMorale(1);
 		Assert.Equal(60, mask.progress);
+
+		// A count that goes up in steps unlocks once a step reaches or passes its mark: 1000 coins spent, 300 at a time.
+		ItemDataDescription discount = DataController.CurrentData.gameStatistics.data.GetItemsData().Find(d => d.id == "Discount");
+		run.hero.Gold_VALUE = 2000;
+		for (int i = 0; i < 3; i++)
+			run.hero.Gold_VALUE -= 300;
+		Assert.False(discount.isAvailable);
+		run.hero.Gold_VALUE -= 300;
+		Assert.Equal(1200, discount.progress);
+		Assert.True(discount.isAvailable);
 	}
 
 	// The bag's craft button opens the cauldron menu (its "Menus" prefab: the hero's copy, a price plate per ingredient,
