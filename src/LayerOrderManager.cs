@@ -16,11 +16,20 @@ public class LayerOrderManager : MonoBehaviour
 
     [SerializeField] private List<Renderer> spriteList = new List<Renderer>();
     [SerializeField] private Renderer shadowR;
+
+    private int manualLayerID;
+    private int manualLayerORDER;
+
+    void Awake()
+    {
+        manualLayerID = layerID;
+        manualLayerORDER = layerORDER;
+    }
     void OnEnable()
     {
         if (manualChanging == true)
         {
-            ChangeLayer(layerID, layerORDER);
+            ChangeLayer(manualLayerID, manualLayerORDER);
         }
     }
     public void ChangeLayer(int layerID, int layerORDER)
