@@ -543,7 +543,7 @@ public class MainMenu : MonoBehaviour
         }
 
         Go.to(obj_slotsMenu, 0.2f, new GoTweenConfig()
-            .vector3Prop("localScale", new Vector3(1, 0, 0))
+            .vector3Prop("localScale", new Vector3(1, 1, 1))
             .setEaseType(GoEaseType.SineInOut), true);
 
         Go.to(bg_leibStripe, 0.5f, new GoTweenConfig()

@@ -125,6 +125,8 @@ public class SaveSlotsTests
 		Launch();
 		MenuScene scene = new MenuScene();
 		scene.TapToStart();
+		// The slots menu is shown at full size.
+		Assert.Equal(Vector3.one, MainMenu.Instance.transform.Find("slots").localScale);
 		Assert.All(scene.slots, s => Assert.Equal("empty", MenuScene.State(s)));
 		Assert.Equal("Slot 2", scene.slots[1].transform.Find("name").GetComponent<tk2dTextMesh>().text);
 
