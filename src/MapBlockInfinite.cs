@@ -96,12 +96,12 @@ public class MapBlockInfinite : MapBlock
     void Start()
     {
         // Dungeon data that already has end events wins; otherwise this tile's inspector list is
-        // written into the data. The else branch also runs when data is null.
+        // written into the data. Nothing is written when data is null.
         if (data != null && data.MapEndEventsList != null && data.MapEndEventsList.Count != 0)
         {
             finishActions = data.MapEndEventsList;
         }
-        else
+        else if (data != null)
         {
             data.MapEndEventsList = finishActions;
         }
