@@ -151,7 +151,7 @@ public class MapEvents : MonoBehaviour
         MapEventSpec currentMapEvent = DataController.CurrentData.maps.Find((item) => (item.worldType == worldType));
 
         if (currentMapEvent != null)
-            currentMapEvent = mapData;
+            DataController.CurrentData.maps[DataController.CurrentData.maps.IndexOf(currentMapEvent)] = mapData;
         else // New
             DataController.CurrentData.maps.Add(mapData);
 
