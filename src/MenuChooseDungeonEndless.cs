@@ -20,6 +20,7 @@ public class MenuChooseDungeonEndless : Menu_base {
 	[SerializeField]
 	tk2dSprite spr_bgDialog;
 	string dungeonID;
+	string lastFloorBase;
 	List<GameObject> objsMonsters =  new List<GameObject>();
 	[SerializeField]
 	GameObject heroObj;
@@ -46,9 +47,9 @@ public class MenuChooseDungeonEndless : Menu_base {
   	    // fails on null.
   	    DataController.CurrentData.currentDungeonData = DungeonData.dungeonDatasDict[DataController.CurrentData.currentWorldType].Find(item => item.nameID == dungeonID);
 
-        // The text is appended to the existing label, so each INI on the same object adds the
-        // floor count again.
-        this.tmesh_LastFloor.text += " " + DataController.CurrentData.currentDungeonData.floorsUnlimited.ToString();
+        // The floor count is appended to the label's original text, kept from the first INI.
+        if (lastFloorBase == null) lastFloorBase = this.tmesh_LastFloor.text;
+        this.tmesh_LastFloor.text = lastFloorBase + " " + DataController.CurrentData.currentDungeonData.floorsUnlimited.ToString();
         this.tmesh_GoldPenalty.text = I2.Loc.ScriptLocalization.Get("dungeons/EndlessProfit").ReturnStringColored(HEXCOLORBASE.dark);
 
 		// The localized entry must contain '#' separating the title from the description, or
