@@ -223,7 +223,9 @@ public class MenuCraft : Menu_base
 					spr.GetComponent<Renderer>().sortingLayerID = 0;
 					PoolManager.Pools ["DungeonMisc_pool"].Despawn (objItem);
 					var place = ControllerItemsMenu.Instance.checkPossiblePlaceForItem (selectedSlot.data);
-					place.AddItem (selectedSlot.data, selectedSlot.amount);
+					if (place != null) {
+						place.AddItem (selectedSlot.data, selectedSlot.amount);
+					}
 
 					DG.Tweening.DOVirtual.DelayedCall (2.0f, () => {
 						isCrafting = false;
