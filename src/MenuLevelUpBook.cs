@@ -167,6 +167,7 @@ public class MenuLevelUpBook:Menu_base {
          float valOut=0;
          switch (ChosenType) {
              case 0: {
+                     GameController.Instance.hpUp--;
                      if (GameController.Instance.GameModeType != GameController.GAMEMODETYPE.endless) DataController.CurrentData.current_hero.hVals["HP"].BaseValue -= hpMod;
                      ObjectHero.Instance.ObjectData.VitalParameteres.Params["HP"]._valueBase -= hpMod;
                      ObjectHero.Instance.HP_VAL -= hpMod;
@@ -176,6 +177,7 @@ public class MenuLevelUpBook:Menu_base {
                  }
                  break;
              case 1: {
+                     GameController.Instance.atUp--;
                      if (GameController.Instance.GameModeType != GameController.GAMEMODETYPE.endless) DataController.CurrentData.current_hero.hVals["AT"].BaseValue -= atMod;
                      ObjectHero.Instance.ObjectData.VitalParameteres.Params["AT"]._valueBase -= atMod;
                      ObjectHero.Instance.AT_VAL -= atMod;
@@ -185,6 +187,7 @@ public class MenuLevelUpBook:Menu_base {
                  }
                  break;
              case 2: {
+                     GameController.Instance.shUp--;
                      if (GameController.Instance.GameModeType != GameController.GAMEMODETYPE.endless) DataController.CurrentData.current_hero.hVals["SH"].BaseValue -= armorMod;
                      ObjectHero.Instance.ObjectData.VitalParameteres.Params["SH"]._valueBase -= armorMod;
                      ObjectHero.Instance.SH_VAL -= armorMod;
@@ -194,6 +197,7 @@ public class MenuLevelUpBook:Menu_base {
                  }
                  break;
              case 3: {
+                     GameController.Instance.critUp--;
                      if (GameController.Instance.GameModeType != GameController.GAMEMODETYPE.endless) DataController.CurrentData.current_hero.hVals["CRIT"].BaseValue -= critMod;
                      ObjectHero.Instance.ObjectData.VitalParameteres.Params["CRIT"]._valueBase -= critMod;
                      if (GameController.Instance.GameModeType == GameController.GAMEMODETYPE.endless) valOut = ObjectHero.Instance.ObjectData.VitalParameteres.Params["CRIT"]._valueBase;

@@ -167,6 +167,8 @@ public class SkillsTests
 		Messenger.Broadcast("atrHP_up");
 		Messenger.Broadcast("event_exitMenuSkills");
 		Assert.Equal(hp + 15, hero.HP_VAL);
+		// Giving up takes back only the pick that was kept.
+		Assert.Equal((1, 0), (GameController.Instance.hpUp, GameController.Instance.atUp));
 
 		// The next run reads the hero's saved data.
 		GlobalController.Instance.InitializeSpecs();
