@@ -200,7 +200,7 @@ public class MenuTraderGobb : Menu_base
         npcAnim.SetTrigger("talk");
         List<string> words = new List<string>();
         words.Add(ScriptLocalization.Get(id));
-        string completeString = words[0].Replace("@HERONAME", ScriptLocalization.Get("Hero/Name_") + DataController.CurrentData.current_hero.heroclass);
+        string completeString = words[0].Replace("@HERONAME", ScriptLocalization.Get("Hero/Name_" + DataController.CurrentData.current_hero.heroclass));
         GameObject blobFolder;
         blobFolder = Instantiate(Resources.Load("DialogBlob"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         Vector2[] sizes = new Vector2[1] { new Vector2(350, 140) };
