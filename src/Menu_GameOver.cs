@@ -174,6 +174,9 @@ public class Menu_GameOver : Menu_base
 		// The button wait must outlast the staggered icon spawns, which start at 2.4 s and are 0.2
 		// s apart.
 		endTime += GameController.Instance.spoilItemsID.Count * 0.2f;
+		// The button also waits for the endless gold deduction, which GetStatistics runs after the last sale.
+		if (!gameWin && GameController.Instance.GameModeType == GameController.GAMEMODETYPE.endless)
+			endTime = Mathf.Max (endTime, 0.25f + Mathf.Max (3.2f, 2.5f + GameController.Instance.spoilItemsID.Count * 0.2f) + 0.1f);
 
 		obj_skull.SetActive (true);
 
@@ -323,7 +326,7 @@ public class Menu_GameOver : Menu_base
 				RenderText (finalText, 4);	
 			});
 
-			Go.Wait (this, 3.2f, delegate(AbstractGoTween _objTRender) {
+			Go.Wait (this, Mathf.Max (3.2f, 2.5f + GameController.Instance.spoilItemsID.Count * 0.2f), delegate(AbstractGoTween _objTRender) {
 				if (GameController.Instance.GameModeType == GameController.GAMEMODETYPE.endless) {
 					if (profitMesh != null && !AdvanceSingleton<GlobalController>.Instance.isPax) {
 						profitMesh.gameObject.SetActive (true);
