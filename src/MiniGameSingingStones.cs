@@ -121,6 +121,7 @@ public class MiniGameSingingStones : MiniGameBase
         // melody finishes.
         if (nodeSequence.Count == currentTurn + 1 && id == nodeSequence[currentTurn])
         {
+            allowToClick = false;
             currentIndex++;
             if (currentIndex == 3)
             {
