@@ -137,9 +137,19 @@ public class MyTouchListener : MonoBehaviour
                             Vector3 pos = trackedTouchList.Exists(trTch => trTch.fingerId == touch.fingerId) ? trackedTouchList.Find(trTch => trTch.fingerId == touch.fingerId).position : touch.position;
                             Ray ray = parentCamera.ScreenPointToRay(pos);
                             RaycastHit hit;
-                            // The old hit always uses a 3D raycast, even in Collider2D mode.
-                            bool rayHit = Physics.Raycast(ray, out hit, parentCamera.farClipPlane, parentCamera.cullingMask);
-                            GameObject objectHitOld = rayHit ? hit.collider.gameObject : null;
+                            // The old hit uses the same collider mode as the current hit.
+                            GameObject objectHitOld;
+                            if (colliderMode == ColliderMode.Collider2D)
+                            {
+                                Vector3 oldPos = parentCamera.ScreenToWorldPoint(pos);
+                                Collider2D oldHit2D = Physics2D.OverlapPoint(new Vector2(oldPos.x, oldPos.y), parentCamera.cullingMask,transform.position.z+parentCamera.nearClipPlane,transform.position.z+parentCamera.farClipPlane);
+                                objectHitOld = (oldHit2D != null) ? oldHit2D.gameObject : null;
+                            }
+                            else
+                            {
+                                bool rayHit = Physics.Raycast(ray, out hit, parentCamera.farClipPlane, parentCamera.cullingMask);
+                                objectHitOld = rayHit ? hit.collider.gameObject : null;
+                            }
 
                             bool exists = trackedObjectList.Exists(trObj => trObj.touch.fingerId == touch.fingerId);
                             GameObject trackedObj = exists ? trackedObjectList.Find(trObj => trObj.touch.fingerId == touch.fingerId).gameObject : null;
