@@ -23,10 +23,13 @@ public class ObjectAnimator : MonoBehaviour {
 	[SerializeField]
 	Transform _transform;
 
+	Vector3 _basePosition;
+
 	public void OnEnable(){
 		// Scale is reset first so a pooled or re-enabled object pops in again instead of starting
 		// at full size.
 		_transform.localScale = Vector3.zero;
+		_basePosition = _transform.localPosition;
 		Go.to( _transform, 0.4f, new GoTweenConfig().vector3Prop( "localScale", Vector3.one, false ).setEaseType(GoEaseType.BackOut));
 		switch (animationType) {
 		case ANIMATIONTYPE.unrealShaking:
@@ -53,6 +56,7 @@ public class ObjectAnimator : MonoBehaviour {
 
 	void OnDisable(){
 		Go.killAllTweensWithTarget (_transform);
+		_transform.localPosition = _basePosition;
 		if (spr != null){
 			Go.killAllTweensWithTarget (spr);
 		}
