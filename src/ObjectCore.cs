@@ -73,13 +73,13 @@ public class ObjectCore : MonoBehaviour
         selfTransform = this.transform;
         if (CenterPointTransform != null)
         {
-            CenterPointTransform.position = CenterPointTransform.position;
+            centeredPosition = CenterPointTransform.position;
         }
 
 
         else
         {
-            CenterPointTransform.position = selfTransform.GetCentroid();
+            centeredPosition = selfTransform.GetCentroid();
         }
 
 
@@ -94,9 +94,9 @@ public class ObjectCore : MonoBehaviour
     public void RecalculateCenterPosition()
     {
         if (CenterPointTransform != null)
-            CenterPointTransform.position = CenterPointTransform.position;
+            centeredPosition = CenterPointTransform.position;
         else
-            CenterPointTransform.position = selfTransform.GetCentroid();
+            centeredPosition = selfTransform.GetCentroid();
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ public class ObjectCore : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
-        AllObjectsList.Clear();
+        AllObjectsList.Remove(this);
     }
 
     /// <summary>
