@@ -116,7 +116,7 @@ public class ObjectHero : ObjectCore {
         if (ReturnObjectData().EffectStatusList.Contains(MODIFIERTYPE.HolyShield)) {
             rawValue -= 9999;
             if (ReturnObjectData().EffectStatusList.Contains(MODIFIERTYPE.HolyShieldSpikes) && args.Attacker != null) {
-                args.Attacker.RecieveDamageAction(new AttackData(Mathf.CeilToInt(rawValue * 0.5f), ELEMENT.phys, 0, new List<MODIFIERTYPE> { MODIFIERTYPE.Weapon },this));
+                args.Attacker.RecieveDamageAction(new AttackData(Mathf.CeilToInt((rawValue + 9999) * 0.5f), ELEMENT.phys, 0, new List<MODIFIERTYPE> { MODIFIERTYPE.Weapon },this));
             }
         }
 
@@ -196,7 +196,7 @@ public class ObjectHero : ObjectCore {
         if (ReturnObjectData().EffectStatusList.Contains(MODIFIERTYPE.HolyShield)) {
             rawValue -= 9999;
             if (ReturnObjectData().EffectStatusList.Contains(MODIFIERTYPE.HolyShieldSpikes) && args.Attacker != null) {
-                args.Attacker.RecieveDamageAction(new AttackData(Mathf.CeilToInt(rawValue * 0.5f), ELEMENT.phys, 0, new List<MODIFIERTYPE> { MODIFIERTYPE.Weapon }, this));
+                args.Attacker.RecieveDamageAction(new AttackData(Mathf.CeilToInt((rawValue + 9999) * 0.5f), ELEMENT.phys, 0, new List<MODIFIERTYPE> { MODIFIERTYPE.Weapon }, this));
             }
         }
 
@@ -883,8 +883,10 @@ public class ObjectHero : ObjectCore {
             
             HP_VAL += Mathf.Round(ReturnVital("HP")._valueBase * 0.15f);
             ButtonGameItem TempBtn = ControllerItemsMenu.Instance.list_btnEquipItems.Find(btn => btn.equipType == EQUIPTYPE.Relic);
-            TempBtn.item.DropItem();
-            TempBtn.MoveFromSlot();
+            if (TempBtn.item != null) {
+                TempBtn.item.DropItem();
+                TempBtn.MoveFromSlot();
+            }
             return;
         }
 
