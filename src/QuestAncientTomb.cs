@@ -49,7 +49,7 @@ public class QuestAncientTomb : QuestParent
 
 
     /// <summary>
-    /// This index is never reset here, so it carries over if the same component is enabled again.
+    /// This index is reset when a quest starts, together with Rooms.
     /// </summary>
     int currentRoom = 0;
 
@@ -169,6 +169,9 @@ public class QuestAncientTomb : QuestParent
     {
         // Random.Range with ints leaves out the top value: 1 to 3 rooms.
         int _roomsAmount = UnityEngine.Random.Range(1, 4);
+
+        Rooms.Clear();
+        currentRoom = 0;
 
         for(int i = 0; i < _roomsAmount; i ++)
         {
