@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using System.Globalization;
 
 #region REQUIREMENT EVENT ARGS
 public class QuestNodeHeroRequirements : EventArgs
@@ -348,9 +349,9 @@ public class QuestNode
             for (int i = 0; i < ints.Count; i++)
             {
                 splitteds = ints[i].Split('_');
-                // Every value must be in "chance_min_max" form; the parsing uses the current
-                // culture, so decimal separators follow it.
-                chance.Add(Convert.ToSingle(splitteds[0]));     
+                // Every value must be in "chance_min_max" form; the parsing uses the invariant
+                // culture, so the decimal separator is a dot.
+                chance.Add(Convert.ToSingle(splitteds[0], CultureInfo.InvariantCulture));     
             }
             int ID = ExtensionMethods.ReturnRandom(chance);
 
