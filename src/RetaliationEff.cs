@@ -49,6 +49,7 @@ public class RetaliationEff : Modifier {
     }
     void OnDestroy()
     {
+        GameController.BattleTurnEventEnd -= DoTimer;
     }
 
 
