@@ -147,9 +147,8 @@ public class Room : MonoBehaviour
                     x_coord = _raw.room_xPos + x - 1;
                     y_coord = _raw.room_yPos + y - 1;
 
-                    // Out-of-range indices clamp to 0..Count-1. An empty room list gives -1 and
-                    // throws.
-                    Room targetRoom = DungeonLoader.Instance.List_dungeonRooms[Mathf.Clamp(y_coord * DungeonLoader.Instance.dungeonRaw.dungeonSize + x_coord, 0, DungeonLoader.Instance.List_dungeonRooms.Count - 1)];
+                    // Cells outside the grid give no room.
+                    Room targetRoom = RoomAt(x_coord, y_coord);
 
                     if (targetRoom != null)
                     {
@@ -172,7 +171,7 @@ public class Room : MonoBehaviour
                     x_coord = _raw.room_xPos + x - 1;
                     y_coord = _raw.room_yPos + y - 1;
 
-                    Room targetRoom = DungeonLoader.Instance.List_dungeonRooms[Mathf.Clamp(y_coord * DungeonLoader.Instance.dungeonRaw.dungeonSize + x_coord, 0, DungeonLoader.Instance.List_dungeonRooms.Count - 1)];
+                    Room targetRoom = RoomAt(x_coord, y_coord);
 
                     if (targetRoom != null)
                     {
@@ -195,7 +194,7 @@ public class Room : MonoBehaviour
                     x_coord = _raw.room_xPos + x - 1;
                     y_coord = _raw.room_yPos + y - 1;
 
-                    Room targetRoom = DungeonLoader.Instance.List_dungeonRooms[Mathf.Clamp(y_coord * DungeonLoader.Instance.dungeonRaw.dungeonSize + x_coord, 0, DungeonLoader.Instance.List_dungeonRooms.Count - 1)];
+                    Room targetRoom = RoomAt(x_coord, y_coord);
 
                     if (targetRoom != null)
                     {
@@ -218,7 +217,7 @@ public class Room : MonoBehaviour
                     x_coord = _raw.room_xPos + x - 1;
                     y_coord = _raw.room_yPos + y - 1;
 
-                    Room targetRoom = DungeonLoader.Instance.List_dungeonRooms[Mathf.Clamp(y_coord * DungeonLoader.Instance.dungeonRaw.dungeonSize + x_coord, 0, DungeonLoader.Instance.List_dungeonRooms.Count - 1)];
+                    Room targetRoom = RoomAt(x_coord, y_coord);
 
                     if (targetRoom != null)
                     {
@@ -227,5 +226,16 @@ public class Room : MonoBehaviour
                 }
             }
         }
+    }
+
+    private Room RoomAt(int x_coord, int y_coord)
+    {
+        int size = DungeonLoader.Instance.dungeonRaw.dungeonSize;
+        int index = y_coord * size + x_coord;
+        if (x_coord < 0 || x_coord >= size || y_coord < 0 || index >= DungeonLoader.Instance.List_dungeonRooms.Count)
+        {
+            return null;
+        }
+        return DungeonLoader.Instance.List_dungeonRooms[index];
     }
 }
