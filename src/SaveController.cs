@@ -453,12 +453,15 @@ public class SaveController
                         item.InitializeItemData();
                         item.ExtraInitializeOnLoad();
                         part.AddItem(item, 1);
+                        part.item.durabilityValue = itemData.durability;
                     }
                     if (item.dungeonItemUseType == DUNGEONITEMUSETYPE.equipLeft)
                     {
                         ButtonGameItem part = ControllerItemsMenu.Instance.list_btnEquipItems.Find(btn => btn.equipType == EQUIPTYPE.LeftHand);
+                        item.GetBuffed = itemData.GetBuffed;
                         item.InitializeItemData();
                         part.AddItem(item, 1);
+                        part.item.durabilityValue = itemData.durability;
                     }
                 }
             });

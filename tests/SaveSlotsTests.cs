@@ -295,15 +295,17 @@ public class SaveSlotsTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// The hero as a run saves it: floor, food, morale, the bag's stacks and the HP bar.
+	// The hero as a run saves it: floor, food, morale, the bag's stacks, the HP bar and the worn shield.
 	static string Hero(ObjectHero hero)
 	{
 		return string.Join(" ", DungeonLevel.Instance.currentFloor, hero.Meat_VALUE, hero.HeroMorale, hero.ReturnVital("HP").CurrentValue, hero.ReturnVital("HP").BaseValue,
-			string.Join(",", ControllerItemsMenu.Instance.list_btnItems.Where(b => b.item != null).Select(b => b.item.id + "x" + b.amount)));
+			string.Join(",", ControllerItemsMenu.Instance.list_btnItems.Where(b => b.item != null).Select(b => b.item.id + "x" + b.amount)),
+			string.Join(",", ControllerItemsMenu.Instance.list_btnEquipItems.Where(b => b.item != null && b.equipType == EQUIPTYPE.LeftHand).Select(b => b.item.id + ":" + b.item.durabilityValue)));
 	}
 
 	// In a run each new floor is saved for the slot, level and hero (SaveController, joined by GameController); the
-	// game closed and the same dungeon entered again resumes it: that floor, the hero's food, morale, bag and health.
+	// game closed and the same dungeon entered again resumes it: that floor, the hero's food, morale, bag, health and
+	// worn shield.
 	[Fact]
 	public void RunResumesFromTheLastFloorSaved()
 	{
@@ -318,6 +320,11 @@ public class SaveSlotsTests
 		potions.Save();
 		ControllerItemsMenu.Instance.checkPossiblePlaceForItem(potions).AddItem(potions, 2);
 		hero.ReturnVital("HP").CurrentValue = 9;
+		ItemData shield = GlobalController.Instance.ReturnNewItem("IronShield");
+		shield.InitializeItemData();
+		ButtonGameItem left = ControllerItemsMenu.Instance.list_btnEquipItems.Find(b => b.equipType == EQUIPTYPE.LeftHand);
+		left.AddItem(shield, 1);
+		left.item.durabilityValue = 12;
 		door.childObject.GetComponent<BlockStart>().SetToOpen();
 		door.childObject.ClickEvent();
 		Host.RunUntil(() => false, 2f);
