@@ -91,11 +91,12 @@ public class Silence : Modifier {
         monsterCore.ReturnObjectData().EffectStatusList.Remove(MODIFIERTYPE.Silence);
         // obj_eff only exists 1s after Awake, so an earlier end on a monster reaches this with it
         // still null.
-        Go.to(obj_eff.transform, 0.5f, new GoTweenConfig().scale(0f, false).setEaseType(GoEaseType.BackIn));
+        if (obj_eff != null)
+            Go.to(obj_eff.transform, 0.5f, new GoTweenConfig().scale(0f, false).setEaseType(GoEaseType.BackIn));
         Go.Wait(GlobalController.Instance, 1f, delegate
         {
             // Skips the despawn if the pool has already deactivated the object.
-            if (obj_eff.activeSelf)
+            if (obj_eff != null && obj_eff.activeSelf)
                 PathologicalGames.PoolManager.Pools["pool_fx"].Despawn(obj_eff.transform);
         });
 
