@@ -11,6 +11,7 @@ public class TurtleHandler : MonoBehaviour
     [SerializeField]
     private Transform _transform;
     private GoTween gotw;
+    private GoTweenChain walkChain;
     [SerializeField]
     private int side = 1;
     [SerializeField]
@@ -19,8 +20,7 @@ public class TurtleHandler : MonoBehaviour
 	void Start()
     {
         Idle();
-        // Completing the running tween on game end stops the walk, but gotw is never set here, so
-        // Kill does nothing.
+        // Completing the running tween and destroying the walking chain on game end stops the walk.
         GameController.Instance.GameEndEvent += Kill;
 	}
 
@@ -29,6 +29,9 @@ public class TurtleHandler : MonoBehaviour
         if(gotw != null)
         gotw.complete();
         gotw = null;
+        if (walkChain != null)
+            walkChain.destroy();
+        walkChain = null;
     }
 
     void Hide()
@@ -57,6 +60,7 @@ public class TurtleHandler : MonoBehaviour
         chain.appendDelay(4.0f);
         chain.append(Go.to(_transform, 16.0f, new GoTweenConfig().localPosition(new Vector3(550, 0, 0), false).setEaseType(GoEaseType.Linear)
           .onComplete(_obj => { Shift(); })));
+        walkChain = chain;
         chain.play();
     }
 
@@ -78,6 +82,7 @@ public class TurtleHandler : MonoBehaviour
         chain.appendDelay(4.0f);
         chain.append(Go.to(_transform, 16.0f, new GoTweenConfig().localPosition(new Vector3(-50, 0, 0), false).setEaseType(GoEaseType.Linear)
           .onComplete(_obj => { Shift(); })));
+        walkChain = chain;
         chain.play();
     }
 
