@@ -45,11 +45,11 @@ public class Undead_5 : DungeonLevel {
 
     customFloorsListIDS = new List<string> { "BlackSmithFloorEvent", "SharperFloorEvent", "SingingStonesFloorEvent"};
 
-    // The integer is the quest's weight in the draw. QuestInjuredTraveller at 1124 outweighs the
-    // other fourteen together (355), so it comes up far more often than any other.
+    // The integer is the quest's weight in the draw. QuestInjuredTraveller at 24 is weighed
+    // alongside the other fourteen (355 together).
     QuestManager.Instance.AddQuestContainers(
       new List<QuestContainer> { 
-      new QuestContainer("QuestInjuredTraveller",1124,
+      new QuestContainer("QuestInjuredTraveller",24,
           delegate {return true;}),
       new QuestContainer("QuestLost",33,
           delegate {return (ObjectHero.Instance.Meat_VALUE>=2) ?  true : false;}),
