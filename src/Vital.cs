@@ -125,27 +125,29 @@ public class Vital {
 		modifierList.Add(mod); float f = Mathf.Ceil(mod.val * this.BaseValue);
         f = Mathf.Clamp(f, -9999,9999);
         this._valueModifier += f; 
-        CurrentValue += _valueModifier;
+        CurrentValue += f;
 	}
 	public void RemoveModifier(string id) { 
 		VitalModifier mod = modifierList.Find((VitalModifier item) => 
             { return item.id == id; });
+		if (mod == null)
+			return;
         
 		modifierList.Remove(mod);
 		this._valueModifier = 0;
 		for (int i = 0; i < modifierList.Count; i++)
         {
-			this._valueModifier += modifierList[i].val;
+			this._valueModifier += Mathf.Clamp(Mathf.Ceil(modifierList[i].val * this.BaseValue), -9999, 9999);
 		}
-        CurrentValue -= mod.val;
+        CurrentValue -= Mathf.Clamp(Mathf.Ceil(mod.val * this.BaseValue), -9999, 9999);
 	}
 	public void RemoveModifier(VitalModifier mod) {
 		modifierList.Remove(mod);
 		this._valueModifier = 0;
 		for (int i = 0; i < modifierList.Count; i++){
-			this._valueModifier += modifierList[i].val;
+			this._valueModifier += Mathf.Clamp(Mathf.Ceil(modifierList[i].val * this.BaseValue), -9999, 9999);
 		}
-        CurrentValue -= mod.val;
+        CurrentValue -= Mathf.Clamp(Mathf.Ceil(mod.val * this.BaseValue), -9999, 9999);
 	}
     #region return
     public float ReturnValueWithGear(VITALTYPE _type)
