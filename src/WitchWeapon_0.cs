@@ -71,6 +71,10 @@ public class WitchWeapon_0 : ItemData
 
     public override void DropItem()
     {
+        if (hero_holder != null)
+        {
+            hero_holder.AttackAction -= SuckingMana;
+        }
         base.DropItem();
     }
 }
