@@ -250,6 +250,7 @@ public class Menu_base : MonoBehaviour
                     break;
                 }
             case STARTTRANSITION.slide:
+            case STARTTRANSITION.slideTo:
                 {
                     GoTweenChain chain = new GoTweenChain(new GoTweenCollectionConfig().setIterations(1));
 
