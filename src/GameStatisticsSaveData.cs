@@ -215,14 +215,14 @@ public class GameStatisticsSaveData
       new ItemDataDescription("BloodStone", true, 20f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 1, ref ItemDatas);
       // Arguments after the name: the flag, a float value, world, item type, then the count the
       // condition must reach. For example, Medallion needs 15 ally-type kills.
-      new ItemDataDescription("Medallion", false, 20f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 15, ref ItemDatas).SetAction((ItemDataAction) new ItemDataKillingMonstersTypeСondition(MONSTERTYPE.ally));
+      new ItemDataDescription("Medallion", false, 20f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 15, ref ItemDatas).SetAction((ItemDataAction) new ItemDataKillingMonstersTypeCondition(MONSTERTYPE.ally));
       new ItemDataDescription("BootsWing", false, 10f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 60, ref ItemDatas).SetAction((ItemDataAction) new ItemDataExploreCondition());
       new ItemDataDescription("BlacksmithTools", false, 35f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 25, ref ItemDatas).SetAction((ItemDataAction) new ItemUsedCondition("IronIngot"));
       new ItemDataDescription("BloodCup", false, 25f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 150, ref ItemDatas).SetAction((ItemDataAction) new HeroHealedCondition());
       new ItemDataDescription("Demonsheart", false, 5f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 30, ref ItemDatas).SetAction((ItemDataAction) new HeroDeathCondition());
       new ItemDataDescription("Discount", false, 30f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 1000, ref ItemDatas).SetAction((ItemDataAction) new HeroSpendCashCondition());
       new ItemDataDescription("Fork", false, 20f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 200, ref ItemDatas).SetAction((ItemDataAction) new HeroEatCondition());
-      new ItemDataDescription("SummonBook", false, 10f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 300, ref ItemDatas).SetAction((ItemDataAction) new ItemDataKillingMonstersTypeСondition(MONSTERTYPE.normal));
+      new ItemDataDescription("SummonBook", false, 10f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 300, ref ItemDatas).SetAction((ItemDataAction) new ItemDataKillingMonstersTypeCondition(MONSTERTYPE.normal));
       new ItemDataDescription("Vodoodoll", false, 10f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 1200, ref ItemDatas).SetAction((ItemDataAction) new HeroHurtCondition());
       new ItemDataDescription("WickedEye", false, 15f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 75, ref ItemDatas).SetAction((ItemDataAction) new HeroCritCondition());
       new ItemDataDescription("MisticCape", false, 30f, WORLDTYPE.ice, DUNGEONITEMTYPE.artifact, 600, ref ItemDatas).SetAction((ItemDataAction) new HeroHurtCondition());

@@ -243,11 +243,11 @@ public class ItemDataExploreCondition : ItemDataDescriptionCondition
 	}
 }
 
-public class ItemDataKillingMonstersTypeСondition : ItemDataDescriptionCondition
+public class ItemDataKillingMonstersTypeCondition : ItemDataDescriptionCondition
 {
 	MONSTERTYPE monsterID;
 
-	public ItemDataKillingMonstersTypeСondition (MONSTERTYPE monsterID)
+	public ItemDataKillingMonstersTypeCondition (MONSTERTYPE monsterID)
 	{
 		this.monsterID = monsterID;
 
