@@ -79,7 +79,7 @@ public class ActOverMenu : Menu_base
     this.tMesh_leib.maxChars = this.tMesh_leib.text.Length;
     // Stats appear only after a 1.2 s pause; the button stays hidden and at zero scale until
     // ShowButton tweens it in.
-    Go.Wait((object) this, 1.2f, (System.Action<AbstractGoTween>) (obj => this.ShowMenu()));
+    Go.Wait(this, 1.2f, obj => this.ShowMenu());
     this.t_buttonContinue.localScale = new Vector3(0.0f, 0.0f, 0.0f);
     this.t_buttonContinue.gameObject.SetActive(false);
   }
@@ -128,14 +128,14 @@ public class ActOverMenu : Menu_base
     // is not written here.
     DataController.CurrentData.gameStatistics.data.currentScore += 100000;
     // Relative colour tween with alpha -1 fades the splash from opaque to clear, then hides it.
-    Go.to((object) this.spr_bgSplash, 0.5f, new GoTweenConfig().tk2dColorProp(new Color(0.0f, 0.0f, 0.0f, -1f), true).setEaseType(GoEaseType.SineOut).onComplete((System.Action<AbstractGoTween>) (obj => this.spr_bgSplash.gameObject.SetActive(false))), true);
+    Go.to(this.spr_bgSplash, 0.5f, new GoTweenConfig().tk2dColorProp(new Color(0.0f, 0.0f, 0.0f, -1f), true).setEaseType(GoEaseType.SineOut).onComplete(obj => this.spr_bgSplash.gameObject.SetActive(false)), true);
     
-    Go.Wait((object) this, 0.75f, (System.Action<AbstractGoTween>) (obj => this.ShowButton()));
+    Go.Wait(this, 0.75f, obj => this.ShowButton());
   }
 
   private void ShowButton()
   {
-    Go.to((object) this.t_buttonContinue, 0.5f, new GoTweenConfig().scale(1f, false).setEaseType(GoEaseType.BackOut).onBegin((System.Action<AbstractGoTween>) (obj => this.t_buttonContinue.gameObject.SetActive(true))), true);
+    Go.to(this.t_buttonContinue, 0.5f, new GoTweenConfig().scale(1f, false).setEaseType(GoEaseType.BackOut).onBegin(obj => this.t_buttonContinue.gameObject.SetActive(true)), true);
   }
 
   private void actFinished_proceed()
@@ -150,7 +150,7 @@ public class ActOverMenu : Menu_base
             GameStatics.Save();
     }
     // Waits on the global controller, not this menu, so the call still fires after Exit below.
-    Go.Wait((object) AdvanceSingleton<GlobalController>.Instance, 0.5f, (System.Action<AbstractGoTween>) (obj => ControllerGlobalMap.Instance.OpenNewTiles()));
+    Go.Wait(AdvanceSingleton<GlobalController>.Instance, 0.5f, obj => ControllerGlobalMap.Instance.OpenNewTiles());
     this.Exit();
   }
 }

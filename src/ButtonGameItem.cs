@@ -42,12 +42,12 @@ public class ButtonGameItem : MonoBehaviour
   {
     // Each slot listens on its own event, "useEvent_Item" plus btnID, so btnID must be unique
     // among active slots.
-    Messenger.AddListener("useEvent_Item" + (object) this.btnID, new global::Callback(this.useEvent_itemChoose));
+    Messenger.AddListener("useEvent_Item" + this.btnID, new global::Callback(this.useEvent_itemChoose));
   }
 
   private void OnDisable()
   {
-    Messenger.RemoveListener("useEvent_Item" + (object) this.btnID, new global::Callback(this.useEvent_itemChoose));
+    Messenger.RemoveListener("useEvent_Item" + this.btnID, new global::Callback(this.useEvent_itemChoose));
     this.obj_selecter.gameObject.SetActive(false);
   }
 
@@ -144,7 +144,7 @@ public class ButtonGameItem : MonoBehaviour
   {
     if (!this.obj_sprite.gameObject.activeSelf)
       return;
-    Go.to((object) this.obj_sprite.gameObject.transform, 0.1f, new GoTweenConfig().scale(0.2f, true).setEaseType(GoEaseType.SineInOut).setIterations(2, GoLoopType.PingPong), true);
+    Go.to(this.obj_sprite.gameObject.transform, 0.1f, new GoTweenConfig().scale(0.2f, true).setEaseType(GoEaseType.SineInOut).setIterations(2, GoLoopType.PingPong), true);
   }
 
   public void SetItemEquipSlot(ItemData item)
@@ -207,12 +207,12 @@ public class ButtonGameItem : MonoBehaviour
     _item.isDiscovered = true;
     _item.Save();
     // The tip waits 1 s and is skipped if the hero is gone or at 0 HP.
-    Go.Wait((object) this, 1f, (System.Action<AbstractGoTween>) (obj =>
+    Go.Wait(this, 1f, obj =>
     {
       if ((UnityEngine.Object) ObjectHero.Instance == (UnityEngine.Object) null || (double) ObjectHero.Instance.HP_VAL == 0.0)
         return;
       Hashtable hashtable = new Hashtable();
-      hashtable.Add((object) "item", (object) _item);
+      hashtable.Add("item", _item);
       AdvanceSingleton<GlobalController>.Instance.AddMenu("tipNewItem", hashtable, true, "Menus");
       _item.isDiscovered = true;
       _item.Save();
@@ -232,7 +232,7 @@ public class ButtonGameItem : MonoBehaviour
         return;
       AdvanceSingleton<GlobalController>.Instance.AddMenu("tip_artifact", (Hashtable) null, false, "Menus");
       DataController.CurrentData.SetGameState("tip_artifact", true);
-    }));
+    });
   }
 
   public void MoveFromSlot()
