@@ -48,21 +48,21 @@ public class BannerVanish : MonoBehaviour
     GoTweenConfig goTweenConfig1 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).colorProp("color", new Color(1f, 1f, 1f, 0.0f), false);
     foreach (tk2dSprite sprite in this.sprList)
     {
-        GoTween goTween = new GoTween(sprite, 0.2f, goTweenConfig1, (System.Action<AbstractGoTween>) null);
+        GoTween goTween = new GoTween(sprite, 0.2f, goTweenConfig1, null);
       Go.addTween((AbstractGoTween) goTween);
     }
     using (List<tk2dTextMesh>.Enumerator enumerator = this.tMeshList.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
-        GoTween goTween = new GoTween(enumerator.Current, 0.2f, goTweenConfig1, (System.Action<AbstractGoTween>) null);
+        GoTween goTween = new GoTween(enumerator.Current, 0.2f, goTweenConfig1, null);
         Go.addTween((AbstractGoTween) goTween);
       }
     }
     // Relative move of +265 on y; moveBack moves -265, so the pair cancels out only if each runs
     // once in turn.
     GoTweenConfig goTweenConfig2 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).vector3Prop("position", new Vector3(0.0f, 265f, 0.0f), true);
-    GoTween goTween1 = new GoTween(this.transform, 0.4f, goTweenConfig2, (System.Action<AbstractGoTween>) null);
+    GoTween goTween1 = new GoTween(this.transform, 0.4f, goTweenConfig2, null);
     Go.addTween((AbstractGoTween) goTween1);
   }
 
@@ -72,19 +72,19 @@ public class BannerVanish : MonoBehaviour
     GoTweenConfig goTweenConfig1 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).setDelay(0.2f).colorProp("color", new Color(1f, 1f, 1f, 1f), false);
     foreach (tk2dSprite sprite in this.sprList)
     {
-        GoTween goTween = new GoTween(sprite, 0.2f, goTweenConfig1, (System.Action<AbstractGoTween>) null);
+        GoTween goTween = new GoTween(sprite, 0.2f, goTweenConfig1, null);
       Go.addTween((AbstractGoTween) goTween);
     }
     using (List<tk2dTextMesh>.Enumerator enumerator = this.tMeshList.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
-        GoTween goTween = new GoTween(enumerator.Current, 0.2f, goTweenConfig1, (System.Action<AbstractGoTween>) null);
+        GoTween goTween = new GoTween(enumerator.Current, 0.2f, goTweenConfig1, null);
         Go.addTween((AbstractGoTween) goTween);
       }
     }
     GoTweenConfig goTweenConfig2 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).vector3Prop("position", new Vector3(0.0f, -265f, 0.0f), true);
-    GoTween goTween1 = new GoTween(this.transform, 0.4f, goTweenConfig2, (System.Action<AbstractGoTween>) null);
+    GoTween goTween1 = new GoTween(this.transform, 0.4f, goTweenConfig2, null);
     Go.addTween((AbstractGoTween) goTween1);
   }
 }

@@ -102,7 +102,7 @@ public class BarScript : MonoBehaviour
     // The marker pops in from 1.2 to 1 over 0.2 s.
     this.obj_selecter.GetComponent<tk2dBaseSprite>().scale = new Vector3(1.2f, 1.2f, 1.2f);
     GoTweenConfig goTweenConfig = new GoTweenConfig().setEaseType(GoEaseType.SineOut).vector3Prop("scale", new Vector3(1f, 1f, 1f), false);
-    GoTween goTween = new GoTween(this.obj_selecter.GetComponent<tk2dBaseSprite>(), 0.2f, goTweenConfig, (System.Action<AbstractGoTween>) null);
+    GoTween goTween = new GoTween(this.obj_selecter.GetComponent<tk2dBaseSprite>(), 0.2f, goTweenConfig, null);
     Go.addTween((AbstractGoTween) goTween);
   }
 }
