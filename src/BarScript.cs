@@ -23,7 +23,7 @@ public class BarScript : MonoBehaviour
 
   private void Awake()
   {
-    if ((UnityEngine.Object) this.obj_selecter != (UnityEngine.Object) null)
+    if (this.obj_selecter != null)
       this.obj_selecter.SetActive(false);
   }
 
@@ -42,21 +42,21 @@ public class BarScript : MonoBehaviour
     // Picks the collider whose transform is closest within 50 units of the click. A hit must carry
     // a BarScript.
     Collider2D nearest = this.ReturnNearest(Physics2D.OverlapCircleAll(point, 50f, (int) this.mask), (Vector3) point);
-    if (!((UnityEngine.Object) nearest != (UnityEngine.Object) null))
+    if (!(nearest != null))
       return;
       nearest.GetComponent<BarScript>().Click();
   }
 
   private Collider2D ReturnNearest(Collider2D[] hits, Vector3 mPos)
   {
-    Collider2D collider2D = (Collider2D) null;
+    Collider2D collider2D = null;
     // Returns null when hits is empty.
     float num1 = float.PositiveInfinity;
     foreach (Collider2D collider2D1 in hits)
     {
       Vector3 vector3 = collider2D1.transform.position - mPos;
       float sqrMagnitude = vector3.sqrMagnitude;
-      if ((double) sqrMagnitude < (double) num1)
+      if (sqrMagnitude < num1)
       {
         collider2D = collider2D1;
         num1 = sqrMagnitude;
@@ -67,7 +67,7 @@ public class BarScript : MonoBehaviour
 
   public void Click()
   {
-    if ((UnityEngine.Object) BarScript.selected == (UnityEngine.Object) null)
+    if (BarScript.selected == null)
     {
       BarScript.selected = this;
       BarScript.selected.ActivateSelection();
@@ -84,19 +84,19 @@ public class BarScript : MonoBehaviour
 
   private void OnDisable()
   {
-    BarScript.selected = (BarScript) null;
+    BarScript.selected = null;
   }
 
   public void DeactivateSelection()
   {
-    if (!((UnityEngine.Object) this.obj_selecter != (UnityEngine.Object) null))
+    if (!(this.obj_selecter != null))
       return;
     this.obj_selecter.SetActive(false);
   }
 
   public void ActivateSelection()
   {
-    if (!((UnityEngine.Object) this.obj_selecter != (UnityEngine.Object) null))
+    if (!(this.obj_selecter != null))
       return;
     this.obj_selecter.SetActive(true);
     // The marker pops in from 1.2 to 1 over 0.2 s.

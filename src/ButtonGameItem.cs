@@ -72,13 +72,13 @@ public class ButtonGameItem : MonoBehaviour
 
   public void RenderButton()
   {
-    if ((UnityEngine.Object) this.tMesh_value != (UnityEngine.Object) null)
+    if (this.tMesh_value != null)
       this.tMesh_value.text = this.amount.ToString();
     // z is forced to -0.15 so the slot draws above its background.
     this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, -0.15f);
     if (this.amount == 0)
     {
-      if ((UnityEngine.Object) this.obj_value != (UnityEngine.Object) null)
+      if (this.obj_value != null)
         this.obj_value.SetActive(false);
       this.obj_sprite.gameObject.SetActive(false);
       if (this.equipType == EQUIPTYPE.Relic)
@@ -88,7 +88,7 @@ public class ButtonGameItem : MonoBehaviour
     }
     else
     {
-      if ((UnityEngine.Object) this.obj_value != (UnityEngine.Object) null)
+      if (this.obj_value != null)
         this.obj_value.SetActive(true);
       this.obj_sprite.gameObject.SetActive(true);
       if (this.item != null)
@@ -100,7 +100,7 @@ public class ButtonGameItem : MonoBehaviour
     }
     // The count stays visible only for a non-artifact stack of more than one; otherwise it is
     // hidden.
-    if ((this.item == null || this.item.dungeonItemType != DUNGEONITEMTYPE.artifact) && this.amount > 1 || !((UnityEngine.Object) this.obj_value != (UnityEngine.Object) null))
+    if ((this.item == null || this.item.dungeonItemType != DUNGEONITEMTYPE.artifact) && this.amount > 1 || !(this.obj_value != null))
       return;
     this.obj_value.SetActive(false);
   }
@@ -111,7 +111,7 @@ public class ButtonGameItem : MonoBehaviour
       return;
     // Choosing the already-selected slot again does nothing. Choosing another slot moves the
     // highlight to it.
-    if ((UnityEngine.Object) ButtonGameItem.selectedItem != (UnityEngine.Object) null && (UnityEngine.Object) ButtonGameItem.selectedItem != (UnityEngine.Object) this)
+    if (ButtonGameItem.selectedItem != null && ButtonGameItem.selectedItem != this)
     {
       ButtonGameItem.selectedItem.DeselectItem();
       ButtonGameItem.selectedItem = this;
@@ -119,7 +119,7 @@ public class ButtonGameItem : MonoBehaviour
     }
     else
     {
-      if (!((UnityEngine.Object) ButtonGameItem.selectedItem == (UnityEngine.Object) null))
+      if (!(ButtonGameItem.selectedItem == null))
         return;
       ButtonGameItem.selectedItem = this;
       this.SelectItem();
@@ -209,7 +209,7 @@ public class ButtonGameItem : MonoBehaviour
     // The tip waits 1 s and is skipped if the hero is gone or at 0 HP.
     Go.Wait(this, 1f, obj =>
     {
-      if ((UnityEngine.Object) ObjectHero.Instance == (UnityEngine.Object) null || (double) ObjectHero.Instance.HP_VAL == 0.0)
+      if (ObjectHero.Instance == null || ObjectHero.Instance.HP_VAL == 0.0)
         return;
       Hashtable hashtable = new Hashtable();
       hashtable.Add("item", _item);
@@ -221,7 +221,7 @@ public class ButtonGameItem : MonoBehaviour
         bool gameState = DataController.CurrentData.GetGameState("tip_bigItemsStack", false);
         if (!gameState)
         {
-          AdvanceSingleton<GlobalController>.Instance.AddMenu("tip_bigItemsStack", (Hashtable) null, false, "Menus");
+          AdvanceSingleton<GlobalController>.Instance.AddMenu("tip_bigItemsStack", null, false, "Menus");
           DataController.CurrentData.SetGameState("tip_bigItemsStack", true);
         }
       }
@@ -230,7 +230,7 @@ public class ButtonGameItem : MonoBehaviour
       bool gameState1 = DataController.CurrentData.GetGameState("tip_artifact", false);
       if (gameState1)
         return;
-      AdvanceSingleton<GlobalController>.Instance.AddMenu("tip_artifact", (Hashtable) null, false, "Menus");
+      AdvanceSingleton<GlobalController>.Instance.AddMenu("tip_artifact", null, false, "Menus");
       DataController.CurrentData.SetGameState("tip_artifact", true);
     });
   }
@@ -239,7 +239,7 @@ public class ButtonGameItem : MonoBehaviour
   {
     this.amount = 0;
     if (this.amount == 0)
-      this.item = (ItemData) null;
+      this.item = null;
     this.RenderButton();
   }
 
@@ -257,7 +257,7 @@ public class ButtonGameItem : MonoBehaviour
         
     this.item.DropItem();
     if (this.amount == 0)
-        this.item = (ItemData) null;
+        this.item = null;
     this.RenderButton();
   }
 
@@ -270,7 +270,7 @@ public class ButtonGameItem : MonoBehaviour
       this.item.DropItem();
     if (this.amount <= 0)
     {
-      this.item = (ItemData) null;
+      this.item = null;
       this.amount = 0;
     }
     this.RenderButton();
@@ -283,7 +283,7 @@ public class ButtonGameItem : MonoBehaviour
     this.item.DropItem();
     this.amount = 0;
     if (this.amount == 0)
-      this.item = (ItemData) null;
+      this.item = null;
     this.RenderButton();
   }
 
