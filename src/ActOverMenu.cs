@@ -87,13 +87,11 @@ public class ActOverMenu : Menu_base
   private void ShowMenu()
   {
     this.ps.gameObject.SetActive(true);
-    int num1 = 0;
-    int num2 = 0;
-    int num3 = 0;
-    string empty = string.Empty;
+    int monstersKilled = 0;
+    int deaths = 0;
+    int dungeonsFinished = 0;
     // Index of the next act: world index plus one, clamped to 0..3, so the last world maps to 3.
-    int num4 = (int) MapEvents.Instance.worldType + 1;
-    int index = Mathf.Clamp(num4, 0, 3);
+    int index = Mathf.Clamp((int) MapEvents.Instance.worldType + 1, 0, 3);
     ++DataController.CurrentData.gameStatistics.data.actlevel;
     // Act 2 is treated as the last one: the act counter and unlock stop there, but actlevel still
     // rises every time.
@@ -107,20 +105,16 @@ public class ActOverMenu : Menu_base
     // Totals cover every dungeon of the current world; a dungeon counts as cleared only when
     // isFinished is set.
     List<DungeonData> dungeonData = DungeonData.dungeonDatasDict[DataController.CurrentData.currentWorldType];
-    for (int index1 = 0; index1 < dungeonData.Count; ++index1)
+    for (int i = 0; i < dungeonData.Count; ++i)
     {
-      num1 += dungeonData[index1].amount_monstersKilled;
-      num2 += dungeonData[index1].amount_deaths;
-      if (dungeonData[index1].isFinished)
-        ++num3;
+      monstersKilled += dungeonData[i].amount_monstersKilled;
+      deaths += dungeonData[i].amount_deaths;
+      if (dungeonData[i].isFinished)
+        ++dungeonsFinished;
     }
     // Values are joined with newlines so they line up with the labels in tMesh_stats: kills,
     // deaths, cleared dungeons.
-    string str1 = empty + num1.ToString() + "\n";
-    string str2 = str1 + num2.ToString() + "\n";
-    int num5 = num3;
-    string str3 = str2 + num5.ToString();
-    this.tMesh_statsVal.text = str3;
+    this.tMesh_statsVal.text = monstersKilled.ToString() + "\n" + deaths.ToString() + "\n" + dungeonsFinished.ToString();
     this.tMesh_statsVal.maxChars = this.tMesh_statsVal.text.Length;
     this.tMesh_descr.text = I2.Loc.ScriptLocalization.Get("acts/" + DataController.CurrentData.currentWorldType.ToString() + "_end", false);
     this.tMesh_descr.maxChars = this.tMesh_descr.text.Length;

@@ -51,15 +51,15 @@ public class BarScript : MonoBehaviour
   {
     Collider2D collider2D = null;
     // Returns null when hits is empty.
-    float num1 = float.PositiveInfinity;
-    foreach (Collider2D collider2D1 in hits)
+    float nearestSqrDistance = float.PositiveInfinity;
+    foreach (Collider2D hit in hits)
     {
-      Vector3 vector3 = collider2D1.transform.position - mPos;
+      Vector3 vector3 = hit.transform.position - mPos;
       float sqrMagnitude = vector3.sqrMagnitude;
-      if (sqrMagnitude < num1)
+      if (sqrMagnitude < nearestSqrDistance)
       {
-        collider2D = collider2D1;
-        num1 = sqrMagnitude;
+        collider2D = hit;
+        nearestSqrDistance = sqrMagnitude;
       }
     }
     return collider2D;
