@@ -45,46 +45,46 @@ public class BannerVanish : MonoBehaviour
   {
     // One config is shared by every sprite and text-mesh tween, so they all fade to alpha 0
     // together in 0.2 s.
-    GoTweenConfig goTweenConfig1 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).colorProp("color", new Color(1f, 1f, 1f, 0.0f), false);
+    GoTweenConfig fadeConfig = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).colorProp("color", new Color(1f, 1f, 1f, 0.0f), false);
     foreach (tk2dSprite sprite in this.sprList)
     {
-        GoTween goTween = new GoTween(sprite, 0.2f, goTweenConfig1, null);
-      Go.addTween((AbstractGoTween) goTween);
+        GoTween goTween = new GoTween(sprite, 0.2f, fadeConfig, null);
+      Go.addTween(goTween);
     }
     using (List<tk2dTextMesh>.Enumerator enumerator = this.tMeshList.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
-        GoTween goTween = new GoTween(enumerator.Current, 0.2f, goTweenConfig1, null);
-        Go.addTween((AbstractGoTween) goTween);
+        GoTween goTween = new GoTween(enumerator.Current, 0.2f, fadeConfig, null);
+        Go.addTween(goTween);
       }
     }
     // Relative move of +265 on y; moveBack moves -265, so the pair cancels out only if each runs
     // once in turn.
-    GoTweenConfig goTweenConfig2 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).vector3Prop("position", new Vector3(0.0f, 265f, 0.0f), true);
-    GoTween goTween1 = new GoTween(this.transform, 0.4f, goTweenConfig2, null);
-    Go.addTween((AbstractGoTween) goTween1);
+    GoTweenConfig moveConfig = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).vector3Prop("position", new Vector3(0.0f, 265f, 0.0f), true);
+    GoTween moveTween = new GoTween(this.transform, 0.4f, moveConfig, null);
+    Go.addTween(moveTween);
   }
 
   private void moveBack()
   {
     // The fade-in waits 0.2 s, so it runs during the second half of the 0.4 s move back.
-    GoTweenConfig goTweenConfig1 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).setDelay(0.2f).colorProp("color", new Color(1f, 1f, 1f, 1f), false);
+    GoTweenConfig fadeConfig = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).setDelay(0.2f).colorProp("color", new Color(1f, 1f, 1f, 1f), false);
     foreach (tk2dSprite sprite in this.sprList)
     {
-        GoTween goTween = new GoTween(sprite, 0.2f, goTweenConfig1, null);
-      Go.addTween((AbstractGoTween) goTween);
+        GoTween goTween = new GoTween(sprite, 0.2f, fadeConfig, null);
+      Go.addTween(goTween);
     }
     using (List<tk2dTextMesh>.Enumerator enumerator = this.tMeshList.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
-        GoTween goTween = new GoTween(enumerator.Current, 0.2f, goTweenConfig1, null);
-        Go.addTween((AbstractGoTween) goTween);
+        GoTween goTween = new GoTween(enumerator.Current, 0.2f, fadeConfig, null);
+        Go.addTween(goTween);
       }
     }
-    GoTweenConfig goTweenConfig2 = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).vector3Prop("position", new Vector3(0.0f, -265f, 0.0f), true);
-    GoTween goTween1 = new GoTween(this.transform, 0.4f, goTweenConfig2, null);
-    Go.addTween((AbstractGoTween) goTween1);
+    GoTweenConfig moveConfig = new GoTweenConfig().setEaseType(GoEaseType.QuadIn).vector3Prop("position", new Vector3(0.0f, -265f, 0.0f), true);
+    GoTween moveTween = new GoTween(this.transform, 0.4f, moveConfig, null);
+    Go.addTween(moveTween);
   }
 }
