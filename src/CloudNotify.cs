@@ -6,7 +6,6 @@ using UnityEngine;
 public class CloudNotify : MonoBehaviour {
 	public static CloudNotify Instance;
 	GoTween Tmesh_leib;
-	int notifySerial;
 
 	[SerializeField]
 	private tk2dBaseSprite spr_back;
@@ -22,7 +21,8 @@ public class CloudNotify : MonoBehaviour {
 	}
 
 	public void SendNotify(string id){
-		notifySerial++;
+		// A pending hide from an earlier KillNotify and its running fades are stopped.
+		Go.killAllTweensWithTarget (this);
 		Go.killAllTweensWithTarget (spr_back);
 		Go.killAllTweensWithTarget (tmesh_text);
 		spr_back.color = new Color (0, 0, 0, 0.9f);
@@ -55,9 +55,7 @@ public class CloudNotify : MonoBehaviour {
 		Go.to (tmesh_text, 0.3f, new GoTweenConfig ().colorProp ("color2", new Color (0, 0, 0, -1), true)
 			.setEaseType (GoEaseType.BackInOut));
 		// This wait runs just past the 0.3 s fades and then hides both objects.
-		int serial = notifySerial;
 		Go.Wait(this,0.31f,(obj)=>{
-			if (serial != notifySerial) return;
 			spr_back.gameObject.SetActive(false);
 			tmesh_text.gameObject.SetActive(false);
 		});
