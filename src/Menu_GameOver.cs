@@ -176,7 +176,7 @@ public class Menu_GameOver : Menu_base
 		endTime += GameController.Instance.spoilItemsID.Count * 0.2f;
 		// The button also waits for the endless gold deduction, which GetStatistics runs after the last sale.
 		if (!gameWin && GameController.Instance.GameModeType == GameController.GAMEMODETYPE.endless)
-			endTime = Mathf.Max (endTime, 0.25f + Mathf.Max (3.2f, 2.5f + GameController.Instance.spoilItemsID.Count * 0.2f) + 0.1f);
+			endTime = Mathf.Max (endTime, 0.25f + EndlessDeductionTime () + 0.1f);
 
 		obj_skull.SetActive (true);
 
@@ -280,6 +280,15 @@ public class Menu_GameOver : Menu_base
 	private int _ietiratorValue = 0;
 
 	/// <summary>
+	/// Seconds from GetStatistics to the endless gold deduction: 3.2 s, or just after the last
+	/// spoil sale (the sales start at 2.4 s, 0.2 s apart) when there are more spoils.
+	/// </summary>
+	float EndlessDeductionTime()
+	{
+		return Mathf.Max (3.2f, 2.5f + GameController.Instance.spoilItemsID.Count * 0.2f);
+	}
+
+	/// <summary>
 	/// Reveals floors, kills, coins and steps at 0.1, 0.7, 1.3 and 1.9 s, then the spoils at 2.4 s
 	/// and the cause of death at 3.2 s.
 	/// </summary>
@@ -326,7 +335,7 @@ public class Menu_GameOver : Menu_base
 				RenderText (finalText, 4);	
 			});
 
-			Go.Wait (this, Mathf.Max (3.2f, 2.5f + GameController.Instance.spoilItemsID.Count * 0.2f), delegate(AbstractGoTween _objTRender) {
+			Go.Wait (this, EndlessDeductionTime (), delegate(AbstractGoTween _objTRender) {
 				if (GameController.Instance.GameModeType == GameController.GAMEMODETYPE.endless) {
 					if (profitMesh != null && !AdvanceSingleton<GlobalController>.Instance.isPax) {
 						profitMesh.gameObject.SetActive (true);
