@@ -56,39 +56,43 @@ public class MyTouchListener : MonoBehaviour
 
     public static event TouchCallBack TouchCallBackOnTouchDownEvent = delegate { };
 
+	/// <summary>
+	/// The object under a screen point, found the way colliderMode says; null when nothing is hit.
+	/// </summary>
+	GameObject ObjectAt(Vector3 screenPos)
+	{
+		switch (colliderMode)
+		{
+			case ColliderMode.Collider:
+				{
+					Ray ray = parentCamera.ScreenPointToRay(screenPos);
+					RaycastHit hit;
+					// The ray is limited to the camera's far plane and culling mask, so
+					// objects on layers the camera does not render are never hit.
+					bool rayHit = Physics.Raycast(ray, out hit, parentCamera.farClipPlane, parentCamera.cullingMask);
+					return rayHit ? hit.collider.gameObject : null;
+				}
+
+			case ColliderMode.Collider2D:
+				{
+					Vector3 touchPos = parentCamera.ScreenToWorldPoint(screenPos);
+					Vector2 point = new Vector2(touchPos.x, touchPos.y);
+					// The depth range is taken from this object's z plus the camera clip
+					// planes.
+					Collider2D hit = Physics2D.OverlapPoint(point, parentCamera.cullingMask,transform.position.z+parentCamera.nearClipPlane,transform.position.z+parentCamera.farClipPlane);
+					return (hit != null) ? hit.gameObject : null;
+				}
+		}
+		return null;
+	}
+
     // Update is called once per frame
 	void Update () {
         if (this.enabled == true)
         {
             foreach (Touch touch in Input.touches)
             {
-                GameObject objectHit = null;
-                switch (colliderMode)
-                {
-                    case ColliderMode.Collider:
-                        {
-                            Ray ray = parentCamera.ScreenPointToRay(touch.position);
-                            RaycastHit hit;
-                            
-                            // The ray is limited to the camera's far plane and culling mask, so
-                            // objects on layers the camera does not render are never hit.
-                            bool rayHit = Physics.Raycast(ray, out hit, parentCamera.farClipPlane, parentCamera.cullingMask);
-                            objectHit = rayHit ? hit.collider.gameObject : null;
-                        }
-                        break;
-
-                    case ColliderMode.Collider2D:
-                        {
-                           
-                            Vector3 touchPos = parentCamera.ScreenToWorldPoint(touch.position);
-                            Vector2 point = new Vector2(touchPos.x, touchPos.y);
-                            // The depth range is taken from this object's z plus the camera clip
-                            // planes.
-                            Collider2D hit = Physics2D.OverlapPoint(point, parentCamera.cullingMask,transform.position.z+parentCamera.nearClipPlane,transform.position.z+parentCamera.farClipPlane);
-                            objectHit = (hit != null) ? hit.gameObject : null;
-                        }
-                        break;
-                }
+                GameObject objectHit = ObjectAt(touch.position);
 
                 switch (touch.phase)
                 {
@@ -135,21 +139,8 @@ public class MyTouchListener : MonoBehaviour
                             // Falls back to the current position when the finger had no entry last
                             // frame, so its first move counts as staying on the same object.
                             Vector3 pos = trackedTouchList.Exists(trTch => trTch.fingerId == touch.fingerId) ? trackedTouchList.Find(trTch => trTch.fingerId == touch.fingerId).position : touch.position;
-                            Ray ray = parentCamera.ScreenPointToRay(pos);
-                            RaycastHit hit;
                             // The old hit uses the same collider mode as the current hit.
-                            GameObject objectHitOld;
-                            if (colliderMode == ColliderMode.Collider2D)
-                            {
-                                Vector3 oldPos = parentCamera.ScreenToWorldPoint(pos);
-                                Collider2D oldHit2D = Physics2D.OverlapPoint(new Vector2(oldPos.x, oldPos.y), parentCamera.cullingMask,transform.position.z+parentCamera.nearClipPlane,transform.position.z+parentCamera.farClipPlane);
-                                objectHitOld = (oldHit2D != null) ? oldHit2D.gameObject : null;
-                            }
-                            else
-                            {
-                                bool rayHit = Physics.Raycast(ray, out hit, parentCamera.farClipPlane, parentCamera.cullingMask);
-                                objectHitOld = rayHit ? hit.collider.gameObject : null;
-                            }
+                            GameObject objectHitOld = ObjectAt(pos);
 
                             bool exists = trackedObjectList.Exists(trObj => trObj.touch.fingerId == touch.fingerId);
                             GameObject trackedObj = exists ? trackedObjectList.Find(trObj => trObj.touch.fingerId == touch.fingerId).gameObject : null;
