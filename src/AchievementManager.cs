@@ -29,13 +29,12 @@ public class AchievementManager : MonoBehaviour
 		if (Prefab == null) {
 			Prefab = Resources.Load<Transform> ("AchievementBar");
 		}
-	}
 
-	// Use this for initialization
-	void Awake ()
-	{
-		// Started once in Awake and loops for the object's lifetime to drain the banner queue.
+		// Started on every enable, as disabling stops it and unhooks the achievements: both come
+		// back here.
 		StartCoroutine (CoUpdate ());
+		RegisterHiddenEvents ();
+		RegisterEvents ();
 	}
 
 	void OnDisable ()
@@ -64,6 +63,10 @@ public class AchievementManager : MonoBehaviour
 			a.isActive = false;
 		}
 			
+		ActiveHiddenAchievements.Clear ();
+		ActiveHiddenAchievements = DataController.CurrentData.gameStatistics.data.GetAchievementList().FindAll (_achieve => _achieve.CheckHiddenAchievenetsRequirements (GameController.Instance.dungeonLevel.worldType, false));
+		RegisterHiddenEvents ();
+
 		List<Achievement> achievementsSortable = DataController.CurrentData.gameStatistics.data.GetAchievementList ();
 		if (achievementsSortable != null) {
 			achievementsSortable = achievementsSortable.FindAll (_achieve => _achieve.CheckAchievementRequirements (GameController.Instance.dungeonLevel.worldType, false, false));
@@ -75,8 +78,6 @@ public class AchievementManager : MonoBehaviour
 		else
 			return;
 
-		// Returning here also leaves hidden achievements unregistered when no regular one
-		// qualifies.
 		if (achievementsSortable.Count == 0)
 			return;
 		
@@ -93,9 +94,6 @@ public class AchievementManager : MonoBehaviour
 			}
 		}
 
-		ActiveHiddenAchievements.Clear ();
-		ActiveHiddenAchievements = DataController.CurrentData.gameStatistics.data.GetAchievementList().FindAll (_achieve => _achieve.CheckHiddenAchievenetsRequirements (GameController.Instance.dungeonLevel.worldType, false));
-		RegisterHiddenEvents ();
 		RegisterEvents ();
 	}
 

@@ -144,6 +144,27 @@ public class AchievementsTests
 		Assert.True(Host.RunUntil(() => ObjectHero.Instance.Gold_VALUE == 10, 4f));
 		Host.RunUntil(() => false, 1f);
 		Assert.Equal(10, ObjectHero.Instance.Gold_VALUE);
+
+		// With every regular one of the world done, the hidden ones still listen.
+		Run(WORLDTYPE.undead, () => DataController.CurrentData.gameStatistics.data.GetAchievementList().FindAll(a => !a.isHidden).ForEach(a => a.isFinished = true));
+		Assert.Empty(Active());
+		TapRat();
+		Assert.True(Get("RatClicker").isFinished);
+		Assert.NotNull(Banner.Shown());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// The manager turned off and on again hooks the achievements and shows their banners once more.
+	[Fact]
+	public void AManagerTurnedOffAndOnAgainStillCountsAndShowsBanners()
+	{
+		Run(WORLDTYPE.undead);
+		GameObject manager = AchievementManager.Instance.gameObject;
+		manager.SetActive(false);
+		manager.SetActive(true);
+		OpenBlocks(50);
+		Engine.Frame();
+		Assert.Equal("Newbie", Banner.Text(Banner.Shown(), "name"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
