@@ -62,7 +62,8 @@ public class QuestBlacksmith : QuestParent
          * INVESTIGATE
          * 
          */
-        new QuestNode(ref _questNode).AddLocalization("dungeonQuests", "qBlacksmith_choice_0_0").AddLayer(0, 0).AddColor(HEXCOLORBASE.dark).AddAction(()=> { act.MOVE(1, 0); }).AddRequirement(new QuestNode.QRequirementsItem(new QuestNodeItemRequirements("IronIngot", 1)));
+        new QuestNode(ref _questNode).AddLocalization("dungeonQuests", "qBlacksmith_choice_0_0").AddLayer(0, 0).AddColor(HEXCOLORBASE.dark).AddAction(()=> { act.MOVE(1, 0); }).AddRequirement(new QuestNode.QRequirementsItem(new QuestNodeItemRequirements("IronIngot", 1)))
+            .AddAction(()=> { act.REMOVEITEM("IronIngot", 1); });
         /*
          * LEAVE
          * 

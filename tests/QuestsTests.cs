@@ -186,6 +186,7 @@ public class QuestsTests : IDisposable
 		Assert.Contains(name, Plot(menu));
 		Host.RunUntil(() => false, 1f);
 		Assert.StartsWith(name, UnityEngine.Object.FindObjectOfType<NewItemMenu>().transform.Find("tMesh_leib").GetComponent<tk2dTextMesh>().text);
+		Assert.DoesNotContain(slots, b => b.item is IronIngot);
 		Assert.Empty(Engine.Exceptions);
 	}
 
