@@ -470,8 +470,7 @@ public class QuestNode
             switch (this.rewardType)
             {
                 case ADDTYPE.divide:
-                    // This fraction is taken from the food value, not from health.
-                    val = -UnityEngine.Mathf.CeilToInt(Convert.ToSingle(ObjectHero.Instance.Meat_VALUE) * this.amount);
+                    val = -UnityEngine.Mathf.CeilToInt(Convert.ToSingle(ObjectHero.Instance.HP_VAL) * this.amount);
                     this.AddLocalization("@val", "^4" + val.ToString());
                     break;
 
