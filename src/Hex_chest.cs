@@ -72,10 +72,10 @@ public class Hex_chest :ParentObject
 				if (names[0] == "LevelReward") {
 						id = DungeonLevel.Instance.reward;
 
-					// A reward containing "A@" leaves itemLoot unchanged and skips setting
-					// itemSprite, so opening falls through to the itemLoot == null branch.
+					// A reward containing "A@" names the artifact after it; itemLoot stays unchanged and
+					// itemSprite unset, so opening falls through to the itemLoot == null branch.
 					if (id.Contains("A@")) {
-						artifactRef = string.Empty;
+						artifactRef = id.Substring(id.IndexOf("A@") + 2);
 						
 						FallChest();
 
