@@ -157,17 +157,17 @@ public class HeroHurtCondition : ItemDataDescriptionCondition
 {
 	public override void RegisterDataCondition ()
 	{
-		ObjectHero.Instance.HP_AddedEvent += Increment;
+		ObjectHero.Instance.HP_MinusEvent += Increment;
 	}
 
 	public override void UnregisterDataCondition ()
 	{
 		if (ObjectHero.Instance != null)
-			ObjectHero.Instance.HP_AddedEvent -= Increment;
+			ObjectHero.Instance.HP_MinusEvent -= Increment;
 	}
 
 	/// <summary>
-	/// Adds the raw event value; this subscribes to the same event as the healed condition below.
+	/// Adds the raw event value, the health lost.
 	/// </summary>
 	void Increment (int val)
 	{

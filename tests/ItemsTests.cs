@@ -236,6 +236,12 @@ public class ItemsTests
 		run.hero.Gold_VALUE -= 300;
 		Assert.Equal(1200, discount.progress);
 		Assert.True(discount.isAvailable);
+
+		// The mystic cape counts the health lost, not the health healed.
+		ItemDataDescription cape = DataController.CurrentData.gameStatistics.data.GetItemsData().Find(d => d.id == "MisticCape");
+		run.hero.HP_VAL -= 5;
+		run.hero.HP_VAL += 3;
+		Assert.Equal(5, cape.progress);
 	}
 
 	// The bag's craft button opens the cauldron menu (its "Menus" prefab: the hero's copy, a price plate per ingredient,
